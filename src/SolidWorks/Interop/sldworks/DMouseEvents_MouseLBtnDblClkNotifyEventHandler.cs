@@ -1,0 +1,10 @@
+using System.Runtime.InteropServices;
+
+namespace SolidWorks.Interop.sldworks
+{
+    /// <summary>
+    /// X and Y are the mouse coordinates, and WParam carries the message flags.
+    /// </summary>
+    [TypeIdentifier("83A33D31-27C5-11CE-BFD4-00400513BB57", "SolidWorks.Interop.sldworks.DMouseEvents_MouseLBtnDblClkNotifyEventHandler")]
+    public delegate int DMouseEvents_MouseLBtnDblClkNotifyEventHandler(int X, int Y, int WParam);
+}

@@ -1,0 +1,10 @@
+using System.Runtime.InteropServices;
+
+namespace SolidWorks.Interop.sldworks
+{
+    /// <summary>
+    /// Raised on every mouse move, so handlers run often.
+    /// </summary>
+    [TypeIdentifier("83A33D31-27C5-11CE-BFD4-00400513BB57", "SolidWorks.Interop.sldworks.DMouseEvents_MouseMoveNotifyEventHandler")]
+    public delegate int DMouseEvents_MouseMoveNotifyEventHandler(int X, int Y, int WParam);
+}

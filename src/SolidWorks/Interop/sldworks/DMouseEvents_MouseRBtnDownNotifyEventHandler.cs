@@ -1,0 +1,10 @@
+using System.Runtime.InteropServices;
+
+namespace SolidWorks.Interop.sldworks
+{
+    /// <summary>
+    /// Right-button counterpart to the left-button-down handler.
+    /// </summary>
+    [TypeIdentifier("83A33D31-27C5-11CE-BFD4-00400513BB57", "SolidWorks.Interop.sldworks.DMouseEvents_MouseRBtnDownNotifyEventHandler")]
+    public delegate int DMouseEvents_MouseRBtnDownNotifyEventHandler(int X, int Y, int WParam);
+}
