@@ -14,7 +14,7 @@ using TeltaZo.SubdivisionLibrary;
 using TeltaZo.SubdivisionLibrary.Resources.Strings;
 using SolidWorks.Interop.sldworks;
 using SolidWorks.Interop.swconst;
-using SubdivisionEditor;
+using static SolidWorksImporter.SubdivisionEditor;
 
 namespace SolidWorksImporter
 {

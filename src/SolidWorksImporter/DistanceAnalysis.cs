@@ -300,7 +300,7 @@ namespace SolidWorksImporter
         /// <returns></returns>
         private double GetLength(ParsedNumberBox numberBox)
         {
-            return Converttosw(numberBox.Value);
+            return Converttosw((double)numberBox.Value);
         }
 
         private double Converttosw(double val)

@@ -9,26 +9,10 @@ using TeltaZo.SubdivisionLibrary;
 using WinHooks;
 
 using Microsoft.Win32;
+using System.Windows.Forms;
 
 namespace SolidWorksImporter
 {
-    /// <summary>
-    /// A control that takes Enter and mouse notifications routed from the view hooks through
-    /// DocViewHandler.ActiveNumberBox.
-    /// </summary>
-    public interface IAcceptEnterControl
-    {
-        void UpdateValue();
-        void SetWarning(string warning);
-        void SetError(string error);
-        void SetTransformGizmoSnapping(bool shouldSnap);
-        void SetAsActive();
-        void ForceValueChanged();
-        bool ShouldSnapTransformGizmo();
-        void NewMouseEvent();
-    }
-
-
     public partial class DocViewHandler 
     {
        
@@ -676,8 +660,8 @@ namespace SolidWorksImporter
                         }
                     }
 
-                    // BlockNextHooks is only set to true here; it is cleared only when the editing
-                    // mode is off.
+                    // BlockNextHooks is only set to true here; the hook clears it before each
+                    // message, and this handler clears it when the editing mode is off.
                     if (BlockedKeys.ContainsKey(key) && BlockedKeys[key])
                     {
                         m_Keyboard.BlockNextHooks = true;

@@ -1,4 +1,4 @@
-using SubdivisionEditor;
+using static SolidWorksImporter.SubdivisionEditor;
 using SolidWorks.Interop.swconst;
 using System;
 using System.Collections.Generic;

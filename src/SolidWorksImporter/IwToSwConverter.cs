@@ -1,8 +1,9 @@
 using TeltaZo.IwGeometry;
 using TeltaZo.Platform;
-using TeltaZo.Platform.Global;
+using static TeltaZo.Platform.Global;
 using TeltaZo.SubdivisionLibrary;
 using TeltaZo.SubdivisionLibrary.Resources;
+using Strings = TeltaZo.SubdivisionLibrary.Resources.Strings;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;

@@ -263,6 +263,9 @@ namespace SolidWorksImporter
             this.CmdDictionary.Add(CommandLabels.InvertSelection, 0);
             this.CmdDictionary.Add(CommandLabels.FaceRingSelection, 0);
             this.CmdDictionary.Add(CommandLabels.FaceSelection, 0);
+            this.CmdDictionary.Add(CommandLabels.ExpandSelection, 0);
+            this.CmdDictionary.Add(CommandLabels.ContrastSelection, 0);
+            this.CmdDictionary.Add(CommandLabels.BackFaceCullSelection, 0);
             this.CmdDictionary.Add(CommandLabels.Undo, 0);
             this.CmdDictionary.Add(CommandLabels.Redo, 0);
             this.CmdDictionary.Add(CommandLabels.Erase, 0);

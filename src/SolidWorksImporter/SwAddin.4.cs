@@ -566,6 +566,17 @@ namespace SolidWorksImporter
         }
 
         /// <summary>
+        /// Enables the advanced flyout when its panel toggles are, that is while editing and not
+        /// creating (the enable method every item of the flyout shares).
+        /// </summary>
+        public int CreateAdvancedFlyoutEnable()
+        {
+            if (IsEditingModeAndNotCreating() == 1)
+                return (int)CommandManagerItemEnableState.enable1;
+            return (int)CommandManagerItemEnableState.disable0;
+        }
+
+        /// <summary>
         /// The primitive creators are gated on IsNotEditingMode, so they are unavailable while a
         /// body is being edited.
         /// </summary>
@@ -628,6 +639,18 @@ namespace SolidWorksImporter
 
             flyGrp.FlyoutType = (int)swCommandItemType_e.swToolbarItem;
 
+        }
+
+        /// <summary>
+        /// Enables the create flyout when any of its items is: all of them need IsNotEditingMode,
+        /// the sketch and surface items also an active document.
+        /// </summary>
+        public int CreateSubDFlyoutEnable()
+        {
+            if (IsNotEditingMode() == 1 ||
+                IsNotEditingModeAndHasActiveDoc() == 1)
+                return (int)CommandManagerItemEnableState.enable1;
+            return (int)CommandManagerItemEnableState.disable0;
         }
 
 

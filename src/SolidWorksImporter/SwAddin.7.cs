@@ -837,8 +837,8 @@ namespace SolidWorksImporter
       object objval;
       Array array;
 
-      DisplayStateSetting swDispStateSetting = swModExt.GetDisplayStateSetting((int)Constants.swDisplayStateOpts_e.swSpecifyDisplayState);
-      swDispStateSetting.Option = ((int)Constants.swDisplayStateSetting_e.swDisplayStateComponentMode);
+      DisplayStateSetting swDispStateSetting = swModExt.GetDisplayStateSetting((int)swDisplayStateOpts_e.swSpecifyDisplayState);
+      swDispStateSetting.Option = ((int)swDisplayStateSetting_e.swDisplayStateComponentMode);
       objval = swModExt[swDispStateSetting];
       array = (Array) objval;
 
@@ -853,23 +853,23 @@ namespace SolidWorksImporter
             {
                 // Lightweight, resolved and hide-option states all show the SubD mesh; large shows
                 // the cage; suppressed shows the control mesh.
-                case (int) Constants.swComponentDisplaySetting_e.swComponentLightweight:
+                case (int) swComponentDisplaySetting_e.swComponentLightweight:
                     this.ExecuteCommand(CommandLabels.DisplaySubDMesh);
                     break;
 
-                case (int) Constants.swComponentDisplaySetting_e.swComponentResolved:
+                case (int) swComponentDisplaySetting_e.swComponentResolved:
                     this.ExecuteCommand(CommandLabels.DisplaySubDMesh);
                     break;
 
-                case (int) Constants.swComponentDisplaySetting_e.swComponentHideOpt:
+                case (int) swComponentDisplaySetting_e.swComponentHideOpt:
                     this.ExecuteCommand(CommandLabels.DisplaySubDMesh);
                     break;
 
-                case (int) Constants.swComponentDisplaySetting_e.swComponentLarge:
+                case (int) swComponentDisplaySetting_e.swComponentLarge:
                     this.ExecuteCommand(CommandLabels.DisplaySubDCage);
                     break;
 
-                case (int) Constants.swComponentDisplaySetting_e.swComponentSuppressed:
+                case (int) swComponentDisplaySetting_e.swComponentSuppressed:
                     this.ExecuteCommand(CommandLabels.DisplayControlMesh);
                     break;
             }

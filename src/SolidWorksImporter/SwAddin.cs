@@ -23,7 +23,7 @@ namespace SolidWorksImporter
     using SolidWorksTools.File;
 
     using psResources = SolidWorksImporter.Resources.Strings;
-    using PsUtilities = SolidWorksImporter.Utilities;
+    using PsUtilities = SolidWorksImporter.SwUtilities;
 
     [ComVisible(true)]
     [SwAddin(Description = "Power Surfacing SubD to CAD", Title = "Power Surfacing v3.01.0075", LoadAtStartup = true)]
@@ -745,7 +745,7 @@ namespace SolidWorksImporter
 
 
             CommandGroup cmdGroup = CmdGrpMgr.CreateCommandGroup(CommandStrings.UI_DropdownTitle, CommandStrings.UI_DropdownTitle);
-            cmdGroup.FinalizeGroup(allowMacroRecording: true, removePMPButton: true);
+            cmdGroup.FinalizeGroup(hasToolbar: true, hasMenu: true);
 
             AddPowerSurfacingMenus(cmdGroup);
         }

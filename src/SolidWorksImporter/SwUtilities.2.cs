@@ -10,7 +10,7 @@ using SolidWorks.Interop.swconst;
 using TeltaZo.IwGeometry;
 using TeltaZo.Platform;
 using GeometricApplications.Geometry;
-using SubdivisionEditor;
+using static SolidWorksImporter.SubdivisionEditor;
 
 namespace SolidWorksImporter
 {

@@ -1,4 +1,4 @@
-using SubdivisionEditor.Addin;
+using static SolidWorksImporter.SubdivisionEditor;
 using System;
 using TeltaZo.IwGeometry;
 
@@ -22,7 +22,7 @@ namespace SolidWorksImporter
       {
         // Graphics updates stay off while planes, mates and components are selected and edited.
         // They are switched back on before returning.
-        SubDEditor.EnableGraphicsUpdate = false;
+        Addin.SubDEditor.EnableGraphicsUpdate = false;
         SolidWorks.Interop.sldworks.SelectionMgr selMgr = modDoc.SelectionManager as SolidWorks.Interop.sldworks.SelectionMgr;
         SolidWorks.Interop.sldworks.AssemblyDoc assDoc = modDoc as SolidWorks.Interop.sldworks.AssemblyDoc;
 
@@ -102,7 +102,7 @@ namespace SolidWorksImporter
           }
         }
 
-        SubDEditor.EnableGraphicsUpdate = true;
+        Addin.SubDEditor.EnableGraphicsUpdate = true;
       }
 
       return partDoc;
@@ -110,7 +110,7 @@ namespace SolidWorksImporter
 
     public static void ClearSelection()
     {
-      SolidWorks.Interop.sldworks.ModelDoc2 modDoc = SubDEditor.ActiveModDoc;
+      SolidWorks.Interop.sldworks.ModelDoc2 modDoc = Addin.ActiveModDoc;
       if (modDoc != null)
         modDoc.ClearSelection2(true);
     }
@@ -124,7 +124,7 @@ namespace SolidWorksImporter
       // list rather than null.
       preSelection = new IwTArray<String>();
 
-      SolidWorks.Interop.sldworks.ModelDoc2 modDoc = (SolidWorks.Interop.sldworks.ModelDoc2)SubDEditor.ActiveModDoc;
+      SolidWorks.Interop.sldworks.ModelDoc2 modDoc = (SolidWorks.Interop.sldworks.ModelDoc2)Addin.ActiveModDoc;
       SolidWorks.Interop.sldworks.SelectionMgr selMgr = modDoc.SelectionManager as SolidWorks.Interop.sldworks.SelectionMgr;
       var subD = TeltaZo.Platform.Global.GetEditObject() as TeltaZo.Platform.VPGASubDObject;
       IwTArray<String> brepTagStrings = new IwTArray<String>();
@@ -146,7 +146,7 @@ namespace SolidWorksImporter
       {
         // Tags that no longer resolve in this document are dropped silently. Only tags that were
         // actually added to the selection appear in preSelection.
-        var entity = GetObjectFromString(SubDEditor.SwApp, modDoc, str);
+        var entity = GetObjectFromString(Addin.SwApp, modDoc, str);
         if (entity != null)
         {
           SolidWorks.Interop.sldworks.ISelectData swSelectData = selMgr.CreateSelectData();
@@ -162,7 +162,7 @@ namespace SolidWorksImporter
     {
       SolidWorks.Interop.sldworks.Feature feature = null;
 
-      SolidWorks.Interop.sldworks.ModelDoc2 modDoc = (SolidWorks.Interop.sldworks.ModelDoc2)SubDEditor.ActiveModDoc;
+      SolidWorks.Interop.sldworks.ModelDoc2 modDoc = (SolidWorks.Interop.sldworks.ModelDoc2)Addin.ActiveModDoc;
       SolidWorks.Interop.sldworks.SelectionMgr selMgr = modDoc.SelectionManager as SolidWorks.Interop.sldworks.SelectionMgr;
 
       // The -1 mark counts selected objects regardless of selection mark.
@@ -242,7 +242,7 @@ namespace SolidWorksImporter
     {
       SolidWorks.Interop.sldworks.Body2 body = null;
 
-      SolidWorks.Interop.sldworks.ModelDoc2 modDoc = (SolidWorks.Interop.sldworks.ModelDoc2)SubDEditor.ActiveModDoc;
+      SolidWorks.Interop.sldworks.ModelDoc2 modDoc = (SolidWorks.Interop.sldworks.ModelDoc2)Addin.ActiveModDoc;
       SolidWorks.Interop.sldworks.SelectionMgr selMgr = modDoc.SelectionManager as SolidWorks.Interop.sldworks.SelectionMgr;
 
       int count = selMgr.GetSelectedObjectCount2(-1);
@@ -323,7 +323,7 @@ namespace SolidWorksImporter
       IwTArray<SolidWorks.Interop.sldworks.Body2> allBodies = new IwTArray<SolidWorks.Interop.sldworks.Body2>();
       SolidWorks.Interop.sldworks.Body2 body = null;
 
-      SolidWorks.Interop.sldworks.ModelDoc2 modDoc = (SolidWorks.Interop.sldworks.ModelDoc2)SubDEditor.ActiveModDoc;
+      SolidWorks.Interop.sldworks.ModelDoc2 modDoc = (SolidWorks.Interop.sldworks.ModelDoc2)Addin.ActiveModDoc;
       SolidWorks.Interop.sldworks.SelectionMgr selMgr = modDoc.SelectionManager as SolidWorks.Interop.sldworks.SelectionMgr;
 
       int count = selMgr.GetSelectedObjectCount2(-1);

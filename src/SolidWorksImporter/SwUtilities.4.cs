@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
 using TeltaZo.Poly;
-using SubdivisionEditor;
+using static SolidWorksImporter.SubdivisionEditor;
 using TeltaZo.SubdivisionLibrary;
 using TeltaZo.Poly;
 
@@ -11,6 +11,7 @@ using TeltaZo.Poly;
 using TeltaZo.IwGeometry;
 using TeltaZo.Platform;
 using TeltaZo.Platform.IGData.ExtendedSelection;
+using Strings = TeltaZo.Power.Platform.Resources.Strings;
 
 // IQ Includes
 using SolidWorks.Interop.sldworks;

@@ -10,7 +10,7 @@ using SolidWorks.Interop.swconst;
 using TeltaZo.IwGeometry;
 using TeltaZo.Poly;
 using TeltaZo.Polynurbs;
-using TeltaZo.Platform.Global;
+using static TeltaZo.Platform.Global;
 
 using swconst = SolidWorks.Interop.swconst;
 using swMessageBoxIcon_e = SolidWorks.Interop.swconst.swMessageBoxIcon_e;
@@ -23,7 +23,7 @@ using Microsoft.CSharp;
 
 namespace SolidWorksImporter
 {
-    public static class SwUtilities
+    public static partial class SwUtilities
     {
         private static int swFaceID = 0;
 

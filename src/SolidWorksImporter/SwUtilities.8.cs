@@ -105,6 +105,5 @@ namespace SolidWorksImporter
         }
 
         static bool m_needToResetRollback = false;
-        static int swFaceID = 100000;
     }
 }

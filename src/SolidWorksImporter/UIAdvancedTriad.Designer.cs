@@ -319,13 +319,13 @@ namespace SolidWorksImporter
         private System.ComponentModel.IContainer components;
 
         // NumberBox
-        private TeltaZo.ParsedNumberBox rotationLockNB;
-        private TeltaZo.ParsedNumberBox xTrans;
-        private TeltaZo.ParsedNumberBox yTrans;
-        private TeltaZo.ParsedNumberBox zTrans;
-        private TeltaZo.ParsedNumberBox rotation;
-        private TeltaZo.ParsedNumberBox scale;
-        private TeltaZo.ParsedNumberBox stepControl;
+        private SolidWorksImporter.ParsedNumberBox rotationLockNB;
+        private SolidWorksImporter.ParsedNumberBox xTrans;
+        private SolidWorksImporter.ParsedNumberBox yTrans;
+        private SolidWorksImporter.ParsedNumberBox zTrans;
+        private SolidWorksImporter.ParsedNumberBox rotation;
+        private SolidWorksImporter.ParsedNumberBox scale;
+        private SolidWorksImporter.ParsedNumberBox stepControl;
 
         // Group Box
         private System.Windows.Forms.GroupBox pivotGroup;

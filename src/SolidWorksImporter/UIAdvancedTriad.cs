@@ -364,13 +364,13 @@ namespace SolidWorksImporter
         /// </summary>
         private void InitParsedNumberBoxes()
         {
-            this.xTrans = new TeltaZo.ParsedNumberBox();
-            this.yTrans = new TeltaZo.ParsedNumberBox();
-            this.zTrans = new TeltaZo.ParsedNumberBox();
-            this.rotation = new TeltaZo.ParsedNumberBox();
-            this.rotationLockNB = new TeltaZo.ParsedNumberBox();
-            this.scale = new TeltaZo.ParsedNumberBox();
-            this.stepControl = new TeltaZo.ParsedNumberBox();
+            this.xTrans = new SolidWorksImporter.ParsedNumberBox();
+            this.yTrans = new SolidWorksImporter.ParsedNumberBox();
+            this.zTrans = new SolidWorksImporter.ParsedNumberBox();
+            this.rotation = new SolidWorksImporter.ParsedNumberBox();
+            this.rotationLockNB = new SolidWorksImporter.ParsedNumberBox();
+            this.scale = new SolidWorksImporter.ParsedNumberBox();
+            this.stepControl = new SolidWorksImporter.ParsedNumberBox();
 
             ((System.ComponentModel.ISupportInitialize)(this.xTrans)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.yTrans)).BeginInit();
@@ -1098,7 +1098,7 @@ namespace SolidWorksImporter
 
             // A new tooltip provider is created each time this runs. It runs only during
             // initialization.
-            TeltaZo.IwToolTip toolTip = new TeltaZo.IwToolTip();
+            SolidWorksImporter.IwToolTip toolTip = new SolidWorksImporter.IwToolTip();
             toolTip.SetToolTip(this.xTrans, TeltaZo.SubdivisionLibrary.Resources.Strings.CommandStrings.UITriad_MoveX_Tip);
             toolTip.SetToolTip(this.yTrans, TeltaZo.SubdivisionLibrary.Resources.Strings.CommandStrings.UITriad_MoveY_Tip);
             toolTip.SetToolTip(this.zTrans, TeltaZo.SubdivisionLibrary.Resources.Strings.CommandStrings.UITriad_MoveZ_Tip);

@@ -37,9 +37,9 @@ namespace SolidWorksImporter
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(UIBevelGroup));
-            this.extrudeNumberBox = new TeltaZo.SubdivisionLibrary.ParsedNumberBox();
-            this.sectionsNumberBox = new TeltaZo.SubdivisionLibrary.ParsedNumberBox();
-            this.bevelNumberBox = new TeltaZo.SubdivisionLibrary.ParsedNumberBox();
+            this.extrudeNumberBox = new SolidWorksImporter.ParsedNumberBox();
+            this.sectionsNumberBox = new SolidWorksImporter.ParsedNumberBox();
+            this.bevelNumberBox = new SolidWorksImporter.ParsedNumberBox();
             this.groupingLabel = new System.Windows.Forms.Label();
             this.groupingCombo = new System.Windows.Forms.ComboBox();
             this.computationLabel = new System.Windows.Forms.Label();
@@ -54,9 +54,9 @@ namespace SolidWorksImporter
             // 
             // bevelNumberBox
             // 
-            this.bevelNumberBox.TypeOfUnits = TeltaZo.SubdivisionLibrary.UnitsTextBox.UnitType.Percent;
+            this.bevelNumberBox.TypeOfUnits = SolidWorksImporter.UnitsTextBox.UnitType.Percent;
             this.bevelNumberBox.AllowFunctions = false;
-            this.sectionsNumberBox.TypeOfUnits = TeltaZo.SubdivisionLibrary.UnitsTextBox.UnitType.Integer;
+            this.sectionsNumberBox.TypeOfUnits = SolidWorksImporter.UnitsTextBox.UnitType.Integer;
 
             // 
             //  extrudeNumberBox 

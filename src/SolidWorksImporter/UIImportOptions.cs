@@ -103,10 +103,10 @@ namespace SolidWorksImporter
             double zLength = boundingBox.Max.z;
             double zLengthMin = boundingBox.Min.z;
 
-            double swUnits = SwUtilities.IwToSwUnitValConvert(1.0, documentUnits);
+            double swUnits = SwUtilities.IwToSwUnitValConvert(1.0, documentUnits, 15);
             // The combo index is cast straight to swLengthUnit_e, so the item order must match
             // that enum's values.
-            double importUnits = SwUtilities.IwToSwUnitValConvert(1.0, (swLengthUnit_e)comboBox1.SelectedIndex);
+            double importUnits = SwUtilities.IwToSwUnitValConvert(1.0, (swLengthUnit_e)comboBox1.SelectedIndex, 15);
 
             // Ratio of one unit in the document to one unit in the chosen import unit, applied as
             // a uniform scale on x, y and z.

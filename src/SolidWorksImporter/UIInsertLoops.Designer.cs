@@ -30,11 +30,11 @@ namespace SolidWorksImporter
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(UIInsertLoops));
 			this.preserveShapeCheck = new System.Windows.Forms.CheckBox();
 			this.sectionsLabel = new System.Windows.Forms.Label();
-			this.LoopCountNumberBox = new TeltaZo.SubdivisionLibrary.ParsedNumberBox();
+			this.LoopCountNumberBox = new SolidWorksImporter.ParsedNumberBox();
 			this.angleLabel = new System.Windows.Forms.Label();
-			this.pinchNumberBox = new TeltaZo.SubdivisionLibrary.ParsedNumberBox();
+			this.pinchNumberBox = new SolidWorksImporter.ParsedNumberBox();
 			this.scaleLabel = new System.Windows.Forms.Label();
-			this.slideNumberBox = new TeltaZo.SubdivisionLibrary.ParsedNumberBox();
+			this.slideNumberBox = new SolidWorksImporter.ParsedNumberBox();
 			((System.ComponentModel.ISupportInitialize)(this.LoopCountNumberBox)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.pinchNumberBox)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.slideNumberBox)).BeginInit();
@@ -42,14 +42,14 @@ namespace SolidWorksImporter
 			// 
 			// LoopCountNumberBox
 			// 
-			    LoopCountNumberBox.TypeOfUnits = TeltaZo.SubdivisionLibrary.UnitsTextBox.UnitType.Integer;
+			    LoopCountNumberBox.TypeOfUnits = SolidWorksImporter.UnitsTextBox.UnitType.Integer;
 			// slideNumberBox
 			// 
-			    slideNumberBox.TypeOfUnits = TeltaZo.SubdivisionLibrary.UnitsTextBox.UnitType.Percent;
+			    slideNumberBox.TypeOfUnits = SolidWorksImporter.UnitsTextBox.UnitType.Percent;
 			// 
 			// pinchNumberBox
 			// 
-			    pinchNumberBox.TypeOfUnits = TeltaZo.SubdivisionLibrary.UnitsTextBox.UnitType.Percent;
+			    pinchNumberBox.TypeOfUnits = SolidWorksImporter.UnitsTextBox.UnitType.Percent;
 			// 
 			// preserveShapeCheck
 			// 
@@ -135,10 +135,10 @@ namespace SolidWorksImporter
 
 		private System.Windows.Forms.CheckBox preserveShapeCheck;
 		private System.Windows.Forms.Label sectionsLabel;
-		private TeltaZo.SubdivisionLibrary.ParsedNumberBox LoopCountNumberBox;
+		private SolidWorksImporter.ParsedNumberBox LoopCountNumberBox;
 		private System.Windows.Forms.Label scaleLabel;
-		private TeltaZo.SubdivisionLibrary.ParsedNumberBox slideNumberBox;
+		private SolidWorksImporter.ParsedNumberBox slideNumberBox;
 		private System.Windows.Forms.Label angleLabel;
-		private TeltaZo.SubdivisionLibrary.ParsedNumberBox pinchNumberBox;
+		private SolidWorksImporter.ParsedNumberBox pinchNumberBox;
 	}
 }

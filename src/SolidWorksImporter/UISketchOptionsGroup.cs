@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using System.ComponentModel;
-using SubdivisionEditor;
+using static SolidWorksImporter.SubdivisionEditor;
 using TeltaZo.SubdivisionLibrary;
 using TeltaZo.Platform;
 using TeltaZo.IwGeometry;

@@ -185,7 +185,7 @@ namespace SolidWorksImporter
             if (vpgaObj != null && editBrep != null)
             {
                 var constraints = vpgaObj.SubDExec.GetAllBrepConstraints();
-                uint n = constraints.Size;
+                int n = constraints.Size;
                 for (int i = 0; i < constraints.Size; i++)
                 {
                     TeltaZo.SubdivisionLibrary.BrepConstraintAttribute attrib = constraints[i];

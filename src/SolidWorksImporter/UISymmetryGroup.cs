@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using SubdivisionEditor;
+using static SolidWorksImporter.SubdivisionEditor;
 using TeltaZo.Platform;
 
 namespace SolidWorksImporter

@@ -95,10 +95,10 @@ namespace SolidWorksImporter
 			// 
 			// rotation
 			// 
-			this.rotation.TypeOfUnits = TeltaZo.Platform.UnitsTextBox.UnitType.Angle;
+			this.rotation.TypeOfUnits = SolidWorksImporter.UnitsTextBox.UnitType.Angle;
 			
-			this.scale.TypeOfUnits = TeltaZo.Platform.UnitsTextBox.UnitType.Unitless;
-			this.rotationLockNB.TypeOfUnits = TeltaZo.Platform.UnitsTextBox.UnitType.Angle;
+			this.scale.TypeOfUnits = SolidWorksImporter.UnitsTextBox.UnitType.Unitless;
+			this.rotationLockNB.TypeOfUnits = SolidWorksImporter.UnitsTextBox.UnitType.Angle;
 			//
 			// slider
 			//

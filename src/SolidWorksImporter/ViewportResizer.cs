@@ -1,7 +1,7 @@
 using System;
 using TeltaZo.IwGeometry;
 using SolidWorks.Interop.sldworks;
-using SubdivisionEditor;
+using static SolidWorksImporter.SubdivisionEditor;
 
 namespace SolidWorksImporter
 {

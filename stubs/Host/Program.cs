@@ -1,14 +1,23 @@
-// Stand-in for the CAD host's start: loads the add-in and runs the steps given on the command line.
+// Stand-in for the CAD host's start: Host.exe STEP... loads the add-in next to it and runs the steps
+// (see HostRunner), e.g. `Host.exe --list`, `Host.exe About`, `Host.exe --new "ExecuteCommand(Undo)"`,
+// `Host.exe --open part.obj`.
 using System;
+using System.IO;
 
 namespace Host
 {
     public static class Program
     {
+        [STAThread]
         public static int Main(string[] args)
         {
-            Console.Error.WriteLine("The add-in's start class is not in the build yet.");
-            return 1;
+            return Run(args, Console.Out);
+        }
+
+        /// <summary>Runs the steps in-process, writing what the host received to the writer; answers the exit code.</summary>
+        public static int Run(string[] args, TextWriter output)
+        {
+            return HostRunner.Run(args, output);
         }
     }
 }

@@ -1,0 +1,567 @@
+// Stand-in for the CAD host's start and its user: creates the application, loads the add-in as the CAD system
+// does (the class that implements ISwAddin), connects it, runs the steps of a run (callbacks as registered,
+// --new, --open FILE, --save FILE, --answer BUTTON, --ok, --cancel, --list), prints what the host received
+// after each step, and disconnects the add-in at the end.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using SolidWorks.Interop.swconst;
+using SolidWorks.Interop.swpublished;
+
+namespace Host
+{
+    /// <summary>Runs the add-in in the host stand-in; usable from Program.Main and from tests.</summary>
+    public class HostRunner
+    {
+        /// <summary>The cookie the host gives the add-in.</summary>
+        public const int Cookie = 1;
+
+        /// <summary>The add-in assembly's file name, looked for next to Host.exe.</summary>
+        public const string AddinFileName = "SolidWorksImporter.dll";
+
+        public HostRunner(TextWriter output)
+        {
+            Output = output ?? TextWriter.Null;
+            App = new HostApplication(Output);
+        }
+
+        public TextWriter Output { get; private set; }
+
+        /// <summary>The application object the add-in was connected to.</summary>
+        public HostApplication App { get; private set; }
+
+        /// <summary>The add-in object (the ISwAddin class), once connected.</summary>
+        public object Addin { get; private set; }
+
+        /// <summary>True when a step (or connect/disconnect) threw.</summary>
+        public bool Failed { get; private set; }
+
+        /// <summary>The add-in's command manager, once the add-in asked for it.</summary>
+        public HostCommandManager CommandManager
+        {
+            get { return App.CommandManagers.FirstOrDefault(m => m.Cookie == Cookie); }
+        }
+
+        /// <summary>The command groups the add-in registered.</summary>
+        public IList<HostCommandGroup> CommandGroups
+        {
+            get { return CommandManager != null ? CommandManager.Groups : new List<HostCommandGroup>(); }
+        }
+
+        /// <summary>The open documents.</summary>
+        public IList<HostPartDocument> Documents
+        {
+            get { return App.Documents; }
+        }
+
+        /// <summary>Runs a whole command line: connect, the steps, disconnect. Answers the exit code.</summary>
+        public static int Run(string[] args, TextWriter output)
+        {
+            HostRunner runner = new HostRunner(output);
+            if (runner.Connect())
+            {
+                runner.RunSteps(args);
+                runner.Disconnect();
+            }
+
+            return runner.Failed ? 1 : 0;
+        }
+
+        /// <summary>The path of the add-in assembly next to the host's own assembly.</summary>
+        public static string DefaultAddinPath()
+        {
+            return Path.Combine(Path.GetDirectoryName(typeof(HostRunner).Assembly.Location), AddinFileName);
+        }
+
+        /// <summary>Loads the add-in assembly, creates its ISwAddin class and connects it.</summary>
+        public bool Connect(string addinPath = null)
+        {
+            string path = addinPath ?? DefaultAddinPath();
+            Type addinType;
+            try
+            {
+                Assembly assembly = Assembly.LoadFrom(path);
+                addinType = FindAddinType(assembly);
+            }
+            catch (Exception e)
+            {
+                return Fail("loading " + path, e);
+            }
+
+            if (addinType == null)
+            {
+                Output.WriteLine("no class implements ISwAddin in " + path);
+                Failed = true;
+                return false;
+            }
+
+            object addin;
+            try
+            {
+                addin = Activator.CreateInstance(addinType);
+            }
+            catch (Exception e)
+            {
+                return Fail("creating " + addinType.FullName, Unwrap(e));
+            }
+
+            return Connect(addin);
+        }
+
+        /// <summary>Connects an add-in object that is already made (ConnectToSW with the application and cookie).</summary>
+        public bool Connect(object addin)
+        {
+            Addin = addin;
+            Output.WriteLine("> ConnectToSW (" + addin.GetType().FullName + ", cookie " + Cookie + ")");
+            try
+            {
+                bool connected = ((ISwAddin)addin).ConnectToSW(App, Cookie);
+                App.Log("ConnectToSW answered " + connected);
+                PrintState();
+                return true;
+            }
+            catch (Exception e)
+            {
+                return Fail("ConnectToSW", e);
+            }
+        }
+
+        /// <summary>The class of the assembly that implements ISwAddin, as the CAD system finds it.</summary>
+        public static Type FindAddinType(Assembly assembly)
+        {
+            Type[] types;
+            try
+            {
+                types = assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException e)
+            {
+                types = e.Types.Where(t => t != null).ToArray();
+            }
+
+            // Interfaces are compared by their list, without loading the classes' fields (some field types,
+            // such as WPF hosts, do not load under Mono).
+            return types.FirstOrDefault(t => t.IsClass && !t.IsAbstract && ImplementsAddin(t));
+        }
+
+        private static bool ImplementsAddin(Type type)
+        {
+            try
+            {
+                return type.GetInterfaces().Contains(typeof(ISwAddin));
+            }
+            catch (TypeLoadException)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>Runs the steps of a command line, in order.</summary>
+        public void RunSteps(IList<string> args)
+        {
+            for (int i = 0; i < args.Count; i++)
+            {
+                string step = args[i];
+                string argument = null;
+                if (step == "--open" || step == "--save" || step == "--answer")
+                {
+                    if (i + 1 >= args.Count)
+                    {
+                        Output.WriteLine("> " + step + ": missing argument");
+                        Failed = true;
+                        return;
+                    }
+
+                    argument = args[++i];
+                }
+
+                RunStep(step, argument);
+            }
+        }
+
+        /// <summary>Runs one step and prints what the host received. Answers false when it threw.</summary>
+        public bool RunStep(string step, string argument = null)
+        {
+            Output.WriteLine("> " + step + (argument != null ? " " + argument : ""));
+            try
+            {
+                switch (step)
+                {
+                    case "--new":
+                        App.NewPart(App.GetUserPreferenceStringValue(HostApplication.DefaultPartTemplatePreference));
+                        break;
+                    case "--open":
+                        Open(argument);
+                        break;
+                    case "--save":
+                        if (App.ActiveDocument == null)
+                        {
+                            App.Log("no active document to save");
+                        }
+                        else
+                        {
+                            App.SavePart(App.ActiveDocument, argument);
+                        }
+
+                        break;
+                    case "--answer":
+                        App.QueueAnswer(argument);
+                        App.Log("next message answered with " + argument + " when offered");
+                        break;
+                    case "--ok":
+                    case "--cancel":
+                        ClosePage(step == "--ok");
+                        break;
+                    case "--list":
+                        PrintRegistrations();
+                        break;
+                    default:
+                        if (step.StartsWith("--", StringComparison.Ordinal))
+                        {
+                            App.Log("unknown step " + step);
+                            Failed = true;
+                            return false;
+                        }
+
+                        InvokeCallback(step);
+                        break;
+                }
+            }
+            catch (Exception e)
+            {
+                Fail(step, Unwrap(e));
+                PrintState();
+                return false;
+            }
+
+            PrintState();
+            return true;
+        }
+
+        /// <summary>Calls DisconnectFromSW and prints the end state.</summary>
+        public void Disconnect()
+        {
+            if (Addin == null)
+            {
+                return;
+            }
+
+            Output.WriteLine("> DisconnectFromSW");
+            try
+            {
+                bool result = ((ISwAddin)Addin).DisconnectFromSW();
+                App.Log("DisconnectFromSW answered " + result);
+            }
+            catch (ArgumentException e)
+            {
+                if (e.StackTrace != null && e.StackTrace.Contains("ReleaseComObject"))
+                {
+                    App.Log("DisconnectFromSW ran up to Marshal.ReleaseComObject, which refuses the host's objects: they are not COM objects");
+                }
+                else
+                {
+                    Fail("DisconnectFromSW", e);
+                }
+            }
+            catch (Exception e)
+            {
+                Fail("DisconnectFromSW", e);
+            }
+
+            PrintState();
+        }
+
+        /// <summary>
+        /// Calls a callback string as the host does: the method named before the parentheses (ignoring
+        /// case) on the add-in's callback object, with the text in the parentheses as its one argument
+        /// converted to the parameter's type, and optional parameters filled with their defaults. Answers
+        /// the method's result (null for void, or when no method is found, which is reported).
+        /// </summary>
+        public object InvokeCallback(string callback)
+        {
+            string name = callback;
+            string argument = null;
+            int open = callback.IndexOf('(');
+            if (open >= 0 && callback.EndsWith(")", StringComparison.Ordinal))
+            {
+                name = callback.Substring(0, open).Trim();
+                argument = callback.Substring(open + 1, callback.Length - open - 2);
+                if (argument.Length == 0)
+                {
+                    argument = null;
+                }
+            }
+
+            if (!IsRegistered(callback))
+            {
+                App.Log("note: '" + callback + "' is not a registered callback string");
+            }
+
+            return InvokeMethod(name, argument);
+        }
+
+        /// <summary>Calls a method of the add-in's callback object by name with at most one text argument.</summary>
+        public object InvokeMethod(string name, string argument)
+        {
+            object target = App.CallbackObject ?? Addin;
+            if (target == null)
+            {
+                App.Log("no add-in to call " + name);
+                return null;
+            }
+
+            MethodInfo[] methods = target.GetType()
+                .GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static)
+                .Where(m => string.Equals(m.Name, name, StringComparison.OrdinalIgnoreCase))
+                .ToArray();
+
+            foreach (MethodInfo method in methods.OrderBy(m => m.GetParameters().Length))
+            {
+                ParameterInfo[] parameters = method.GetParameters();
+                object[] values;
+                if (!TryBind(parameters, argument, out values))
+                {
+                    continue;
+                }
+
+                object result;
+                try
+                {
+                    result = method.Invoke(method.IsStatic ? null : target, values);
+                }
+                catch (TargetInvocationException e)
+                {
+                    throw Unwrap(e);
+                }
+
+                if (method.ReturnType != typeof(void))
+                {
+                    App.Log(method.Name + " answered " + (result ?? "null"));
+                }
+
+                return result;
+            }
+
+            App.Log("no method of " + target.GetType().Name + " takes callback " + name + (argument != null ? "(" + argument + ")" : "()") + "; the run goes on");
+            return null;
+        }
+
+        private static bool TryBind(ParameterInfo[] parameters, string argument, out object[] values)
+        {
+            values = new object[parameters.Length];
+            int first = 0;
+            if (argument != null)
+            {
+                if (parameters.Length == 0)
+                {
+                    return false;
+                }
+
+                try
+                {
+                    values[0] = ConvertArgument(argument, parameters[0].ParameterType);
+                }
+                catch (Exception)
+                {
+                    return false;
+                }
+
+                first = 1;
+            }
+
+            for (int i = first; i < parameters.Length; i++)
+            {
+                if (!parameters[i].IsOptional)
+                {
+                    return false;
+                }
+
+                values[i] = parameters[i].HasDefaultValue ? parameters[i].DefaultValue : Type.Missing;
+            }
+
+            return true;
+        }
+
+        /// <summary>Converts a callback's text argument to a parameter type.</summary>
+        public static object ConvertArgument(string text, Type type)
+        {
+            Type target = Nullable.GetUnderlyingType(type) ?? type;
+            if (target == typeof(string) || target == typeof(object))
+            {
+                return text;
+            }
+
+            if (target.IsEnum)
+            {
+                return Enum.Parse(target, text, true);
+            }
+
+            if (target == typeof(bool))
+            {
+                if (text == "1") return true;
+                if (text == "0") return false;
+                return bool.Parse(text);
+            }
+
+            return Convert.ChangeType(text, target, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>Whether the add-in registered this callback string (items, flyouts, file types).</summary>
+        public bool IsRegistered(string callback)
+        {
+            if (CommandManager != null && CommandManager.Callbacks().Contains(callback))
+            {
+                return true;
+            }
+
+            return App.FileOpenItems.Any(i => i.MethodName == callback || i.OptionMethod == callback);
+        }
+
+        /// <summary>
+        /// File > Open: a file type the add-in registered calls its method with the path (the first item
+        /// registered for the extension); any other file is opened as a part file of this host.
+        /// </summary>
+        public void Open(string path)
+        {
+            string extension = Path.GetExtension(path).TrimStart('.');
+            FileOpenItem item = App.FileOpenItems.FirstOrDefault(i => string.Equals(i.Extension, extension, StringComparison.OrdinalIgnoreCase));
+            string fullPath = Path.GetFullPath(path);
+            if (item != null)
+            {
+                App.Log("file type ." + extension + " is '" + item.Description + "': calling " + item.MethodName + "(" + fullPath + ")");
+                InvokeMethod(item.MethodName, fullPath);
+            }
+            else
+            {
+                App.OpenPart(fullPath);
+            }
+        }
+
+        /// <summary>Closes the open property-manager page as its OK or Cancel button does.</summary>
+        public void ClosePage(bool okay)
+        {
+            HostPropertyManagerPage page = App.OpenPage;
+            if (page == null)
+            {
+                App.Log("no property-manager page is open");
+                return;
+            }
+
+            bool closed = page.CloseWith(okay ? HostPropertyManagerPage.OkayReason : HostPropertyManagerPage.CancelReason);
+            if (closed)
+            {
+                App.Log("page '" + page.Title + "' closed with " + (okay ? "OK" : "Cancel"));
+            }
+        }
+
+        /// <summary>Prints the documents, their features and bodies, and the open page.</summary>
+        public void PrintState()
+        {
+            foreach (HostPartDocument document in App.Documents)
+            {
+                List<HostBody> bodies = document.Bodies().ToList();
+                string line = "document '" + document.Title + "'" + (document == App.ActiveDocument ? " (active)" : "")
+                    + ": " + document.Features.Count + " feature(s), " + bodies.Count + " body(ies)";
+                foreach (HostBody body in bodies)
+                {
+                    line += "; body '" + body.Name + "' in " + body.Feature.Name + ": " + body.Faces.Count + " face(s), "
+                        + body.Edges.Count + " edge(s), " + body.Vertices.Count + " vertex(es)" + (body.Hidden ? ", hidden" : "");
+                }
+
+                if (document.Storage.Count > 0)
+                {
+                    line += "; streams: " + string.Join(", ", document.Storage.Select(s => s.Key + " (" + s.Value.Count + " bytes)"));
+                }
+
+                App.Log(line);
+            }
+
+            HostPropertyManagerPage page = App.OpenPage;
+            if (page != null)
+            {
+                App.Log("open page '" + page.Title + "': " + page.Groups.Count + " group(s), "
+                    + page.Groups.Sum(g => g.Controls.Count) + " control(s)"
+                    + (page.Message != null ? ", message \"" + page.Message + "\"" : ""));
+            }
+        }
+
+        /// <summary>Prints the command groups, flyouts, command tabs and file types the add-in registered.</summary>
+        public void PrintRegistrations()
+        {
+            HostCommandManager manager = CommandManager;
+            if (manager == null)
+            {
+                App.Log("the add-in has no command manager");
+            }
+            else
+            {
+                App.Log("command groups: " + manager.Groups.Count);
+                foreach (HostCommandGroup group in manager.Groups)
+                {
+                    App.Log("  group " + group.UserId + " '" + group.Title + "'" + (group.HasMenu ? " menu" : "") + (group.HasToolbar ? " toolbar" : "")
+                        + (group.IsActive ? " active" : "") + ", " + group.Items.Count + " item(s)");
+                    foreach (HostCommandItem item in group.Entries)
+                    {
+                        App.Log(item.IsSpacer ? "    ----" : "    [" + item.CommandId + "] '" + item.Name + "' icon " + item.ImageIndex + " -> " + item.Callback + " / " + item.EnableMethod);
+                    }
+                }
+
+                App.Log("flyouts: " + manager.Flyouts.Count);
+                foreach (HostFlyoutGroup flyout in manager.Flyouts)
+                {
+                    App.Log("  flyout " + flyout.UserId + " [" + flyout.CmdID + "] '" + flyout.Title + "' -> " + flyout.Callback + " / " + flyout.UpdateCallback + ", " + flyout.Items.Count + " item(s)");
+                    foreach (HostCommandItem item in flyout.Items)
+                    {
+                        App.Log("    '" + item.Name + "' icon " + item.ImageIndex + " -> " + item.Callback + " / " + item.EnableMethod);
+                    }
+                }
+
+                App.Log("command tabs: " + manager.Tabs.Count);
+                foreach (HostCommandTab tab in manager.Tabs)
+                {
+                    string type = Enum.IsDefined(typeof(swDocumentTypes_e), tab.DocumentType) ? ((swDocumentTypes_e)tab.DocumentType).ToString() : "document type " + tab.DocumentType;
+                    App.Log("  tab '" + tab.Title + "' for " + type + ", " + tab.Boxes.Count + " box(es)");
+                    foreach (HostCommandTabBox box in tab.Boxes)
+                    {
+                        List<string> buttons = new List<string>();
+                        for (int i = 0; i < box.CommandIds.Count; i++)
+                        {
+                            int id = box.CommandIds[i];
+                            string text = (box.SeparatorsBefore.Contains(id) ? "| " : "") + (manager.DescribeCommandId(id) ?? "command " + id);
+                            buttons.Add(text);
+                        }
+
+                        App.Log("    box: " + string.Join(", ", buttons));
+                    }
+                }
+            }
+
+            App.Log("file types: " + App.FileOpenItems.Count);
+            foreach (FileOpenItem item in App.FileOpenItems)
+            {
+                App.Log("  ." + item.Extension + " '" + item.Description + "' -> " + item.MethodName + (string.IsNullOrEmpty(item.OptionMethod) ? "" : " (options: " + item.OptionMethod + ")"));
+            }
+        }
+
+        private bool Fail(string what, Exception e)
+        {
+            Failed = true;
+            Output.WriteLine("  host: " + what + " threw " + e.GetType().Name + ": " + e.Message);
+            Output.WriteLine(e.StackTrace);
+            return false;
+        }
+
+        private static Exception Unwrap(Exception e)
+        {
+            while (e is TargetInvocationException && e.InnerException != null)
+            {
+                e = e.InnerException;
+            }
+
+            return e;
+        }
+    }
+}

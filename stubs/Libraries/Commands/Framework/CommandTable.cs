@@ -1,0 +1,283 @@
+// Stand-in for the vendor framework's command table: the UI commands by label, whether each can run now, and
+// running one (tools push their mode and send their command; other modelling commands go on the command stack;
+// Undo and Redo walk the stack).
+namespace TeltaZo.Platform
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Reflection;
+    using TeltaZo.Power.Platform.Resources.Strings;
+    using TeltaZo.SubdivisionLibrary;
+    using TeltaZo.SubdivisionLibrary.Resources.Strings;
+
+    /// <summary>
+    /// The framework's table of UI commands. The labels are the command names of <see cref="CommandLabels"/>.
+    /// </summary>
+    internal static class CommandTable
+    {
+        private const string UndoLabel = "Undo";
+        private const string RedoLabel = "Redo";
+        private const string CollapseLabel = "CollapseCommandStack";
+
+        private static HashSet<string> s_labels;
+
+        /// <summary>
+        /// The tools: the command each label starts. The tool's mode is pushed on the edited object and the
+        /// command is sent; the tool's panel then edits the command's parameters.
+        /// </summary>
+        private static readonly Dictionary<string, Func<AbstractExecutive, AbstractCommand>> s_tools =
+            new Dictionary<string, Func<AbstractExecutive, AbstractCommand>>
+            {
+                { "Bevel", e => new FaceBevelCmd(e) },
+                { "Bridge", e => new TopoBridgeCmd(e) },
+                { "FaceHinge", e => new FaceHingeCmd(e) },
+                { "Extrude", e => new EdgeExtrudeCmd(e) },
+                { "InsertLoops", e => new InsertLoopsCmd(e) },
+                { "InsertEdges", e => new CreatePolyEdgeCmd(e) },
+                { "Bend", e => new BendSelectedCmd(e) },
+                { "SetLength", e => new TopoSetLengthDistCmd(e) },
+                { "SetAngle", e => new TopoSetAngleAlignCmd(e) },
+                { "Extend", e => new TopoExtendCmd(e) },
+                { "Thicken", e => new FaceThickenCmd(e) },
+                { "OverrideTangency", e => new OverrideTangencyCmd(e) },
+                { "SubDSmooth", e => new FaceSmoothCmd(e) },
+            };
+
+        /// <summary>
+        /// The commands that change only what is shown or how picking works: they are not put on the stack.
+        /// </summary>
+        private static readonly HashSet<string> s_viewOnly = new HashSet<string>
+        {
+            "DisplayControlMesh", "DisplaySubDMesh", "DisplaySubDCage",
+            "ShaderDisplayZebra", "ShaderDisplayCurvature", "ShaderDisplayDistance", "ShaderDisplayDefault",
+            "ToggleBrepConstraintVisibility", "ClosestSnap", "NormalSnap",
+            "SelectAny", "VertexSelection", "EdgeSelection", "FaceSelection", "FaceClusterSelection",
+            "LevelOfDetailOne", "LevelOfDetailTwo", "LevelOfDetailThree", "LevelOfDetailFour", "LevelOfDetailOff",
+            "CommandStackPlayer",
+        };
+
+        /// <summary>
+        /// The commands that choose what a pick selects.
+        /// </summary>
+        private static readonly Dictionary<string, SubObjectType> s_selectionTypes = new Dictionary<string, SubObjectType>
+        {
+            { "SelectAny", SubObjectType.kAny },
+            { "VertexSelection", SubObjectType.kVertex },
+            { "EdgeSelection", SubObjectType.kEdge },
+            { "FaceSelection", SubObjectType.kFace },
+        };
+
+        /// <summary>
+        /// Every label of the table: the command names, and the stack player.
+        /// </summary>
+        private static HashSet<string> Labels
+        {
+            get
+            {
+                if (s_labels == null)
+                {
+                    HashSet<string> labels = new HashSet<string>();
+                    foreach (PropertyInfo property in typeof(CommandLabels).GetProperties(BindingFlags.Public | BindingFlags.Static))
+                    {
+                        if (property.PropertyType == typeof(string))
+                        {
+                            labels.Add((string)property.GetValue(null, null));
+                        }
+                    }
+                    labels.Add(UndoLabel);
+                    labels.Add(RedoLabel);
+                    labels.Add("CommandStackPlayer");
+                    s_labels = labels;
+                }
+                return s_labels;
+            }
+        }
+
+        /// <summary>
+        /// The object being edited; null when none is.
+        /// </summary>
+        private static AbstractGeomObject EditObject
+        {
+            get { return Global.GetEditObject() as AbstractGeomObject; }
+        }
+
+        private static CommandStack StackOf(AbstractGeomObject editObject)
+        {
+            if (editObject == null || editObject.AbsExecutive == null)
+            {
+                return null;
+            }
+            return editObject.AbsExecutive.CommandStack;
+        }
+
+        /// <summary>
+        /// Whether the command can run now: it is in the table and there is an object to run it on; Undo and
+        /// Redo need a command to take back or apply again.
+        /// </summary>
+        public static bool CanExecute(string label)
+        {
+            if (label == null || !Labels.Contains(label))
+            {
+                return false;
+            }
+            AbstractGeomObject editObject = EditObject;
+            if (editObject == null)
+            {
+                return false;
+            }
+            CommandStack stack = StackOf(editObject);
+            if (label == UndoLabel)
+            {
+                return stack != null && stack.CanUndo;
+            }
+            if (label == RedoLabel)
+            {
+                return stack != null && stack.CanRedo;
+            }
+            if (label == CollapseLabel)
+            {
+                return stack != null && stack.Commands.Count > 0;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Runs the command. Returns false when it cannot run now.
+        /// </summary>
+        public static bool Execute(string label)
+        {
+            if (!CanExecute(label))
+            {
+                return false;
+            }
+            AbstractGeomObject editObject = EditObject;
+            AbstractExecutive executive = editObject.AbsExecutive;
+            CommandStack stack = StackOf(editObject);
+
+            if (label == UndoLabel)
+            {
+                LeaveTool(editObject);
+                return stack.Undo();
+            }
+            if (label == RedoLabel)
+            {
+                LeaveTool(editObject);
+                return stack.Redo();
+            }
+            if (label == CollapseLabel)
+            {
+                stack.Clear();
+                return true;
+            }
+
+            Func<AbstractExecutive, AbstractCommand> makeTool;
+            if (s_tools.TryGetValue(label, out makeTool))
+            {
+                LeaveTool(editObject);
+                AbstractCommand command = makeTool(executive);
+                CommandModeManager manager = editObject.CommandModeManager;
+                if (manager != null && manager.PushCommandMode(command) && manager.CurrentCommandMode.Command == command)
+                {
+                    // Sent through its mode, which counts it (cancelling the tool undoes what it sent).
+                    manager.CurrentCommandMode.SendCommand(command);
+                }
+                else
+                {
+                    command.Send();
+                }
+                return true;
+            }
+
+            if (label == "Mirror")
+            {
+                LeaveTool(editObject);
+                if (editObject.CommandModeManager != null)
+                {
+                    editObject.CommandModeManager.PushCommandMode<VPGASymmetryCmdMode>();
+                }
+            }
+            else if (label.StartsWith("LevelOfDetail", StringComparison.Ordinal))
+            {
+                VPGALevelOfDetailCmdMode.EditingLevel = LevelOfDetail(label);
+            }
+            else if (s_selectionTypes.ContainsKey(label))
+            {
+                SelectionCommandMode selection = SelectionModeOf(editObject);
+                if (selection != null)
+                {
+                    selection.SubObjectSelectionModeType = s_selectionTypes[label];
+                }
+            }
+
+            if (!s_viewOnly.Contains(label))
+            {
+                // The mirror command goes by its display name (the command stack player looks for it).
+                string name = label == "Mirror" ? CommandStrings.UISubDMod_Lbl_Mirror : label;
+                new UICommand(executive, name).Send();
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Leaves the tool that is active on the object, down to its base (selection) mode.
+        /// </summary>
+        private static void LeaveTool(AbstractGeomObject editObject)
+        {
+            CommandModeManager manager = editObject.CommandModeManager;
+            while (manager != null && manager.CommandModeStack.Count > 1)
+            {
+                manager.PopCommandMode();
+            }
+        }
+
+        private static SelectionCommandMode SelectionModeOf(AbstractGeomObject editObject)
+        {
+            CommandModeManager manager = editObject.CommandModeManager;
+            if (manager == null)
+            {
+                return null;
+            }
+            foreach (AbstractCommandMode mode in manager.CommandModeStack)
+            {
+                SelectionCommandMode selection = mode as SelectionCommandMode;
+                if (selection != null)
+                {
+                    return selection;
+                }
+            }
+            return null;
+        }
+
+        private static int LevelOfDetail(string label)
+        {
+            switch (label)
+            {
+                case "LevelOfDetailOne":
+                    return 1;
+                case "LevelOfDetailTwo":
+                    return 2;
+                case "LevelOfDetailThree":
+                    return 3;
+                case "LevelOfDetailFour":
+                    return 4;
+                case "LevelOfDetailOff":
+                    return 0;
+                default:
+                    return VPGALevelOfDetailCmdMode.EditingLevel;
+            }
+        }
+    }
+
+    /// <summary>
+    /// A modelling command run by its label. The modelling is the vendor engine's and is not rebuilt: the
+    /// command keeps its label and stands on the command stack for undo and redo.
+    /// </summary>
+    [Serializable]
+    internal class UICommand : AbstractCommand
+    {
+        public UICommand(AbstractExecutive executive, string label)
+            : base(executive, label)
+        {
+        }
+    }
+}

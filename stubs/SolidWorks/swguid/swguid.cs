@@ -1,0 +1,11 @@
+// Stand-in for the CAD host's GUID namespace (swguid): the add-in imports the namespace but calls nothing in it.
+namespace SolidWorks.Interop.swguid
+{
+    /// <summary>
+    /// Empty holder: a namespace exists in a compiled assembly only through a type, and SwUtilities.8.cs
+    /// imports this one.
+    /// </summary>
+    public static class swGuidNamespace
+    {
+    }
+}
