@@ -8,6 +8,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 using SolidWorks.Interop.swconst;
 using SolidWorks.Interop.swpublished;
 
@@ -334,7 +335,9 @@ namespace Host
                 }
                 catch (TargetInvocationException e)
                 {
-                    throw Unwrap(e);
+                    // Rethrown with the callback's own stack trace.
+                    ExceptionDispatchInfo.Capture(Unwrap(e)).Throw();
+                    throw;
                 }
 
                 if (method.ReturnType != typeof(void))
