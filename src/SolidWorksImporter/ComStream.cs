@@ -20,8 +20,8 @@ namespace SolidWorksImporter
         private System.Runtime.InteropServices.ComTypes.IStream data;
 
         /// <summary>
-        /// The wrapper takes over the COM reference: Close releases it, so the caller should not
-        /// release it again.
+        /// The wrapper takes over the COM reference: Close releases it (a stream that is no COM
+        /// object has none to release), so the caller should not release it again.
         /// </summary>
         public ComStream(ref IStream stream)
         {
@@ -164,7 +164,7 @@ namespace SolidWorksImporter
         {
             if (data != null)
             {
-                Marshal.ReleaseComObject(data);
+                if (Marshal.IsComObject(data)) Marshal.ReleaseComObject(data);
                 data = null;
                 // Once the COM reference has been released, there is nothing left for a finalizer
                 // to do.

@@ -783,7 +783,9 @@ namespace SolidWorksImporter
         public IPropertyManagerPageLabel cmdTipsLbl = null;
 
 
-        public System.Windows.Forms.Integration.ElementHost controlHost = null;
+        // Typed as the WinForms control an ElementHost is: nothing reads the field, and its WPF interop
+        // type kept the whole page from loading where WindowsFormsIntegration is absent (Mono).
+        public System.Windows.Forms.Control controlHost = null;
 
         public HideTopologyGroup hideChecks = null;
 

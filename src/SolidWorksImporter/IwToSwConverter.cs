@@ -134,7 +134,7 @@ namespace SolidWorksImporter
                                 // result.
                                 if (!body.CreateTrimmedSurface())
                                     IwAssert.Fails("Failed to create trimmed surface");
-                                Marshal.FinalReleaseComObject(trimmedSrf);
+                                if (Marshal.IsComObject(trimmedSrf)) Marshal.FinalReleaseComObject(trimmedSrf);
                             }
                             else
                             {
@@ -232,7 +232,7 @@ namespace SolidWorksImporter
                                     else
                                         subD.OrigTagMap = subD.NewTagMap;
 
-                                    Marshal.FinalReleaseComObject(body);
+                                    if (Marshal.IsComObject(body)) Marshal.FinalReleaseComObject(body);
 
                                     // When the last brep is done, cleanup runs and a modeless
                                     // warning is shown through the dock site dispatcher, so the
@@ -280,7 +280,7 @@ namespace SolidWorksImporter
                                 {
                                     // The user declined the type change: the body is released and
                                     // the load stops without changes.
-                                    Marshal.FinalReleaseComObject(body);
+                                    if (Marshal.IsComObject(body)) Marshal.FinalReleaseComObject(body);
                                     Cleanup(progressDisplay);
                                     return false;
                                 }
@@ -340,7 +340,7 @@ namespace SolidWorksImporter
                     }
                     // The body is released on every path that reaches the end of the loop, so the
                     // COM reference count does not grow across breps.
-                    Marshal.FinalReleaseComObject(body);
+                    if (Marshal.IsComObject(body)) Marshal.FinalReleaseComObject(body);
                 }
 
                 if (centerAfterLoad)

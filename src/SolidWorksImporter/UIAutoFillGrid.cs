@@ -1,13 +1,14 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using TeltaZo.Power.Platform.Resources.Strings;
 
 namespace SolidWorksImporter
 {
     /// <summary>
     /// Panel of the wrap-around (auto fill grid) tool. The boundary to fill is picked in the view,
-    /// as the page message says; Apply runs the tool's command on it (the page's green check ends
-    /// the tool).
+    /// as the page message says; Apply runs the WrapAround command on it through
+    /// SwAddin.ExecuteCommand.
     /// </summary>
     public class UIAutoFillGrid : UserControl
     {
@@ -22,7 +23,7 @@ namespace SolidWorksImporter
 
         private void applyButton_Click(object sender, EventArgs e)
         {
-            UIToolCommand.SendCurrent();
+            SubdivisionEditor.Addin.ExecuteCommand(CommandLabels.WrapAround);
         }
 
         private void InitializeComponent()

@@ -1,12 +1,13 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using TeltaZo.Power.Platform.Resources.Strings;
 
 namespace SolidWorksImporter
 {
     /// <summary>
     /// Panel of the face-group-with-angle tool. The faces to group are picked in the view; Apply
-    /// runs the tool's command on them (the page's green check ends the tool).
+    /// runs the FaceGroupWithAngle command on them through SwAddin.ExecuteCommand.
     /// </summary>
     public class UIFaceGroupWithAngle : UserControl
     {
@@ -21,7 +22,7 @@ namespace SolidWorksImporter
 
         private void applyButton_Click(object sender, EventArgs e)
         {
-            UIToolCommand.SendCurrent();
+            SubdivisionEditor.Addin.ExecuteCommand(CommandLabels.FaceGroupWithAngle);
         }
 
         private void InitializeComponent()

@@ -1,5 +1,4 @@
 using TeltaZo.Platform;
-using TeltaZo.SubdivisionLibrary;
 
 namespace SolidWorksImporter
 {
@@ -21,25 +20,6 @@ namespace SolidWorksImporter
 
             AbstractCommandMode mode = distributor.CommandModeMgr.CurrentCommandMode;
             return mode == null ? null : mode.Command as T;
-        }
-
-        /// <summary>
-        /// Sends (or runs again) the current tool's command with its present parameters, then
-        /// repaints. Does nothing when no tool is running.
-        /// </summary>
-        public static void SendCurrent()
-        {
-            VPGACommandModeDistributor distributor = Global.CommandModeController.CurrentCommandMode as VPGACommandModeDistributor;
-            if (distributor == null || distributor.CommandModeMgr == null)
-                return;
-
-            VPGAToolCmdMode mode = distributor.CommandModeMgr.CurrentCommandMode as VPGAToolCmdMode;
-            if (mode != null)
-            {
-                mode.SendCurrentCommand();
-                AbstractExecutive.IconsNeedUpdate = true;
-                GlobalFramework.UICallback.RepaintMainWindow();
-            }
         }
     }
 }

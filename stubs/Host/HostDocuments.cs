@@ -240,13 +240,28 @@ namespace Host
         public object GetMouse() { return Mouse; }
         public ModelView GetNext() { return null; }
 
-        /// <summary>Counts the redraw and fires the buffer swap, as drawing a frame does.</summary>
+        private bool m_drawing;
+
+        /// <summary>
+        /// Counts the redraw and fires the buffer swap, as drawing a frame does. A redraw asked for while the
+        /// frame's handlers run, or while graphics updates are off, is counted only.
+        /// </summary>
         public void GraphicsRedraw(object rectangle)
         {
             RedrawCount++;
-            if (BufferSwapNotify != null)
+            if (BufferSwapNotify == null || m_drawing || !EnableGraphicsUpdate)
+            {
+                return;
+            }
+
+            m_drawing = true;
+            try
             {
                 BufferSwapNotify();
+            }
+            finally
+            {
+                m_drawing = false;
             }
         }
 
@@ -314,10 +329,10 @@ namespace Host
         public object UndoObject { get; private set; }
         public string UndoName { get; private set; }
 
-        /// <summary>The stand-in's components show one display setting: resolved.</summary>
+        /// <summary>The display settings of the document's components: a part has none, so the list is empty.</summary>
         public object this[DisplayStateSetting setting]
         {
-            get { return new object[] { (int)swComponentDisplaySetting_e.swComponentResolved }; }
+            get { return new object[0]; }
         }
 
         public byte[] GetPersistReference3(object dispatch) { return m_part.PersistId(dispatch); }
@@ -635,6 +650,41 @@ namespace Host
             {
                 LoadFromStorageNotify();
             }
+        }
+
+        /// <summary>Asks the add-in whether a pick of this type may be made: false when a handler refuses (non-zero).</summary>
+        public bool RaiseUserSelectionPre(int selType)
+        {
+            if (UserSelectionPreNotify == null)
+            {
+                return true;
+            }
+
+            foreach (DPartDocEvents_UserSelectionPreNotifyEventHandler handler in UserSelectionPreNotify.GetInvocationList())
+            {
+                if (handler(selType) != 0)
+                {
+                    return false;
+                }
+            }
+
+            return true;
+        }
+
+        /// <summary>Tells the add-in that the user picked something.</summary>
+        public void RaiseUserSelectionPost()
+        {
+            if (UserSelectionPostNotify != null)
+            {
+                UserSelectionPostNotify();
+            }
+        }
+
+        /// <summary>The feature or body with this name, or null.</summary>
+        public object FindByName(string name)
+        {
+            object feature = Features.FirstOrDefault(f => f.Name == name);
+            return feature ?? Bodies().FirstOrDefault(b => b.Name == name);
         }
 
         /// <summary>Fires the view-added notification for the document's view.</summary>

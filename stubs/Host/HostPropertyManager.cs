@@ -124,6 +124,45 @@ namespace Host
             }
         }
 
+        /// <summary>
+        /// A pick made while the page is open goes to the first selection box whose filters take its type
+        /// (OnSubmitSelection, then OnSelectionboxListChanged). Answers the box, or null when none took it.
+        /// </summary>
+        public HostPageControl SubmitSelection(object item, swSelectType_e selType)
+        {
+            foreach (HostPageGroup group in Groups)
+            {
+                foreach (HostPageControl box in group.Controls)
+                {
+                    if (box.ControlType != swPropertyManagerPageControlType_e.swControlType_Selectionbox || !box.Takes(selType))
+                    {
+                        continue;
+                    }
+
+                    string itemText = "";
+                    if (PageHandler != null && !PageHandler.OnSubmitSelection(box.Id, item, (int)selType, ref itemText))
+                    {
+                        return null;
+                    }
+
+                    if (box.SingleEntityOnly)
+                    {
+                        box.Items.Clear();
+                    }
+
+                    box.Items.Add(item);
+                    if (PageHandler != null)
+                    {
+                        PageHandler.OnSelectionboxListChanged(box.Id, box.Items.Count);
+                    }
+
+                    return box;
+                }
+            }
+
+            return null;
+        }
+
         /// <summary>Whether the OK button is enabled.</summary>
         public bool OkayEnabled
         {
@@ -188,6 +227,29 @@ namespace Host
 
         /// <summary>The handle of the window shown in a window holder.</summary>
         public long WindowHandle { get; private set; }
+
+        /// <summary>What a selection box holds.</summary>
+        public List<object> Items { get; } = new List<object>();
+
+        /// <summary>Whether a selection box's filters take this type (no filters: every type).</summary>
+        public bool Takes(swSelectType_e selType)
+        {
+            System.Collections.IEnumerable filters = SelectionFilters as System.Collections.IEnumerable;
+            if (filters == null)
+            {
+                return true;
+            }
+
+            foreach (object filter in filters)
+            {
+                if (Convert.ToInt32(filter) == (int)selType)
+                {
+                    return true;
+                }
+            }
+
+            return false;
+        }
 
         public void SetSelectionFilters(object filters) { SelectionFilters = filters; }
         public void SetWindowHandlex64(long handle) { WindowHandle = handle; }

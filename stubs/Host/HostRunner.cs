@@ -1,6 +1,6 @@
 // Stand-in for the CAD host's start and its user: creates the application, loads the add-in as the CAD system
 // does (the class that implements ISwAddin), connects it, runs the steps of a run (callbacks as registered,
-// --new, --open FILE, --save FILE, --answer BUTTON, --ok, --cancel, --list), prints what the host received
+// --new, --open FILE, --save FILE, --answer BUTTON, --select NAME, --ok, --cancel, --list), prints what the host received
 // after each step, and disconnects the add-in at the end.
 using System;
 using System.Collections.Generic;
@@ -23,10 +23,15 @@ namespace Host
         /// <summary>The add-in assembly's file name, looked for next to Host.exe.</summary>
         public const string AddinFileName = "SolidWorksImporter.dll";
 
+        private readonly System.Windows.Forms.Timer m_dialogTimer;
+
         public HostRunner(TextWriter output)
         {
             Output = output ?? TextWriter.Null;
             App = new HostApplication(Output);
+            CloseModalDialogs = true;
+            m_dialogTimer = new System.Windows.Forms.Timer { Interval = 250 };
+            m_dialogTimer.Tick += (sender, e) => CloseOpenDialogs();
         }
 
         public TextWriter Output { get; private set; }
@@ -36,6 +41,13 @@ namespace Host
 
         /// <summary>The add-in object (the ISwAddin class), once connected.</summary>
         public object Addin { get; private set; }
+
+        /// <summary>
+        /// Whether a modal dialog the add-in opens during a step is closed with Cancel (and reported), so a run
+        /// from the command line does not wait for a user; progress dialogs (those with a progress bar) are left
+        /// to close themselves. Tests that drive dialogs themselves turn it off.
+        /// </summary>
+        public bool CloseModalDialogs { get; set; }
 
         /// <summary>True when a step (or connect/disconnect) threw.</summary>
         public bool Failed { get; private set; }
@@ -167,7 +179,7 @@ namespace Host
             {
                 string step = args[i];
                 string argument = null;
-                if (step == "--open" || step == "--save" || step == "--answer")
+                if (step == "--open" || step == "--save" || step == "--answer" || step == "--select")
                 {
                     if (i + 1 >= args.Count)
                     {
@@ -187,6 +199,7 @@ namespace Host
         public bool RunStep(string step, string argument = null)
         {
             Output.WriteLine("> " + step + (argument != null ? " " + argument : ""));
+            m_dialogTimer.Enabled = CloseModalDialogs;
             try
             {
                 switch (step)
@@ -212,6 +225,9 @@ namespace Host
                         App.QueueAnswer(argument);
                         App.Log("next message answered with " + argument + " when offered");
                         break;
+                    case "--select":
+                        Select(argument);
+                        break;
                     case "--ok":
                     case "--cancel":
                         ClosePage(step == "--ok");
@@ -236,6 +252,10 @@ namespace Host
                 Fail(step, Unwrap(e));
                 PrintState();
                 return false;
+            }
+            finally
+            {
+                m_dialogTimer.Enabled = false;
             }
 
             PrintState();
@@ -443,6 +463,43 @@ namespace Host
             }
         }
 
+        /// <summary>
+        /// A user's pick of a feature (e.g. a reference plane) or body of the active part by its name: the part
+        /// asks the add-in first (UserSelectionPreNotify, non-zero refuses), then the pick is added to the
+        /// selection, goes to the open page's selection box that takes its type, and the part tells the add-in
+        /// (UserSelectionPostNotify).
+        /// </summary>
+        public void Select(string name)
+        {
+            HostPartDocument document = App.ActiveDocument;
+            object item = document != null ? document.FindByName(name) : null;
+            if (item == null)
+            {
+                App.Log("nothing named '" + name + "' in the active part");
+                return;
+            }
+
+            swSelectType_e selType = HostSelectionMgr.TypeOf(item);
+            if (!document.RaiseUserSelectionPre((int)selType))
+            {
+                App.Log("pick of '" + name + "' (" + selType + ") refused by the add-in");
+                return;
+            }
+
+            document.Selection.Add(item, true);
+            App.Log("picked '" + name + "' (" + selType + ")");
+            if (App.OpenPage != null)
+            {
+                HostPageControl box = App.OpenPage.SubmitSelection(item, selType);
+                if (box != null)
+                {
+                    App.Log("selection box '" + box.Caption + "' holds " + box.Items.Count + " item(s)");
+                }
+            }
+
+            document.RaiseUserSelectionPost();
+        }
+
         /// <summary>Closes the open property-manager page as its OK or Cancel button does.</summary>
         public void ClosePage(bool okay)
         {
@@ -480,6 +537,15 @@ namespace Host
                 }
 
                 App.Log(line);
+            }
+
+            List<string> windows = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>()
+                .Where(f => f.Visible)
+                .Select(f => "'" + f.Text + "' (" + f.GetType().Name + ")")
+                .ToList();
+            if (windows.Count > 0)
+            {
+                App.Log("open windows: " + string.Join(", ", windows));
             }
 
             HostPropertyManagerPage page = App.OpenPage;
@@ -547,6 +613,38 @@ namespace Host
             {
                 App.Log("  ." + item.Extension + " '" + item.Description + "' -> " + item.MethodName + (string.IsNullOrEmpty(item.OptionMethod) ? "" : " (options: " + item.OptionMethod + ")"));
             }
+        }
+
+        /// <summary>Closes the modal dialogs that are open (the timer only ticks while one runs its message loop).</summary>
+        private void CloseOpenDialogs()
+        {
+            if (!CloseModalDialogs)
+            {
+                return;
+            }
+
+            foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToList())
+            {
+                // A dialog with a progress bar waits for its own work, not for a user: it closes itself.
+                if (form.Modal && !HasProgressBar(form))
+                {
+                    App.Log("dialog '" + form.Text + "' closed with Cancel (no user in this run)");
+                    form.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+                }
+            }
+        }
+
+        private static bool HasProgressBar(System.Windows.Forms.Control control)
+        {
+            foreach (System.Windows.Forms.Control child in control.Controls)
+            {
+                if (child is System.Windows.Forms.ProgressBar || HasProgressBar(child))
+                {
+                    return true;
+                }
+            }
+
+            return false;
         }
 
         private bool Fail(string what, Exception e)

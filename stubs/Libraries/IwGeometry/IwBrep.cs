@@ -341,6 +341,20 @@ namespace TeltaZo.IwGeometry
             return v;
         }
 
+        internal IwVertex AddVertex(IwVector3d point)
+        {
+            IwVertex v = new IwVertex(point, m_tolerance);
+            m_vertices.Add(v);
+            return v;
+        }
+
+        internal IwEdge AddLineEdge(IwVertex a, IwVertex b)
+        {
+            IwEdge e = new IwEdge(a, b, new IwLine(a.Point, b.Point), m_tolerance);
+            m_edges.Add(e);
+            return e;
+        }
+
         internal IwEdge FindOrAddLineEdge(IwVertex a, IwVertex b)
         {
             IwEdge e = m_edges.Find(x => (x.StartVertex == a && x.EndVertex == b) || (x.StartVertex == b && x.EndVertex == a));

@@ -16,11 +16,22 @@ namespace TeltaZo.IwGeometry
         internal IwPolyVertex(IwPolyBrep brep, IwVector3d point)
         {
             m_brep = brep;
-            Point = point;
+            m_point = point;
             IsVisible = true;
         }
 
-        public IwVector3d Point { get; set; }
+        private IwVector3d m_point;
+
+        public IwVector3d Point
+        {
+            get { return m_point; }
+            set
+            {
+                m_point = value;
+                if (m_brep != null)
+                    m_brep.m_vertexGrid = null;
+            }
+        }
 
         public int UniqueId { get; internal set; }
 
@@ -268,6 +279,13 @@ namespace TeltaZo.IwGeometry
         internal readonly List<IwPolyShell> m_shells = new List<IwPolyShell>();
         private int m_nextId = 1;
         private bool m_logging;
+
+        // A lookup grid of the vertices for MakeStandalonePolyVertex (cells as large as the
+        // tolerance); dropped whenever a vertex moves or goes.
+        [NonSerialized]
+        internal Dictionary<Tuple<long, long, long>, List<IwPolyVertex>> m_vertexGrid;
+        [NonSerialized]
+        private double m_vertexGridCell;
         private readonly IwTArray<TeltaZo.SubdivisionLibrary.BrepConstraintAttribute> m_brepConstraints =
             new IwTArray<TeltaZo.SubdivisionLibrary.BrepConstraintAttribute>();
 
@@ -378,15 +396,49 @@ namespace TeltaZo.IwGeometry
         public void MakeStandalonePolyVertex(IwVector3d point, double tolerance, out IwPolyVertex vertex)
         {
             double tol2 = tolerance * tolerance;
-            foreach (IwPolyVertex v in m_vertices)
+            double cell = Math.Max(tolerance, 1e-12);
+            if (m_vertexGrid == null || m_vertexGridCell != cell)
             {
-                if (v.Point.DistanceBetweenSquared(point) <= tol2)
-                {
-                    vertex = v;
-                    return;
-                }
+                m_vertexGridCell = cell;
+                m_vertexGrid = new Dictionary<Tuple<long, long, long>, List<IwPolyVertex>>();
+                foreach (IwPolyVertex v in m_vertices)
+                    AddToGrid(v);
             }
+            Tuple<long, long, long> key = CellOf(point);
+            for (long dx = -1; dx <= 1; dx++)
+                for (long dy = -1; dy <= 1; dy++)
+                    for (long dz = -1; dz <= 1; dz++)
+                    {
+                        List<IwPolyVertex> list;
+                        if (!m_vertexGrid.TryGetValue(Tuple.Create(key.Item1 + dx, key.Item2 + dy, key.Item3 + dz), out list))
+                            continue;
+                        foreach (IwPolyVertex v in list)
+                        {
+                            if (v.Point.DistanceBetweenSquared(point) <= tol2)
+                            {
+                                vertex = v;
+                                return;
+                            }
+                        }
+                    }
             vertex = AddVertex(point);
+        }
+
+        private Tuple<long, long, long> CellOf(IwVector3d p)
+        {
+            return Tuple.Create((long)Math.Floor(p.x / m_vertexGridCell), (long)Math.Floor(p.y / m_vertexGridCell), (long)Math.Floor(p.z / m_vertexGridCell));
+        }
+
+        private void AddToGrid(IwPolyVertex v)
+        {
+            Tuple<long, long, long> key = CellOf(v.Point);
+            List<IwPolyVertex> list;
+            if (!m_vertexGrid.TryGetValue(key, out list))
+            {
+                list = new List<IwPolyVertex>();
+                m_vertexGrid[key] = list;
+            }
+            list.Add(v);
         }
 
         internal IwPolyVertex AddVertex(IwVector3d point)
@@ -394,6 +446,8 @@ namespace TeltaZo.IwGeometry
             IwPolyVertex v = new IwPolyVertex(this, point);
             v.UniqueId = NextId();
             m_vertices.Add(v);
+            if (m_vertexGrid != null)
+                AddToGrid(v);
             return v;
         }
 
@@ -625,6 +679,7 @@ namespace TeltaZo.IwGeometry
                 }
             }
             m_vertices.RemoveAll(v => v.m_edges.Count == 0);
+            m_vertexGrid = null;
             RemoveEmptyShells();
         }
 
@@ -702,6 +757,7 @@ namespace TeltaZo.IwGeometry
             List<IwPolyEdge> wires = m_edges.FindAll(e => e.m_faces.Count == 0 && used.Contains(e.StartVertex) && used.Contains(e.EndVertex));
             m_edges.Clear();
             m_vertices.RemoveAll(v => !used.Contains(v));
+            m_vertexGrid = null;
             foreach (IwPolyFace f in faces)
             {
                 // Drop repeated corners that joining vertices made.
@@ -784,30 +840,24 @@ namespace TeltaZo.IwGeometry
         /// <summary>Merges the faces on either side of each invisible edge into one face.</summary>
         public void RemoveInvisibleEdges()
         {
-            bool merged = true;
-            while (merged)
+            bool merged = false;
+            foreach (IwPolyEdge e in m_edges.ToArray())
             {
-                merged = false;
-                foreach (IwPolyEdge e in m_edges)
-                {
-                    if (e.IsVisible || e.m_faces.Count != 2 || e.m_faces[0] == e.m_faces[1])
-                        continue;
-                    if (MergeFacesAcross(e))
-                    {
-                        merged = true;
-                        break;
-                    }
-                }
+                if (e.IsVisible || e.m_faces.Count != 2 || e.m_faces[0] == e.m_faces[1])
+                    continue;
+                merged |= MergeFacesAcross(e);
             }
+            if (merged)
+                RemoveUnusedEdgesAndVertices();
         }
 
+        /// <summary>Replaces the two faces on the edge by one; the edge is left without faces.</summary>
         private bool MergeFacesAcross(IwPolyEdge edge)
         {
             IwPolyFace f1 = edge.m_faces[0], f2 = edge.m_faces[1];
             List<IwPolyVertex> a = f1.m_vertices, b = f2.m_vertices;
             int ia = IndexOfDirected(a, edge.StartVertex, edge.EndVertex);
-            bool forward = ia >= 0;
-            if (!forward)
+            if (ia < 0)
                 ia = IndexOfDirected(a, edge.EndVertex, edge.StartVertex);
             if (ia < 0)
                 return false;
@@ -832,7 +882,6 @@ namespace TeltaZo.IwGeometry
                 nf.UserLong1 = userLong;
                 nf.IsVisible = visible;
             }
-            RemoveUnusedEdgesAndVertices();
             return true;
         }
 

@@ -74,8 +74,9 @@ namespace TeltaZo.IwGeometry
     public static class IwQuadMeshToNurbs
     {
         /// <summary>
-        /// True when the cage can become surfaces: it has faces, all of them quads, none with an edge
-        /// shorter than the tolerance. Otherwise the problems and, for each, the faces or edges at fault.
+        /// True when the cage can become surfaces: it has faces, no edge shorter than its tolerance
+        /// (SmallOrNoEdges) and no concave face (ConcaveFaces). Otherwise the problems and, for each,
+        /// the edges or faces at fault. An empty cage gives NotQuadPolygons.
         /// </summary>
         public static bool IsValidSubDForConversion(IwPolyBrep cage, out IwTArray<SubDCageProblem> problems, out IwTArray<IwTArray<IIdentifiable>> items)
         {
@@ -265,6 +266,7 @@ namespace TeltaZo.IwGeometry
             tags = new IwBrepTags();
             IwShell shell = brep.AddShell();
             Dictionary<IwPolyVertex, IwVertex> vertices = new Dictionary<IwPolyVertex, IwVertex>();
+            Dictionary<IwPolyEdge, IwEdge> edges = new Dictionary<IwPolyEdge, IwEdge>();
             int total = mesh.m_faces.Count, done = 0;
             foreach (IwPolyFace pf in mesh.m_faces)
             {
@@ -281,15 +283,23 @@ namespace TeltaZo.IwGeometry
                     IwVertex va, vb;
                     if (!vertices.TryGetValue(a, out va))
                     {
-                        va = brep.FindOrAddVertex(a.Point);
+                        va = brep.AddVertex(a.Point);
                         vertices[a] = va;
                     }
                     if (!vertices.TryGetValue(b, out vb))
                     {
-                        vb = brep.FindOrAddVertex(b.Point);
+                        vb = brep.AddVertex(b.Point);
                         vertices[b] = vb;
                     }
-                    IwEdge e = brep.FindOrAddLineEdge(va, vb);
+                    // Each cage edge becomes one B-rep edge, shared by the patches on either side.
+                    IwPolyEdge pe = i < pf.m_edges.Count && pf.m_edges[i].Joins(a, b) ? pf.m_edges[i] : pf.m_edges.Find(x => x.Joins(a, b));
+                    IwEdge e;
+                    if (pe == null || !edges.TryGetValue(pe, out e))
+                    {
+                        e = brep.AddLineEdge(va, vb);
+                        if (pe != null)
+                            edges[pe] = e;
+                    }
                     e.m_faces.Add(face);
                     bl.m_edges.Add(e);
                 }

@@ -48,14 +48,18 @@ namespace TeltaZo.Platform
         private CommandModeController m_cmController;
 
         /// <summary>
-        /// Creates a named context and adds nothing: the caller adds it to its container.
+        /// Creates a named context, adds it to the given container (when there is one) and makes it the open
+        /// context (<see cref="Global.OpenContext"/>).
         /// </summary>
         public PlatformContext(string name, PlatformContextContainer container)
         {
             m_name = name;
             m_graphicObjContainer = new GraphicObjectContainer(this);
-            Parent = container;
-            m_container = container;
+            if (container != null)
+            {
+                container.AddChild(this);
+            }
+            Global.OpenContext = this;
         }
 
         /// <summary>

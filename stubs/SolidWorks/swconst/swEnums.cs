@@ -138,10 +138,13 @@ namespace SolidWorks.Interop.swconst
         swToolbarItem,
     }
 
-    /// <summary>Flyout style of a command tab button.</summary>
+    /// <summary>
+    /// Flyout style of a command tab button. SwAddIn.2.cs ORs it with a swCommandTabButtonTextDisplay_e value
+    /// (1, 2 or 4) "into one options value", so it is a flag of its own: the next bit, 8.
+    /// </summary>
     public enum swCommandTabButtonFlyoutStyle_e
     {
-        swCommandTabButton_ActionFlyout,
+        swCommandTabButton_ActionFlyout = 8,
     }
 
     /// <summary>Feature suppression actions.</summary>

@@ -27,34 +27,13 @@ namespace TeltaZo.Platform
         }
 
         /// <summary>
-        /// Takes the newest top-level mode off; it leaves its sub-modes first.
+        /// Takes the newest top-level mode off.
         /// </summary>
         public void PopCommandMode()
         {
             if (m_modes.Count > 0)
             {
-                AbstractTopLevelCommandMode mode = m_modes[m_modes.Count - 1];
                 m_modes.RemoveAt(m_modes.Count - 1);
-                mode.ExitCurrentMode();
-            }
-        }
-
-        /// <summary>
-        /// Starts editing an object (called by the object's Edit): its distributor becomes the top-level mode in
-        /// place of another object's, and the object gets its selection mode as base mode when it has none.
-        /// </summary>
-        internal void EditObject(AbstractGeomObject editObject)
-        {
-            m_modes.RemoveAll(mode => mode is VPGACommandModeDistributor);
-            if (editObject == null)
-            {
-                return;
-            }
-            m_modes.Add(new VPGACommandModeDistributor(editObject));
-            CommandModeManager manager = editObject.CommandModeManager;
-            if (manager != null && manager.CommandModeStack.Count == 0)
-            {
-                manager.PushCommandMode<VPGASubObjectSelectionCmdMode>();
             }
         }
 

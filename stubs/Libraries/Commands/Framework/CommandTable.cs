@@ -31,7 +31,9 @@ namespace TeltaZo.Platform
                 { "Bevel", e => new FaceBevelCmd(e) },
                 { "Bridge", e => new TopoBridgeCmd(e) },
                 { "FaceHinge", e => new FaceHingeCmd(e) },
-                { "Extrude", e => new EdgeExtrudeCmd(e) },
+                { "Extrude", e => new FaceBevelCmd(e) },
+                { "Inset", e => new FaceBevelCmd(e) },
+                { "Twist", e => new BendSelectedCmd(e) },
                 { "InsertLoops", e => new InsertLoopsCmd(e) },
                 { "InsertEdges", e => new CreatePolyEdgeCmd(e) },
                 { "Bend", e => new BendSelectedCmd(e) },
@@ -65,6 +67,18 @@ namespace TeltaZo.Platform
             { "VertexSelection", SubObjectType.kVertex },
             { "EdgeSelection", SubObjectType.kEdge },
             { "FaceSelection", SubObjectType.kFace },
+        };
+
+        /// <summary>
+        /// The level of detail commands and the level each edits (0: none).
+        /// </summary>
+        private static readonly Dictionary<string, int> s_levelsOfDetail = new Dictionary<string, int>
+        {
+            { "LevelOfDetailOne", 1 },
+            { "LevelOfDetailTwo", 2 },
+            { "LevelOfDetailThree", 3 },
+            { "LevelOfDetailFour", 4 },
+            { "LevelOfDetailOff", 0 },
         };
 
         /// <summary>
@@ -196,9 +210,25 @@ namespace TeltaZo.Platform
                     editObject.CommandModeManager.PushCommandMode<VPGASymmetryCmdMode>();
                 }
             }
-            else if (label.StartsWith("LevelOfDetail", StringComparison.Ordinal))
+            else if (label == "DrawEdges")
             {
-                VPGALevelOfDetailCmdMode.EditingLevel = LevelOfDetail(label);
+                LeaveTool(editObject);
+                if (editObject.CommandModeManager != null)
+                {
+                    editObject.CommandModeManager.PushCommandMode<VPGADrawPolyEdgesCmdMode>().SendCurrentCommand();
+                }
+                return true;
+            }
+            else if (s_levelsOfDetail.ContainsKey(label))
+            {
+                // A level is edited in the level of detail mode; "off" leaves it.
+                LeaveTool(editObject);
+                int level = s_levelsOfDetail[label];
+                if (level > 0 && editObject.CommandModeManager != null)
+                {
+                    editObject.CommandModeManager.PushCommandMode<VPGALevelOfDetailCmdMode>();
+                }
+                VPGALevelOfDetailCmdMode.EditingLevel = level;
             }
             else if (s_selectionTypes.ContainsKey(label))
             {
@@ -246,25 +276,6 @@ namespace TeltaZo.Platform
                 }
             }
             return null;
-        }
-
-        private static int LevelOfDetail(string label)
-        {
-            switch (label)
-            {
-                case "LevelOfDetailOne":
-                    return 1;
-                case "LevelOfDetailTwo":
-                    return 2;
-                case "LevelOfDetailThree":
-                    return 3;
-                case "LevelOfDetailFour":
-                    return 4;
-                case "LevelOfDetailOff":
-                    return 0;
-                default:
-                    return VPGALevelOfDetailCmdMode.EditingLevel;
-            }
         }
     }
 

@@ -224,6 +224,14 @@ namespace TeltaZo.Platform
         /// The level of detail being edited (0 when none).
         /// </summary>
         public static int EditingLevel { get; set; }
+
+        /// <summary>
+        /// Leaving the mode leaves the level.
+        /// </summary>
+        public override void EndMode()
+        {
+            EditingLevel = 0;
+        }
     }
 
     /// <summary>
