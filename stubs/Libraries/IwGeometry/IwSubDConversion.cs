@@ -396,9 +396,11 @@ namespace TeltaZo.SubdivisionLibrary
         /// <summary>The kind of conversion to surfaces.</summary>
         public enum SubDConversionType
         {
-            Planar,
-            SwDevelopableAttractor,
-            SwSheetMetal
+            // The values are the indices of UIConversionOptions' type combo (Normal, 1:1 planar,
+            // 1:1 NURBS, proxy box), which the add-in casts to this enum; 0 (Normal) has no name here.
+            SwSheetMetal = 1,
+            SwDevelopableAttractor = 2,
+            Planar = 3
         }
 
         /// <summary>The quality of the conversion to surfaces (the combo box index).</summary>

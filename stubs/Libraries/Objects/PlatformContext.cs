@@ -216,12 +216,12 @@ namespace TeltaZo.Platform
         }
 
         /// <summary>
-        /// Adds a reference mesh object made from the given mesh to the context.
+        /// Makes a reference mesh object from the given mesh in the context. The SubD it is given to holds it
+        /// (ReferenceGeometry): the container's children are the SubD objects only.
         /// </summary>
         public VPGAMeshObject AddMeshObject(IwMesh mesh)
         {
             VPGAMeshObject meshObject = new VPGAMeshObject(m_graphicObjContainer, mesh);
-            m_graphicObjContainer.AddChild(meshObject);
             return meshObject;
         }
 

@@ -70,6 +70,17 @@ namespace TeltaZo.Platform
         };
 
         /// <summary>
+        /// The shader commands and the analysis shader each draws the SubD with.
+        /// </summary>
+        private static readonly Dictionary<string, ShaderDisplayStyle> s_shaderStyles = new Dictionary<string, ShaderDisplayStyle>
+        {
+            { "ShaderDisplayZebra", ShaderDisplayStyle.Zebra },
+            { "ShaderDisplayCurvature", ShaderDisplayStyle.Curvature },
+            { "ShaderDisplayDistance", ShaderDisplayStyle.DistanceBetweenMeshes },
+            { "ShaderDisplayDefault", ShaderDisplayStyle.Default },
+        };
+
+        /// <summary>
         /// The level of detail commands and the level each edits (0: none).
         /// </summary>
         private static readonly Dictionary<string, int> s_levelsOfDetail = new Dictionary<string, int>
@@ -229,6 +240,14 @@ namespace TeltaZo.Platform
                     editObject.CommandModeManager.PushCommandMode<VPGALevelOfDetailCmdMode>();
                 }
                 VPGALevelOfDetailCmdMode.EditingLevel = level;
+            }
+            else if (s_shaderStyles.ContainsKey(label))
+            {
+                VPGASubDObject subD = editObject as VPGASubDObject;
+                if (subD != null)
+                {
+                    subD.ShaderDisplayStyle = s_shaderStyles[label];
+                }
             }
             else if (s_selectionTypes.ContainsKey(label))
             {
