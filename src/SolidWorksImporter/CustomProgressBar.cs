@@ -86,8 +86,8 @@ namespace SolidWorksImporter {
          }
 
          Text = "Power Surfacing                                                 vendor.example";
-         // The worker starts only on Load, so the window handle exists before the worker's first
-         // Invoke. Starting it earlier would make those Invoke calls fail.
+         // The worker starts only once the window is shown, so its handle exists and InvokeRequired
+         // holds before the worker's first Invoke (under Mono it is still false during Load).
          worker.RunWorkerAsync( SubD );
       }
 
@@ -431,7 +431,7 @@ namespace SolidWorksImporter {
          this.Text = "Converting to NURBS...";
          this.TopMost = true;
          this.Closed += new System.EventHandler( this.ProgressBar_Closed );
-         this.Load += new System.EventHandler( this.ProgressBar_Load );
+         this.Shown += new System.EventHandler( this.ProgressBar_Load );
          this.groupBox1.ResumeLayout( false );
          this.ResumeLayout( false );
       }

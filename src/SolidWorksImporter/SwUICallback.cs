@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using ActiproSoftware.Windows.Controls.Ribbon.Controls;
 using ActiproSoftware.Windows.Controls.Ribbon.Input;
 using TeltaZo.Platform;
+using TeltaZo.Power.Platform.Resources.Strings;
 
 namespace SolidWorksImporter
 {
@@ -73,6 +74,26 @@ namespace SolidWorksImporter
         public override void RepaintMainWindow()
         {
             m_editor.Redraw();
+        }
+
+        /// <summary>
+        /// Runs the command through the framework. The analysis shaders come with their window:
+        /// curvature shading shows the curvature analysis, distance shading the distance analysis,
+        /// and another shader hides them.
+        /// </summary>
+        public override void ExecuteUICommand(string label)
+        {
+            base.ExecuteUICommand(label);
+
+            bool curvature = label == CommandLabels.ShaderDisplayCurvature;
+            bool distance = label == CommandLabels.ShaderDisplayDistance;
+            if (curvature || distance || label == CommandLabels.ShaderDisplayZebra || label == CommandLabels.ShaderDisplayDefault)
+            {
+                // The windows of the add-in's editor, as the add-in's own code reaches them.
+                SubdivisionEditor editor = SubdivisionEditor.Addin.SubDEditor;
+                editor.CurvatureAnalysisGroup.ChangeFormVisibility(curvature);
+                editor.DistanceAnalysisGroup.ChangeFormVisibility(distance);
+            }
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 // Stand-in for the CAD application: documents and the active one, the add-ins' command managers, File > Open
 // items, property-manager pages, the message box (answers with the button the run asks for, default the
-// first), version numbers, options, math utility, modeler, and the application's events.
+// first), version numbers, options, math utility, modeler, the application's events, closing a document and a
+// key press that passes the thread's message filters (the add-in's keyboard hook).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -243,6 +244,41 @@ namespace Host
             Activate(document);
             document.RaiseLoadFromStorage();
             return document;
+        }
+
+        /// <summary>
+        /// File > Close of a document: the document's destroy notifications fire, it leaves the list, and when
+        /// it was the active one the last document left becomes active (active-document events), if any.
+        /// </summary>
+        public void CloseDocument(HostPartDocument document)
+        {
+            document.RaiseDestroy();
+            Documents.Remove(document);
+            Log("closed '" + document.Title + "'");
+            if (document == ActiveDocument)
+            {
+                ActiveDocument = null;
+                if (Documents.Count > 0)
+                {
+                    Activate(Documents[Documents.Count - 1]);
+                }
+            }
+        }
+
+        /// <summary>
+        /// A key pressed and released in the application's window: the key-down and key-up messages go
+        /// through the thread's message filters (the hooks on it) as the message loop hands them on.
+        /// Answers false when a filter kept the key-down from the window.
+        /// </summary>
+        public bool PressKey(System.Windows.Forms.Keys key)
+        {
+            const int WM_KEYDOWN = 0x0100;
+            const int WM_KEYUP = 0x0101;
+            System.Windows.Forms.Message down = System.Windows.Forms.Message.Create(IntPtr.Zero, WM_KEYDOWN, (IntPtr)(int)key, (IntPtr)1);
+            System.Windows.Forms.Message up = System.Windows.Forms.Message.Create(IntPtr.Zero, WM_KEYUP, (IntPtr)(int)key, (IntPtr)1);
+            bool blocked = System.Windows.Forms.Application.FilterMessage(ref down);
+            System.Windows.Forms.Application.FilterMessage(ref up);
+            return !blocked;
         }
 
         // ISldWorks

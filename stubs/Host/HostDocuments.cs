@@ -1,6 +1,7 @@
 // Stand-in for the CAD host's documents: a part with its reference planes, features and bodies, its
 // extension (persistent ids, selection by name, options, camera, undo object), feature manager, selection,
-// sketch manager, one model view with its mouse, and third-party storage streams kept in memory.
+// sketch manager, one model view with its mouse, third-party storage streams kept in memory, and Edit > Undo of
+// an add-in's API undo object.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,10 +9,11 @@ using System.Runtime.InteropServices;
 using System.Runtime.InteropServices.ComTypes;
 using SolidWorks.Interop.sldworks;
 using SolidWorks.Interop.swconst;
+using SolidWorks.Interop.swpublished;
 
 namespace Host
 {
-    /// <summary>A feature: a body feature or a reference plane.</summary>
+    /// <summary>A feature: a body feature, a reference plane or a sketch.</summary>
     public class HostFeature : Feature
     {
         public HostFeature(HostPartDocument part, string name, string typeName)
@@ -28,6 +30,9 @@ namespace Host
 
         /// <summary>The plane of a reference plane feature.</summary>
         public HostRefPlane Plane { get; set; }
+
+        /// <summary>The sketch of a sketch feature.</summary>
+        public HostSketch Sketch { get; set; }
 
         public bool Suppressed { get; private set; }
 
@@ -51,7 +56,7 @@ namespace Host
 
         public object GetFaces() { return Body != null ? Body.GetFaces() : null; }
 
-        public dynamic GetSpecificFeature2() { return (object)Plane ?? Body; }
+        public dynamic GetSpecificFeature2() { return (object)Plane ?? (object)Sketch ?? Body; }
 
         public void Select2(bool append, int mark) { Part.Selection.Add(this, append); }
 
@@ -161,6 +166,7 @@ namespace Host
             if (item is HostVertex) return swSelectType_e.swSelVERTICES;
             if (item is HostBody) return ((HostBody)item).BodyType == swBodyType_e.swSolidBody ? swSelectType_e.swSelSOLIDBODIES : swSelectType_e.swSelSURFACEBODIES;
             HostFeature feature = item as HostFeature;
+            if (feature != null && feature.Sketch != null) return swSelectType_e.swSelSKETCHES;
             if (feature != null) return feature.Plane != null ? swSelectType_e.swSelDATUMPLANES : swSelectType_e.swSelBODYFEATURES;
             return swSelectType_e.swSelUNSUPPORTED;
         }
@@ -217,6 +223,20 @@ namespace Host
         private static int Count(Delegate d)
         {
             return d == null ? 0 : d.GetInvocationList().Length;
+        }
+
+        /// <summary>A left click at a point of the view: the button goes down, then up.</summary>
+        public void Click(int x, int y)
+        {
+            if (MouseLBtnDownNotify != null)
+            {
+                MouseLBtnDownNotify(x, y, 0);
+            }
+
+            if (MouseLBtnUpNotify != null)
+            {
+                MouseLBtnUpNotify(x, y, 0);
+            }
         }
     }
 
@@ -694,6 +714,23 @@ namespace Host
             {
                 ViewNewNotify2(View);
             }
+        }
+
+        /// <summary>
+        /// Edit > Undo: the API undo object an add-in put on top of the undo list is taken off it and its
+        /// DoUndo called. Answers false when there is none.
+        /// </summary>
+        public bool Undo()
+        {
+            ISwUndoAPIHandler handler = ExtensionObject.UndoObject as ISwUndoAPIHandler;
+            if (handler == null)
+            {
+                return false;
+            }
+
+            ExtensionObject.SetApiUndoObject(null, null);
+            handler.DoUndo();
+            return true;
         }
 
         /// <summary>Fires the destroy notifications.</summary>

@@ -1,6 +1,7 @@
 // Stand-in for the CAD host's start and its user: creates the application, loads the add-in as the CAD system
 // does (the class that implements ISwAddin), connects it, runs the steps of a run (callbacks as registered,
-// --new, --open FILE, --save FILE, --answer BUTTON, --select NAME, --ok, --cancel, --list), prints what the host received
+// --new, --open FILE, --save FILE, --answer BUTTON, --select NAME, --ok, --cancel, --list, --activate TITLE, --close,
+// --undo, --delete NAME, --click X,Y, --key KEY, --sketch PLANE:X,Y;X,Y;...), prints what the host received
 // after each step, and disconnects the add-in at the end.
 using System;
 using System.Collections.Generic;
@@ -179,7 +180,8 @@ namespace Host
             {
                 string step = args[i];
                 string argument = null;
-                if (step == "--open" || step == "--save" || step == "--answer" || step == "--select")
+                if (step == "--open" || step == "--save" || step == "--answer" || step == "--select"
+                    || step == "--activate" || step == "--delete" || step == "--click" || step == "--key" || step == "--sketch")
                 {
                     if (i + 1 >= args.Count)
                     {
@@ -228,12 +230,51 @@ namespace Host
                     case "--select":
                         Select(argument);
                         break;
+                    case "--sketch":
+                        // A user's closed profile of lines on a plane of the active part (points in mm).
+                        App.Log("drew '" + HostSketch.Draw(App.ActiveDocument, argument).Name + "' on " + argument.Substring(0, argument.LastIndexOf(':')));
+                        break;
                     case "--ok":
                     case "--cancel":
                         ClosePage(step == "--ok");
                         break;
                     case "--list":
                         PrintRegistrations();
+                        break;
+                    case "--activate":
+                        ActivateDocument(argument);
+                        break;
+                    case "--close":
+                        if (App.ActiveDocument == null)
+                        {
+                            App.Log("no active document to close");
+                        }
+                        else
+                        {
+                            App.CloseDocument(App.ActiveDocument);
+                        }
+
+                        break;
+                    case "--undo":
+                        if (App.ActiveDocument == null || !App.ActiveDocument.Undo())
+                        {
+                            App.Log("nothing to undo");
+                        }
+                        else
+                        {
+                            App.Log("undo handed to the add-in's undo object");
+                        }
+
+                        break;
+                    case "--delete":
+                        Delete(argument);
+                        break;
+                    case "--click":
+                        Click(argument);
+                        break;
+                    case "--key":
+                        System.Windows.Forms.Keys key = (System.Windows.Forms.Keys)Enum.Parse(typeof(System.Windows.Forms.Keys), argument, true);
+                        App.Log("key " + key + (App.PressKey(key) ? " reached the window" : " kept from the window by a hook"));
                         break;
                     default:
                         if (step.StartsWith("--", StringComparison.Ordinal))
@@ -498,6 +539,50 @@ namespace Host
             }
 
             document.RaiseUserSelectionPost();
+        }
+
+        /// <summary>Window menu: makes the open document with this title the active one.</summary>
+        public void ActivateDocument(string title)
+        {
+            HostPartDocument document = App.Documents.FirstOrDefault(d => d.Title == title);
+            if (document == null)
+            {
+                App.Log("no open document '" + title + "'");
+                return;
+            }
+
+            App.Activate(document);
+        }
+
+        /// <summary>A user's delete of a feature (or a body's feature) of the active part: it is selected, then Edit > Delete.</summary>
+        public void Delete(string name)
+        {
+            HostPartDocument document = App.ActiveDocument;
+            object item = document != null ? document.FindByName(name) : null;
+            if (item == null)
+            {
+                App.Log("nothing named '" + name + "' in the active part");
+                return;
+            }
+
+            int features = document.Features.Count;
+            document.Selection.Add(item, false);
+            document.EditDelete();
+            App.Log(document.Features.Count < features ? "deleted '" + name + "'" : "'" + name + "' cannot be deleted");
+        }
+
+        /// <summary>A left click at X,Y in the active part's view.</summary>
+        public void Click(string point)
+        {
+            string[] parts = point.Split(',');
+            if (App.ActiveDocument == null || parts.Length != 2)
+            {
+                App.Log(App.ActiveDocument == null ? "no active document to click in" : "--click takes X,Y");
+                return;
+            }
+
+            App.ActiveDocument.View.Mouse.Click(int.Parse(parts[0], CultureInfo.InvariantCulture), int.Parse(parts[1], CultureInfo.InvariantCulture));
+            App.Log("clicked at " + point + " in the view of '" + App.ActiveDocument.Title + "'");
         }
 
         /// <summary>Closes the open property-manager page as its OK or Cancel button does.</summary>

@@ -1,7 +1,8 @@
 // Stand-in for the CAD host's start: Host.exe STEP... loads the add-in next to it and runs the steps
 // (see HostRunner), e.g. `Host.exe --list`, `Host.exe About`, `Host.exe --new "ExecuteCommand(Undo)"`,
 // `Host.exe --open part.obj`. Steps: a callback string as registered (`NAME` or `NAME(ARG)`), --new,
-// --open FILE, --save FILE, --select NAME, --answer ok|yes|no, --ok, --cancel, --list.
+// --open FILE, --save FILE, --select NAME, --answer ok|yes|no, --ok, --cancel, --list, --activate TITLE, --close,
+// --undo, --delete NAME, --click X,Y, --key KEY.
 // Exit code 1 when a step (or connecting) threw, else 0.
 using System;
 using System.IO;

@@ -97,7 +97,7 @@ namespace TeltaZo.IwGeometry
         /// <summary>Sets the box to one around the curve (sampled).</summary>
         public virtual void CalculateBoundingBox(ref IwExtent3d box)
         {
-            IwExtent3d result = new IwExtent3d();
+            IwExtent3d result = new IwExtent3d(true);
             IwExtent1d range = NaturalInterval;
             for (int i = 0; i <= 32; i++)
                 result.AddPoint3d(Evaluate(range.Evaluate(i / 32.0)));

@@ -272,45 +272,48 @@ namespace TeltaZo.IwGeometry
         }
     }
 
-    /// <summary>A 3D box; the default value is empty.</summary>
+    /// <summary>
+    /// A 3D box. The default value is the (non-empty) box at the origin; Init() and IwExtent3d(bool) make an
+    /// empty box, which the first point added sets (UIImportOptions tests IsEmpty on a field never set).
+    /// </summary>
     [Serializable]
     public struct IwExtent3d
     {
         private IwVector3d m_min;
         private IwVector3d m_max;
-        private bool m_set;
+        private bool m_empty;
 
         public IwExtent3d(bool unused)
         {
             m_min = new IwVector3d();
             m_max = new IwVector3d();
-            m_set = false;
+            m_empty = true;
         }
 
         public IwExtent3d(IwVector3d a, IwVector3d b)
         {
             m_min = new IwVector3d(Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Min(a.z, b.z));
             m_max = new IwVector3d(Math.Max(a.x, b.x), Math.Max(a.y, b.y), Math.Max(a.z, b.z));
-            m_set = true;
+            m_empty = false;
         }
 
         public IwVector3d Min { get { return m_min; } }
         public IwVector3d Max { get { return m_max; } }
-        public bool IsEmpty { get { return !m_set; } }
+        public bool IsEmpty { get { return m_empty; } }
 
         public void Init()
         {
             m_min = new IwVector3d();
             m_max = new IwVector3d();
-            m_set = false;
+            m_empty = true;
         }
 
         public void AddPoint3d(IwVector3d p)
         {
-            if (!m_set)
+            if (m_empty)
             {
                 m_min = m_max = p;
-                m_set = true;
+                m_empty = false;
                 return;
             }
             m_min = new IwVector3d(Math.Min(m_min.x, p.x), Math.Min(m_min.y, p.y), Math.Min(m_min.z, p.z));
@@ -319,7 +322,7 @@ namespace TeltaZo.IwGeometry
 
         public void AddExtent3d(IwExtent3d other)
         {
-            if (!other.m_set)
+            if (other.m_empty)
                 return;
             AddPoint3d(other.m_min);
             AddPoint3d(other.m_max);
@@ -346,7 +349,7 @@ namespace TeltaZo.IwGeometry
         /// <summary>Grows the box on each side by the fraction given of its size.</summary>
         public void ExpandRelative(double fraction)
         {
-            if (!m_set)
+            if (m_empty)
                 return;
             IwVector3d d = GetSize() * fraction;
             m_min = m_min - d;

@@ -126,7 +126,7 @@ namespace TeltaZo.IwGeometry
         {
             if (recalculate || !m_boxValid)
             {
-                IwExtent3d box = new IwExtent3d();
+                IwExtent3d box = new IwExtent3d(true);
                 foreach (IwVector3d p in m_points)
                     box.AddPoint3d(p);
                 m_box = box;

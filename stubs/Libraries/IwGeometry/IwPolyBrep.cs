@@ -380,7 +380,7 @@ namespace TeltaZo.IwGeometry
         /// <summary>Sets the box given to the box around all vertices (empty for an empty mesh).</summary>
         public void CalculateBoundingBox(ref IwExtent3d box)
         {
-            IwExtent3d result = new IwExtent3d();
+            IwExtent3d result = new IwExtent3d(true);
             foreach (IwPolyVertex v in m_vertices)
                 result.AddPoint3d(v.Point);
             box = result;

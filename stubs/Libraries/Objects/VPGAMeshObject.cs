@@ -60,7 +60,7 @@ namespace TeltaZo.Platform
         /// </summary>
         public IwExtent3d LocalBoundingBox
         {
-            get { return m_mesh != null ? m_mesh.GetOrCalculateBoundingBox(false) : new IwExtent3d(); }
+            get { return m_mesh != null ? m_mesh.GetOrCalculateBoundingBox(false) : new IwExtent3d(true); }
         }
 
         /// <summary>

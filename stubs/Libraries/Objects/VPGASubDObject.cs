@@ -287,7 +287,7 @@ namespace TeltaZo.Platform
         {
             get
             {
-                IwExtent3d box = new IwExtent3d();
+                IwExtent3d box = new IwExtent3d(true);
                 if (m_subDExec.ControlMesh != null)
                 {
                     m_subDExec.ControlMesh.CalculateBoundingBox(ref box);

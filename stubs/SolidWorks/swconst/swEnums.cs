@@ -35,12 +35,16 @@ namespace SolidWorks.Interop.swconst
         swMbYesNo,
     }
 
-    /// <summary>The button the user pressed in a message to the user (the host answers with all three).</summary>
+    /// <summary>
+    /// The button the user pressed in a message to the user (the host answers with all three). SwUtilities.cs
+    /// compares the Yes/No answer with DialogResult.Yes, so Yes is 6; SwAddin.7.cs stops on 3 from a Yes/No
+    /// message, so No is 3.
+    /// </summary>
     public enum swMessageBoxResult_e
     {
         swMbHitOk,
-        swMbHitYes,
-        swMbHitNo,
+        swMbHitYes = 6,
+        swMbHitNo = 3,
     }
 
     /// <summary>
