@@ -229,9 +229,16 @@ namespace SolidWorksImporter.Tests
                             throw new InvalidOperationException("fault in a window handler");
                         }
                     };
-                    System.Windows.Forms.Timer close = new System.Windows.Forms.Timer { Interval = 500 };
+                    System.Windows.Forms.Timer close = new System.Windows.Forms.Timer { Interval = 100 };
+                    int ticks = 0;
                     close.Tick += (sender, e) =>
                     {
+                        if (!faulted && ++ticks < 100)
+                        {
+                            form.Invalidate();
+                            return;
+                        }
+
                         close.Stop();
                         form.Close();
                     };
