@@ -35,6 +35,28 @@ namespace TeltaZo.Platform
         }
 
         /// <summary>
+        /// The view's buttons go to the object's current mode when it is the selection mode (the tool modes
+        /// take no mouse here).
+        /// </summary>
+        public override void MouseDown(int x, int y, bool leftButton, bool rightButton, bool middleButton)
+        {
+            VPGASubObjectSelectionCmdMode mode = CommandModeMgr == null ? null : CommandModeMgr.CurrentCommandMode as VPGASubObjectSelectionCmdMode;
+            if (mode != null)
+            {
+                mode.MouseDown(x, y, leftButton);
+            }
+        }
+
+        public override void MouseUp(int x, int y, bool leftButton, bool rightButton, bool middleButton)
+        {
+            VPGASubObjectSelectionCmdMode mode = CommandModeMgr == null ? null : CommandModeMgr.CurrentCommandMode as VPGASubObjectSelectionCmdMode;
+            if (mode != null)
+            {
+                mode.MouseUp(x, y, leftButton);
+            }
+        }
+
+        /// <summary>
         /// Leaves the object's current command mode.
         /// </summary>
         public override void ExitCurrentMode()
