@@ -284,15 +284,6 @@ namespace Host
                 m_drawing = false;
             }
         }
-
-        /// <summary>Fires the display-mode change.</summary>
-        public void RaiseDisplayModeChange()
-        {
-            if (DisplayModeChangePostNotify != null)
-            {
-                DisplayModeChangePostNotify();
-            }
-        }
     }
 
     /// <summary>The camera of a view: position, target and angles as set.</summary>

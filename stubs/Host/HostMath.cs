@@ -51,12 +51,6 @@ namespace Host
             ArrayData = (double[])data.Clone();
         }
 
-        /// <summary>The identity transform.</summary>
-        public static HostMathTransform Identity()
-        {
-            return new HostMathTransform(new double[] { 1, 0, 0, 0, 1, 0, 0, 0, 1, 0, 0, 0, 1, 0, 0, 0 });
-        }
-
         /// <summary>A transform from three axes and an origin (scale 1).</summary>
         public static HostMathTransform FromAxes(double[] x, double[] y, double[] z, double[] origin)
         {

@@ -163,12 +163,6 @@ namespace Host
             return null;
         }
 
-        /// <summary>Whether the OK button is enabled.</summary>
-        public bool OkayEnabled
-        {
-            get { return !DisabledButtons.Contains((int)swPropertyManagerPageButtons_e.swPropertyManagerPageButton_Okay); }
-        }
-
         public void SetMessage3(string message, int visibility, int expanded, string caption)
         {
             Message = message;

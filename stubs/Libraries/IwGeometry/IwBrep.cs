@@ -355,17 +355,6 @@ namespace TeltaZo.IwGeometry
             return e;
         }
 
-        internal IwEdge FindOrAddLineEdge(IwVertex a, IwVertex b)
-        {
-            IwEdge e = m_edges.Find(x => (x.StartVertex == a && x.EndVertex == b) || (x.StartVertex == b && x.EndVertex == a));
-            if (e == null)
-            {
-                e = new IwEdge(a, b, new IwLine(a.Point, b.Point), m_tolerance);
-                m_edges.Add(e);
-            }
-            return e;
-        }
-
         /// <summary>
         /// Adds a face on the surface given, bounded by the rectangle of the uv domain given (four
         /// edges along the surface's iso lines).

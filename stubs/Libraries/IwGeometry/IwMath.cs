@@ -18,11 +18,6 @@ namespace TeltaZo.IwGeometry
             return Math.Abs(a - b) <= EffectiveZero;
         }
 
-        public static bool AreSame(double a, double b, double tolerance)
-        {
-            return Math.Abs(a - b) <= tolerance;
-        }
-
         /// <summary>Rounds values that are within EffectiveZero of a whole number (or of zero) to it.</summary>
         public static double CleanUpNoise(double value)
         {
@@ -166,14 +161,8 @@ namespace TeltaZo.IwGeometry
             m_v = v.Normalized();
         }
 
-        public double x { get { return m_v.x; } }
-        public double y { get { return m_v.y; } }
-        public double z { get { return m_v.z; } }
-
         public static implicit operator IwVector3d(IwUnitVector u) { return u.m_v; }
         public static IwVector3d operator *(IwUnitVector a, double s) { return a.m_v * s; }
-        public static IwVector3d operator *(double s, IwUnitVector a) { return a.m_v * s; }
-        public static IwVector3d operator -(IwUnitVector a) { return -a.m_v; }
     }
 
     /// <summary>An interval of values; the default value is empty.</summary>
@@ -606,11 +595,6 @@ namespace TeltaZo.IwGeometry
         {
             Ensure();
             m_forceScaling = true;
-        }
-
-        public bool IsScalingForced
-        {
-            get { return m_forceScaling; }
         }
 
         public void Translate(IwVector3d delta)

@@ -92,11 +92,6 @@ namespace TeltaZo.IwGeometry
             get { return m_materials; }
         }
 
-        public IwTArray<int> FaceBackMaterialIDs
-        {
-            get { return m_backMaterials; }
-        }
-
         public IwTArray<ListNodeBitFlags> FaceBitFlags
         {
             get { return m_flags; }
@@ -133,16 +128,6 @@ namespace TeltaZo.IwGeometry
                 m_boxValid = true;
             }
             return m_box;
-        }
-
-        /// <summary>Sets the material of every face (front and back).</summary>
-        public void SetAllToMaterial(int material, int backMaterial)
-        {
-            for (int i = 0; i < m_materials.Size; i++)
-            {
-                m_materials[i] = material;
-                m_backMaterials[i] = backMaterial;
-            }
         }
 
         /// <summary>Adds the faces given (of a polygon mesh) to this mesh, with new points.</summary>

@@ -43,15 +43,6 @@ namespace TeltaZo.IwGeometry
             sharpness = m_crease;
         }
 
-        /// <summary>The edges that meet at this vertex.</summary>
-        public IwTArray<IwPolyEdge> GetPolyEdges()
-        {
-            IwTArray<IwPolyEdge> result = new IwTArray<IwPolyEdge>();
-            foreach (IwPolyEdge e in m_edges)
-                result.Add(e);
-            return result;
-        }
-
         public override string ToString()
         {
             return "IwPolyVertex " + UniqueId + " " + Point;
@@ -135,12 +126,6 @@ namespace TeltaZo.IwGeometry
                 m_attributes.Add(attribute);
         }
 
-        /// <summary>True when one face (or none) uses the edge.</summary>
-        public bool IsLamina()
-        {
-            return m_faces.Count == 1;
-        }
-
         internal IwPolyVertex Other(IwPolyVertex v)
         {
             return v == StartVertex ? EndVertex : StartVertex;
@@ -180,11 +165,6 @@ namespace TeltaZo.IwGeometry
 
         /// <summary>A number the caller keeps on the face (a group or an index).</summary>
         public int UserLong1 { get; set; }
-
-        public IwPolyShell GetPolyShell()
-        {
-            return m_shell;
-        }
 
         public int GetNumberOfPolyEdges()
         {
@@ -255,13 +235,6 @@ namespace TeltaZo.IwGeometry
         internal IwPolyShell(IwPolyBrep brep)
         {
             m_brep = brep;
-        }
-
-        public void GetPolyFaces(IwTArray<IwPolyFace> faces)
-        {
-            faces.ReSet();
-            foreach (IwPolyFace f in m_faces)
-                faces.Add(f);
         }
     }
 
@@ -1068,11 +1041,6 @@ namespace TeltaZo.IwGeometry
         public void DeleteLoggers()
         {
             m_logging = false;
-        }
-
-        public bool IsLogging
-        {
-            get { return m_logging; }
         }
 
         #endregion

@@ -178,21 +178,6 @@ namespace TeltaZo.IwGeometry
     {
         private readonly List<IwTArray<T>> m_groups = new List<IwTArray<T>>();
 
-        public int Size
-        {
-            get { return m_groups.Count; }
-        }
-
-        public IwTArray<T> this[int index]
-        {
-            get { return m_groups[index]; }
-        }
-
-        public void AddGroup(IwTArray<T> group)
-        {
-            m_groups.Add(group);
-        }
-
         public void Dispose()
         {
             m_groups.Clear();
