@@ -8,22 +8,31 @@ namespace SolidWorksImporter
     /// <summary>
     /// Panel of the wrap-around (auto fill grid) tool. The boundary to fill is picked in the view,
     /// as the page message says; Apply runs the WrapAround command on it through
-    /// SwAddin.ExecuteCommand.
+    /// SwAddin.ExecuteCommand. Other pick-then-apply tools take the same panel with their command.
     /// </summary>
     public class UIAutoFillGrid : UserControl
     {
         private Label instructionLabel;
         private Button applyButton;
+        private readonly string m_commandLabel;
 
         public UIAutoFillGrid()
+            : this(CommandLabels.WrapAround, "Pick the boundary to fill, then Apply.")
         {
+        }
+
+        protected UIAutoFillGrid(string commandLabel, string instruction)
+        {
+            m_commandLabel = commandLabel;
             InitializeComponent();
+            instructionLabel.Text = instruction;
+            Name = GetType().Name;
             BackColor = SubdivisionEditor.Addin.backColor;
         }
 
         private void applyButton_Click(object sender, EventArgs e)
         {
-            SubdivisionEditor.Addin.ExecuteCommand(CommandLabels.WrapAround);
+            SubdivisionEditor.Addin.ExecuteCommand(m_commandLabel);
         }
 
         private void InitializeComponent()
@@ -37,7 +46,6 @@ namespace SolidWorksImporter
             this.instructionLabel.Location = new Point(4, 3);
             this.instructionLabel.Name = "instructionLabel";
             this.instructionLabel.Size = new Size(163, 30);
-            this.instructionLabel.Text = "Pick the boundary to fill, then Apply.";
             // 
             // applyButton
             // 
@@ -55,7 +63,6 @@ namespace SolidWorksImporter
             this.AutoScaleMode = AutoScaleMode.Font;
             this.Controls.Add(this.instructionLabel);
             this.Controls.Add(this.applyButton);
-            this.Name = "UIAutoFillGrid";
             this.Size = new Size(190, 65);
             this.ResumeLayout(false);
         }
