@@ -309,7 +309,26 @@ namespace Host
             return new HostMathVector(t[0] - Position[0], t[1] - Position[1], t[2] - Position[2]);
         }
 
-        public MathVector GetUpVector() { return new HostMathVector(0, 1, 0); }
+        /// <summary>The world Y axis made square to the view direction (world -Z when looking along Y).</summary>
+        public MathVector GetUpVector()
+        {
+            double[] v = GetViewVector().ArrayData;
+            double length = Math.Sqrt(v[0] * v[0] + v[1] * v[1] + v[2] * v[2]);
+            double[] up = { 0, 1, 0 };
+            if (length > 0)
+            {
+                double along = v[1] / length;
+                up = new[] { -along * v[0] / length, 1 - along * v[1] / length, -along * v[2] / length };
+            }
+
+            double upLength = Math.Sqrt(up[0] * up[0] + up[1] * up[1] + up[2] * up[2]);
+            if (upLength < 1e-9)
+            {
+                return new HostMathVector(0, 0, -1);
+            }
+
+            return new HostMathVector(up[0] / upLength, up[1] / upLength, up[2] / upLength);
+        }
 
         public double GetPointOfInterestDistance()
         {
