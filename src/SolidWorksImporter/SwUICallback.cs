@@ -36,7 +36,40 @@ namespace SolidWorksImporter
             public int Bottom;
         }
 
+        /// <summary>
+        /// The page setter that shows each tool's panel, by the label that starts the tool.
+        /// </summary>
+        private static readonly Dictionary<string, Action<EditSubdPMPage>> s_toolPanels = new Dictionary<string, Action<EditSubdPMPage>>
+        {
+            { CommandLabels.Bevel, page => page.SetBevel() },
+            { CommandLabels.Bridge, page => page.SetBridge() },
+            { CommandLabels.FaceHinge, page => page.SetHinge() },
+            { CommandLabels.Extrude, page => page.SetExtrude() },
+            { CommandLabels.Inset, page => page.SetInset() },
+            { CommandLabels.Twist, page => page.SetTwist() },
+            { CommandLabels.InsertLoops, page => page.SetInsertLoops() },
+            { CommandLabels.InsertEdges, page => page.SetInsertEdges() },
+            { CommandLabels.Bend, page => page.SetBend() },
+            { CommandLabels.Extend, page => page.SetExtend() },
+            { CommandLabels.Thicken, page => page.SetThicken() },
+            { CommandLabels.OverrideTangency, page => page.SetTangencyOverride() },
+            { CommandLabels.SubDSmooth, page => page.SetSubDSmooth() },
+            { CommandLabels.Mirror, page => page.SetSymmetry() },
+            { CommandLabels.DrawEdges, page => page.SetDrawEdges() },
+            { CommandLabels.FaceGroupWithAngle, page => page.SetFaceGroupWithAngle() },
+            { CommandLabels.FaceGrid, page => page.SetFaceGrid() },
+            { CommandLabels.QuickSlice, page => page.SetSlice() },
+            { CommandLabels.LevelOfDetailOne, page => page.SetLevelOfDetail() },
+            { CommandLabels.LevelOfDetailTwo, page => page.SetLevelOfDetail() },
+            { CommandLabels.LevelOfDetailThree, page => page.SetLevelOfDetail() },
+            { CommandLabels.LevelOfDetailFour, page => page.SetLevelOfDetail() },
+            { CommandLabels.AddInterpolation, page => page.SetAddInterpolationMesh() },
+            { CommandLabels.ClusterFaces, page => page.SetClusterFaces() },
+        };
+
         private SubdivisionEditor m_editor;
+        // True while the page shows a tool's panel set by ShowPanelOf.
+        private bool m_toolPanelShown;
         private static ContextMenuForm s_contextMenu;
         private static string s_statusText = "";
         // Number boxes collapsed by ExpandOrCollapseNumberBox.
@@ -77,9 +110,9 @@ namespace SolidWorksImporter
         }
 
         /// <summary>
-        /// Runs the command through the framework. The analysis shaders come with their window:
-        /// curvature shading shows the curvature analysis, distance shading the distance analysis,
-        /// and another shader hides them.
+        /// Runs the command through the framework, and the page follows (ShowPanelOf). The analysis
+        /// shaders come with their window: curvature shading shows the curvature analysis, distance
+        /// shading the distance analysis, and another shader hides them.
         /// </summary>
         public override void ExecuteUICommand(string label)
         {
@@ -93,6 +126,40 @@ namespace SolidWorksImporter
                 SubdivisionEditor editor = SubdivisionEditor.Addin.SubDEditor;
                 editor.CurvatureAnalysisGroup.ChangeFormVisibility(curvature);
                 editor.DistanceAnalysisGroup.ChangeFormVisibility(distance);
+            }
+            ShowPanelOf(label);
+        }
+
+        /// <summary>
+        /// The running tool was left (Escape or a right click in the view, OK on the page): the
+        /// page follows.
+        /// </summary>
+        public override void CurrentModeExited()
+        {
+            ShowPanelOf(null);
+        }
+
+        /// <summary>
+        /// The edit page follows the running tool: a tool's label shows the tool's panel; once the
+        /// tool has ended and no other runs (Escape, Undo, Redo, level of detail off, a command
+        /// that is no tool), the page shows the selection again.
+        /// </summary>
+        private void ShowPanelOf(string label)
+        {
+            EditSubdPMPage page = Global.OpenContext == null ? null : Global.OpenContext.UserPage as EditSubdPMPage;
+            Action<EditSubdPMPage> setPanel;
+            if (page == null)
+                return;
+
+            if (label != null && s_toolPanels.TryGetValue(label, out setPanel))
+            {
+                setPanel(page);
+                m_toolPanelShown = true;
+            }
+            else if (m_toolPanelShown && SubdivisionEditor.Addin.IsSelectionMode())
+            {
+                m_toolPanelShown = false;
+                page.SetSelection();
             }
         }
 

@@ -50,7 +50,7 @@ namespace SolidWorksImporter.Tests
         }
 
         [Fact]
-        public void ExecuteCommandRunsTheLabelThroughTheFrameworkAndRedraws()
+        public void ExecuteCommandRunsTheLabelThroughTheFrameworkAndRedrawsAndThePageFollowsTheTool()
         {
             HostSession session = new HostSession();
             try
@@ -66,6 +66,14 @@ namespace SolidWorksImporter.Tests
                 UIBevelGroup panel = ((EditSubdPMPage)Global.OpenContext.UserPage).bevelGroup;
                 Assert.NotNull(panel);
                 Assert.True(panel.Visible);
+
+                // The level of detail tool shows its message; Escape in the view ends it and the selection is back.
+                session.Step("ExecuteCommand(LevelOfDetailTwo)");
+                Assert.Equal("Level Of Detail 2", session.App.OpenPage.Title);
+                Assert.StartsWith("Edit Current level of detail", session.App.OpenPage.Message);
+                Assert.False(session.App.PressKey(Keys.Escape));
+                Assert.Equal("PMP_EditPowerBody", session.App.OpenPage.Title);
+                Assert.Equal("PMP_SelectMsgCaption", session.App.OpenPage.MessageCaption);
             }
             finally
             {

@@ -1,5 +1,5 @@
 // Stand-in for the vendor framework's command table: the UI commands by label, whether each can run now, and
-// running one (tools push their mode, send their command and show their panel on the page; other modelling
+// running one (tools push their mode and send their command; other modelling
 // commands go on the command stack; Undo and Redo walk the stack).
 namespace TeltaZo.Platform
 {
@@ -44,31 +44,6 @@ namespace TeltaZo.Platform
                 { "OverrideTangency", e => new OverrideTangencyCmd(e) },
                 { "SubDSmooth", e => new FaceSmoothCmd(e) },
             };
-
-        /// <summary>
-        /// The page setter that shows each tool's panel on the open context's page.
-        /// </summary>
-        private static readonly Dictionary<string, string> s_toolPages = new Dictionary<string, string>
-        {
-            { "Bevel", "SetBevel" },
-            { "Bridge", "SetBridge" },
-            { "FaceHinge", "SetHinge" },
-            { "Extrude", "SetExtrude" },
-            { "Inset", "SetInset" },
-            { "Twist", "SetTwist" },
-            { "InsertLoops", "SetInsertLoops" },
-            { "InsertEdges", "SetInsertEdges" },
-            { "Bend", "SetBend" },
-            { "Extend", "SetExtend" },
-            { "Thicken", "SetThicken" },
-            { "OverrideTangency", "SetTangencyOverride" },
-            { "SubDSmooth", "SetSubDSmooth" },
-            { "Mirror", "SetSymmetry" },
-            { "DrawEdges", "SetDrawEdges" },
-            { "FaceGroupWithAngle", "SetFaceGroupWithAngle" },
-            { "FaceGrid", "SetFaceGrid" },
-            { "QuickSlice", "SetSlice" },
-        };
 
         /// <summary>
         /// The commands that change only what is shown or how picking works: they are not put on the stack.
@@ -235,7 +210,6 @@ namespace TeltaZo.Platform
                 {
                     command.Send();
                 }
-                ShowToolPage(label);
                 return true;
             }
 
@@ -254,7 +228,6 @@ namespace TeltaZo.Platform
                 {
                     editObject.CommandModeManager.PushCommandMode<VPGADrawPolyEdgesCmdMode>().SendCurrentCommand();
                 }
-                ShowToolPage(label);
                 return true;
             }
             else if (s_levelsOfDetail.ContainsKey(label))
@@ -291,27 +264,7 @@ namespace TeltaZo.Platform
                 string name = label == "Mirror" ? CommandStrings.UISubDMod_Lbl_Mirror : label;
                 new UICommand(executive, name).Send();
             }
-            ShowToolPage(label);
             return true;
-        }
-
-        /// <summary>
-        /// Shows the tool's panel: the page belongs to the host side and the context only holds it, so its
-        /// setter for the tool is called by name.
-        /// </summary>
-        private static void ShowToolPage(string label)
-        {
-            string setter;
-            object page = Global.OpenContext != null ? Global.OpenContext.UserPage : null;
-            if (page == null || !s_toolPages.TryGetValue(label, out setter))
-            {
-                return;
-            }
-            MethodInfo method = page.GetType().GetMethod(setter, Type.EmptyTypes);
-            if (method != null)
-            {
-                method.Invoke(page, null);
-            }
         }
 
         /// <summary>
