@@ -48,11 +48,12 @@ namespace SolidWorksImporter.Tests
         }
 
         [Theory]
-        [InlineData("true")]
-        [InlineData("false")]
-        public void ExportMeshWritesTheEditedCageToObjInTheDocumentUnits(string saveAsControlMesh)
+        [InlineData("true", 8, 6)]
+        [InlineData("false", 26, 24)]
+        public void ExportMeshWritesTheEditedCageOrItsSubDMeshToObjInTheDocumentUnits(string saveAsControlMesh, int vertices, int faces)
         {
             VPGASubDObject subd = EditCube();
+            subd.SubdivisionLevel = 1;
             string file = Path.Combine(m_dir, "export.obj");
             WhenSaveDialogShown("Export Mesh", file);
 
@@ -61,15 +62,15 @@ namespace SolidWorksImporter.Tests
             // The cube came in as millimetres (the part's unit) and is kept in metres; the file is in millimetres again.
             string[] lines = File.ReadAllLines(file);
             double[] coordinates = lines.Where(l => l.StartsWith("v ")).SelectMany(l => l.Split(' ').Skip(1)).Select(c => double.Parse(c, CultureInfo.InvariantCulture)).ToArray();
-            Assert.Equal(8 * 3, coordinates.Length);
-            Assert.Equal(6, lines.Count(l => l.StartsWith("f ")));
+            Assert.Equal(vertices * 3, coordinates.Length);
+            Assert.Equal(faces, lines.Count(l => l.StartsWith("f ") && l.Split(' ').Length == 5));
             Assert.Equal(1.0, coordinates.Max(), 9);
             Assert.Equal(0.001, MaxCoordinate(subd.SubDExec.ControlMesh), 9);
             Assert.True(Global.OpenContext.IsEditingMode);
         }
 
         [Fact]
-        public void ExportMeshToFbxReportsTheFailedWriteInAWarning()
+        public void ExportMeshToFbxWritesAFileThatOpensAgainWithTheSameFaces()
         {
             EditCube();
             string file = Path.Combine(m_dir, "export.fbx");

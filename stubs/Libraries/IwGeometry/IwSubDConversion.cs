@@ -1,4 +1,4 @@
-// Stand-in for the vendor's SubD engine parts the add-in calls: subdivision, conversion of a cage to surfaces (one bilinear B-spline patch per cage face), cage checks and poly modelling.
+// Stand-in for the vendor's SubD engine parts the add-in calls: subdivision (Catmull-Clark), conversion of a cage to surfaces (one bilinear B-spline patch per cage face), cage checks and poly modelling.
 using System;
 using System.Collections.Generic;
 using TeltaZo.IwGeometry;
@@ -40,28 +40,83 @@ namespace TeltaZo.IwGeometry
     {
     }
 
-    /// <summary>A subdivided cage: the cage and the level it was subdivided to.</summary>
+    /// <summary>A subdivided cage: the subdivided mesh and the level it was subdivided to.</summary>
     [Serializable]
     public class IwSSBrep : IDisposable
     {
-        internal IwSSBrep(IwPolyBrep cage, int level)
+        internal IwSSBrep(IwPolyBrep mesh, int level)
         {
-            Cage = cage;
+            Mesh = mesh;
             Level = level;
         }
 
-        internal IwPolyBrep Cage { get; private set; }
+        internal IwPolyBrep Mesh { get; private set; }
 
         public int Level { get; private set; }
 
-        /// <summary>
-        /// The polygon mesh of the subdivided surface. The subdivision engine is not here: the mesh is
-        /// a copy of the cage.
-        /// </summary>
+        /// <summary>The polygon mesh of the subdivided surface: a copy of the subdivided faces.</summary>
         public static IwPolyBrep CreatePolyBrepFrom(IwSSBrep brep, IwSubdivisionSurfaceType surfaceType, double tolerance, bool unused)
         {
             IwPolyBrep result = new IwPolyBrep(tolerance);
-            result.CopyFacesFrom(brep.Cage, null);
+            result.CopyFacesFrom(brep.Mesh, null);
+            return result;
+        }
+
+        /// <summary>
+        /// One Catmull-Clark step: a quad per face corner, through the corner's vertex point, the edge
+        /// points of its two edges and the face point. On an open edge the edge point is the midpoint,
+        /// and a vertex on an open edge moves only towards its open-edge neighbours. Creases are not read.
+        /// </summary>
+        internal static IwPolyBrep CatmullClark(IwPolyBrep mesh)
+        {
+            IwPolyBrep result = new IwPolyBrep(mesh.GetTolerance());
+            Dictionary<IwPolyFace, IwPolyVertex> facePoints = new Dictionary<IwPolyFace, IwPolyVertex>();
+            foreach (IwPolyFace f in mesh.m_faces)
+                facePoints[f] = result.AddVertex(f.GetPoint());
+            Dictionary<IwPolyEdge, IwPolyVertex> edgePoints = new Dictionary<IwPolyEdge, IwPolyVertex>();
+            foreach (IwPolyEdge e in mesh.m_edges)
+            {
+                IwVector3d p = e.Evaluate(0.5);
+                if (e.m_faces.Count == 2)
+                    p = (p * 2 + facePoints[e.m_faces[0]].Point + facePoints[e.m_faces[1]].Point) / 4;
+                edgePoints[e] = result.AddVertex(p);
+            }
+            Dictionary<IwPolyVertex, IwPolyVertex> vertexPoints = new Dictionary<IwPolyVertex, IwPolyVertex>();
+            foreach (IwPolyVertex v in mesh.m_vertices)
+            {
+                HashSet<IwPolyFace> faces = new HashSet<IwPolyFace>();
+                IwVector3d q = new IwVector3d(), r = new IwVector3d(), b = new IwVector3d();
+                int n = v.m_edges.Count, open = 0;
+                foreach (IwPolyEdge e in v.m_edges)
+                {
+                    r = r + e.Evaluate(0.5);
+                    faces.UnionWith(e.m_faces);
+                    if (e.m_faces.Count < 2)
+                    {
+                        b = b + e.Other(v).Point;
+                        open++;
+                    }
+                }
+                foreach (IwPolyFace f in faces)
+                    q = q + facePoints[f].Point;
+                IwVector3d p = v.Point;
+                if (open > 0)
+                    p = p * 0.75 + b / (4.0 * open);
+                else if (faces.Count > 0)
+                    p = (q / faces.Count + r * (2.0 / n) + p * (n - 3)) / n;
+                vertexPoints[v] = result.AddVertex(p);
+            }
+            foreach (IwPolyFace f in mesh.m_faces)
+            {
+                List<IwPolyVertex> loop = f.m_vertices;
+                for (int i = 0; i < loop.Count; i++)
+                {
+                    IwPolyVertex prev = loop[(i + loop.Count - 1) % loop.Count], v = loop[i], next = loop[(i + 1) % loop.Count];
+                    result.MakeFace(null, new[] { vertexPoints[v], edgePoints[f.m_edges.Find(e => e.Joins(v, next))],
+                        facePoints[f], edgePoints[f.m_edges.Find(e => e.Joins(prev, v))] });
+                }
+            }
+            result.RemoveUnusedEdgesAndVertices();
             return result;
         }
 
@@ -408,11 +463,14 @@ namespace TeltaZo.SubdivisionLibrary
         {
         }
 
-        /// <summary>The cage subdivided to the level given (the engine is not here: the cage is kept with the level).</summary>
+        /// <summary>The cage subdivided to the level given: one Catmull-Clark step per level.</summary>
         public static IwSSBrep SubdivideControlMesh(int level, IwSubdivisionSurfaceType surfaceType, IwPolyBrep cage, IwAxis2Placement symmetryPlane,
             bool unused, object unused2, object unused3, object unused4)
         {
-            return new IwSSBrep(new IwPolyBrep(cage, true, true), level);
+            IwPolyBrep mesh = new IwPolyBrep(cage, true, true);
+            for (int i = 0; i < level; i++)
+                mesh = IwSSBrep.CatmullClark(mesh);
+            return new IwSSBrep(mesh, level);
         }
 
         /// <summary>
