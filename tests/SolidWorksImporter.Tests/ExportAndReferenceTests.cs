@@ -78,8 +78,11 @@ namespace SolidWorksImporter.Tests
 
             m_session.Step("ExportMesh(true)");
 
-            Assert.Equal(CommandStrings.File_Export_ErrFbx, m_session.App.Messages.Single().Text);
-            Assert.False(File.Exists(file));
+            Assert.Empty(m_session.App.Messages);
+            Assert.True(Load(SubDObjectToSW.LoadFbxIntoSW, file, false, false));
+            Assert.Equal(3, m_session.Runner.Documents.Count);
+            VPGASubDObject loaded = Global.OpenContext.GraphicObjContainer.Children.OfType<VPGASubDObject>().Last();
+            Assert.Equal(6, loaded.SubDExec.ControlMesh.GetPolyFaces().Size);
         }
 
         [Fact]

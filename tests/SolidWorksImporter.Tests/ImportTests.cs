@@ -134,24 +134,30 @@ namespace SolidWorksImporter.Tests
         }
 
         [Fact]
-        public void OpenFbxReachesTheFbxReaderWhichFindsNoMeshes()
+        public void OpenFbxPutsTheAsciiCubeInANewPartForEditing()
         {
-            string fbx = Write("part.fbx", "; FBX 7.4.0 project file");
+            string fbx = Write("part.fbx", "; FBX 7.4.0 project file", "Objects:  {",
+                "\tGeometry: 10, \"Geometry::Box\", \"Mesh\" {", "\t\tVertices: *24 {",
+                "\t\t\ta: 0,0,0,1,0,0,1,1,0,0,1,0,", "\t\t\t0,0,1,1,0,1,1,1,1,0,1,1", "\t\t}",
+                "\t\tPolygonVertexIndex: *24 {", "\t\t\ta: 0,3,2,-2,4,5,6,-8,0,1,5,-5,1,2,6,-6,2,3,7,-7,3,0,4,-8", "\t\t}", "\t}",
+                "\tModel: 20, \"Model::Cube\", \"Mesh\" {", "\t}", "}", "Connections:  {", "\tC: \"OO\",10,20", "}");
             HostSession session = new HostSession();
             try
             {
                 session.Step("--new");
                 session.Step("--open", fbx);
 
-                // What ImportFBX runs after CheckPSScanLicense, up to its EnableEditing (which, with no SubD
-                // loaded and no context bound, throws; ImportFBX reports "Failed to open", see the README).
+                // What ImportFBX runs after CheckPSScanLicense: the loader, then EnableEditing.
+                session.Runner.CloseModalDialogs = false;
+                HostSession.WhenShown<UIImportOptions>(w => ((Button)w.Controls.Find("okButton", true).Single()).PerformClick());
                 session.Addin.ImportingFromFile = true;
                 Assert.True(SubDObjectToSW.LoadFbxIntoSW(fbx, false, false));
+                session.Addin.SubDEditor.EnableEditing(true, null, true, false, null, false);
                 session.Addin.ImportingFromFile = false;
 
-                Assert.Null(Global.GetEditObject());
-                Assert.True(Global.OpenContext == null || Global.OpenContext.GraphicObjContainer.Children.Count == 0);
-                Assert.Empty(session.Runner.Documents.Single().Bodies());
+                Assert.Equal(2, session.Runner.Documents.Count);
+                VPGASubDObject subd = (VPGASubDObject)Global.GetEditObject();
+                Assert.Equal(6, subd.SubDExec.ControlMesh.GetPolyFaces().Size);
             }
             finally
             {
