@@ -129,16 +129,18 @@ namespace SolidWorksImporter.Tests
         }
 
         [Fact]
-        public void InterpolationIsAddedToAndRemovedFromTheSubDWithAReferenceMesh()
+        public void InterpolationIsAddedToAndRemovedFromTheSubDWithAReferenceMeshAndShowsAHiddenSubD()
         {
             HostSession session = new HostSession();
             try
             {
                 VPGASubDObject box = EditNewBox(session);
                 AddReferenceMesh(box);
+                box.DisplayMode = DisplayMode.Invisible;
 
                 session.Step("ExecuteInterpolation(AddInterpolation)");
                 Assert.Equal("AddInterpolation", box.AbsExecutive.CommandStack.Commands.Last().GetName());
+                Assert.Equal(DisplayMode.V9SubD, box.DisplayMode);
 
                 session.Step("ExecuteInterpolation(BrepTweakRemoveAll)");
                 Assert.Equal("BrepTweakRemoveAll", box.AbsExecutive.CommandStack.Commands.Last().GetName());
@@ -221,7 +223,7 @@ namespace SolidWorksImporter.Tests
         }
 
         [Fact]
-        public void CommandStackPlayerListsTheCommandsRunSoFar()
+        public void CommandStackPlayerListsTheCommandsRunSoFarAndThoseRunWhileItIsOpen()
         {
             HostSession session = new HostSession();
             try
@@ -236,6 +238,10 @@ namespace SolidWorksImporter.Tests
                 Assert.True(player.Visible);
                 ListBox commands = (ListBox)player.Controls.Find("cmdList", true).Single();
                 Assert.Equal(new[] { "Initial State", "1)  CreateBoxCmd", "2)  SelectAll", "3)  FaceBevelCmd" }, commands.Items.Cast<object>().Select(i => i.ToString()));
+
+                // A command run while the player is open joins its list.
+                session.Step("ExecuteCommand(SelectAll)");
+                Assert.Equal("4)  SelectAll", commands.Items.Cast<object>().Last().ToString());
             }
             finally
             {

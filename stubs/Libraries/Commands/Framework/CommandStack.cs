@@ -16,7 +16,6 @@ namespace TeltaZo.Platform
         /// </summary>
         public enum StackChangeType
         {
-            Added,
             Undo,
             Redo,
             Cleared,
@@ -76,17 +75,13 @@ namespace TeltaZo.Platform
 
         /// <summary>
         /// Puts an applied command on the stack after the current one; the commands that could have been
-        /// redone are dropped.
+        /// redone are dropped. The stack's shape changed: Trimmed is raised.
         /// </summary>
         public void Push(AbstractCommand command)
         {
-            bool trimmed = DropRedoCommands();
+            DropRedoCommands();
             m_current = m_commands.AddLast(command);
-            if (trimmed)
-            {
-                Raise(StackChangeType.Trimmed);
-            }
-            Raise(StackChangeType.Added);
+            Raise(StackChangeType.Trimmed);
         }
 
         /// <summary>

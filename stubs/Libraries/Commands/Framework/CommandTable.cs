@@ -106,6 +106,16 @@ namespace TeltaZo.Platform
         };
 
         /// <summary>
+        /// The display commands and the display mode each sets on the SubD.
+        /// </summary>
+        private static readonly Dictionary<string, DisplayMode> s_displayModes = new Dictionary<string, DisplayMode>
+        {
+            { "DisplayControlMesh", DisplayMode.Control },
+            { "DisplaySubDMesh", DisplayMode.V9SubD },
+            { "DisplaySubDCage", DisplayMode.V9SubDCage },
+        };
+
+        /// <summary>
         /// The level of detail commands and the level each edits (0: none).
         /// </summary>
         private static readonly Dictionary<string, int> s_levelsOfDetail = new Dictionary<string, int>
@@ -274,6 +284,14 @@ namespace TeltaZo.Platform
                 if (subD != null)
                 {
                     subD.ShaderDisplayStyle = s_shaderStyles[label];
+                }
+            }
+            else if (s_displayModes.ContainsKey(label))
+            {
+                VPGASubDObject subD = editObject as VPGASubDObject;
+                if (subD != null)
+                {
+                    subD.DisplayMode = s_displayModes[label];
                 }
             }
             else if (s_selectionTypes.ContainsKey(label))
