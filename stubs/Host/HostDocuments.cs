@@ -123,6 +123,14 @@ namespace Host
             }
         }
 
+        public void HideBodies()
+        {
+            foreach (HostFeature feature in m_part.Features.Where(f => f.Body != null))
+            {
+                feature.Body.HideBody(true);
+            }
+        }
+
         public bool IsNameUsed(int type, string name)
         {
             if (type == (int)swNameType_e.swBodyName)

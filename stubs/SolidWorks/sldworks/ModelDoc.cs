@@ -247,6 +247,9 @@ namespace SolidWorks.Interop.sldworks
         /// <summary>Shows the hidden bodies.</summary>
         void ShowBodies();
 
+        /// <summary>Hides the bodies.</summary>
+        void HideBodies();
+
         /// <summary>Whether a name is used (swNameType_e).</summary>
         bool IsNameUsed(int type, string name);
     }
