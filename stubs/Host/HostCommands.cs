@@ -85,6 +85,19 @@ namespace Host
             }
         }
 
+        /// <summary>The enable callback registered with this callback string (items, flyout items, flyouts), or null.</summary>
+        public string EnableMethodOf(string callback)
+        {
+            HostCommandItem item = Groups.SelectMany(g => g.Items).Concat(Flyouts.SelectMany(f => f.Items)).FirstOrDefault(i => i.Callback == callback);
+            if (item != null)
+            {
+                return item.EnableMethod;
+            }
+
+            HostFlyoutGroup flyout = Flyouts.FirstOrDefault(f => f.Callback == callback);
+            return flyout != null ? flyout.UpdateCallback : null;
+        }
+
         public ICommandGroup CreateCommandGroup2(int userId, string title, string toolTip, string hint, int position, bool ignorePreviousVersion, ref int errors)
         {
             HostCommandGroup group = new HostCommandGroup(this, userId, title, toolTip, hint, position);

@@ -339,10 +339,33 @@ namespace Host
         /// <summary>
         /// Calls a callback string as the host does: the method named before the parentheses (ignoring
         /// case) on the add-in's callback object, with the text in the parentheses as its one argument
-        /// converted to the parameter's type, and optional parameters filled with their defaults. Answers
-        /// the method's result (null for void, or when no method is found, which is reported).
+        /// converted to the parameter's type, and optional parameters filled with their defaults. An item,
+        /// flyout or flyout item registered with an enable callback runs only when that answers non-zero.
+        /// Answers the method's result (null for void, for a disabled item, or when no method is found,
+        /// which is reported).
         /// </summary>
         public object InvokeCallback(string callback)
+        {
+            if (!IsRegistered(callback))
+            {
+                App.Log("note: '" + callback + "' is not a registered callback string");
+            }
+
+            string enable = CommandManager != null ? CommandManager.EnableMethodOf(callback) : null;
+            if (!string.IsNullOrEmpty(enable))
+            {
+                object state = Call(enable);
+                if (state != null && Convert.ToInt32(state) == 0)
+                {
+                    App.Log("'" + callback + "' is disabled (greyed): not run");
+                    return null;
+                }
+            }
+
+            return Call(callback);
+        }
+
+        private object Call(string callback)
         {
             string name = callback;
             string argument = null;
@@ -355,11 +378,6 @@ namespace Host
                 {
                     argument = null;
                 }
-            }
-
-            if (!IsRegistered(callback))
-            {
-                App.Log("note: '" + callback + "' is not a registered callback string");
             }
 
             return InvokeMethod(name, argument);
@@ -376,7 +394,7 @@ namespace Host
             }
 
             MethodInfo[] methods = target.GetType()
-                .GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static)
+                .GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
                 .Where(m => string.Equals(m.Name, name, StringComparison.OrdinalIgnoreCase))
                 .ToArray();
 

@@ -30,6 +30,8 @@ namespace SolidWorksImporter.Tests
                 Assert.Equal(0, session.Runner.InvokeCallback("IsNotEditingModeAndHasActiveDoc"));
 
                 session.Step("--new");
+                // Export is greyed with nothing being edited: the host does not run it.
+                session.Step("ExportMesh(true)");
                 Assert.Equal(1, session.Runner.InvokeCallback("IsNotEditingMode"));
                 Assert.Equal(1, session.Runner.InvokeCallback("IsNotEditingModeAndHasActiveDoc"));
                 Assert.Equal(0, session.Runner.InvokeCallback("IsEditingModeAndNotCreating"));

@@ -12,7 +12,9 @@ namespace SolidWorksImporter.Tests
     /// The edit session on a SubD box: the edit page, the modelling commands and their enable states, the shader
     /// analysis, the reference mesh, the floating windows, the command-stack player, accept (conversion to a CAD
     /// body), cancel (roll back) and the constraint update. The licence stand-in refuses, so each edit starts as
-    /// the box command does after its licence check, and the creation page's OK opens the edit page.
+    /// the box command does after its licence check, and the creation page's OK opens the edit page. The items
+    /// of the RE edition (distance shading, interpolation, reference mesh) are greyed under the refused licence:
+    /// their tries start at the add-in's methods.
     /// </summary>
     public class EditSessionTests
     {
@@ -112,13 +114,13 @@ namespace SolidWorksImporter.Tests
                 Assert.Equal(ShaderDisplayStyle.Curvature, box.ShaderDisplayStyle);
                 Assert.True(editor.CurvatureAnalysisGroup.Visible);
 
-                session.Step("ExecuteShader(ShaderDisplayDistance)");
+                session.Addin.ExecuteShader("ShaderDisplayDistance");
                 Assert.Equal(ShaderDisplayStyle.DistanceBetweenMeshes, box.ShaderDisplayStyle);
                 Assert.True(editor.DistanceAnalysisGroup.Visible);
                 Assert.False(editor.CurvatureAnalysisGroup.Visible);
 
                 // The same shader again switches back to the default one.
-                session.Step("ExecuteShader(ShaderDisplayDistance)");
+                session.Addin.ExecuteShader("ShaderDisplayDistance");
                 Assert.Equal(ShaderDisplayStyle.Default, box.ShaderDisplayStyle);
                 Assert.False(editor.DistanceAnalysisGroup.Visible);
             }
@@ -137,10 +139,10 @@ namespace SolidWorksImporter.Tests
                 VPGASubDObject box = EditNewBox(session);
                 AddReferenceMesh(box);
 
-                session.Step("ExecuteInterpolation(AddInterpolation)");
+                session.Addin.ExecuteInterpolation("AddInterpolation");
                 Assert.Equal("AddInterpolation", box.AbsExecutive.CommandStack.Commands.Last().GetName());
 
-                session.Step("ExecuteInterpolation(BrepTweakRemoveAll)");
+                session.Addin.ExecuteInterpolation("BrepTweakRemoveAll");
                 Assert.Equal("BrepTweakRemoveAll", box.AbsExecutive.CommandStack.Commands.Last().GetName());
             }
             finally
@@ -158,7 +160,7 @@ namespace SolidWorksImporter.Tests
                 VPGASubDObject box = EditNewBox(session);
                 VPGAMeshObject mesh = AddReferenceMesh(box);
 
-                session.Step("EditReferenceMesh");
+                session.Addin.EditReferenceMesh();
 
                 Assert.Same(mesh, Global.GetEditObject());
                 Assert.NotNull(Global.GetSelectionCmdMode());
@@ -180,7 +182,7 @@ namespace SolidWorksImporter.Tests
                 VPGASubDObject box = EditNewBox(session);
                 AddReferenceMesh(box);
 
-                session.Step("ClearReferenceMesh");
+                session.Addin.ClearReferenceMesh();
 
                 Assert.Null(box.ReferenceGeometry);
                 Assert.False(box.SubDExec.IsConstrainedToReferenceGeometry);
@@ -229,6 +231,8 @@ namespace SolidWorksImporter.Tests
                 EditNewBox(session);
                 session.Step("ExecuteCommand(SelectAll)");
                 session.Step("ExecuteCommand(Bevel)");
+                // The player is greyed while a tool runs: Escape ends the bevel tool.
+                session.Step("--key", "Escape");
 
                 session.Step("CommandStackPlayer");
 
