@@ -603,13 +603,20 @@ namespace Host
             App.Log("clicked at " + point + " in the view of '" + App.ActiveDocument.Title + "'");
         }
 
-        /// <summary>Closes the open property-manager page as its OK or Cancel button does.</summary>
+        /// <summary>Closes the open property-manager page as its OK or Cancel button does (a disabled button is not pressed).</summary>
         public void ClosePage(bool okay)
         {
             HostPropertyManagerPage page = App.OpenPage;
             if (page == null)
             {
                 App.Log("no property-manager page is open");
+                return;
+            }
+
+            swPropertyManagerPageButtons_e button = okay ? swPropertyManagerPageButtons_e.swPropertyManagerPageButton_Okay : swPropertyManagerPageButtons_e.swPropertyManagerPageButton_Cancel;
+            if (page.DisabledButtons.Contains((int)button))
+            {
+                App.Log("page '" + page.Title + "': " + (okay ? "OK" : "Cancel") + " is disabled, not pressed");
                 return;
             }
 

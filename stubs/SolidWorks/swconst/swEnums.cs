@@ -81,7 +81,7 @@ namespace SolidWorks.Interop.swconst
     /// <summary>Buttons of a property-manager page.</summary>
     public enum swPropertyManagerPageButtons_e
     {
-        swPropertyManagerPageButton_Okay,
+        swPropertyManagerPageButton_Okay = 1,
         swPropertyManagerPageButton_Cancel,
     }
 
