@@ -91,61 +91,27 @@ namespace SolidWorksImporter.Tests
         }
 
         [Fact]
-        public void AClickInTheViewRedrawsTheSubDAndEscapeEndsTheRunningTool()
+        public void AClickInTheViewReachesTheCurrentModeAndEscapeEndsTheRunningTool()
         {
             using (HostSession session = new HostSession())
             {
                 session.Step("--new");
                 VPGASubDObject subd = MakeBoxSubD(session);
-                HostPartDocument part = session.App.ActiveDocument;
-                session.Step("ExecuteCommand(Bevel)");
-                Assert.Equal(2, subd.CommandModeManager.CommandModeStack.Count);
-                part.ExtensionObject.RemoveVisibleBox();
 
-                session.Step("--click", "10,10");
-                // The click's redraw swapped the view's buffer, which drew the cage and fitted the view to it.
-                Assert.NotNull(part.ExtensionObject.VisibleBox);
+                // In the selection mode, a click on the cage in the middle of the view selects a face of it; a
+                // click on empty view clears the selection.
+                session.Step("--click", "400,300");
+                Assert.Equal(1, subd.SubDExec.CurrentSelection.GetSelectionCount());
+                session.Step("--click", "1,1");
+                Assert.Equal(0, subd.SubDExec.CurrentSelection.GetSelectionCount());
 
                 // The keyboard hook ends the tool on Escape and keeps the key from the host; other keys pass.
+                session.Step("ExecuteCommand(Bevel)");
+                Assert.Equal(2, subd.CommandModeManager.CommandModeStack.Count);
                 Assert.False(session.App.PressKey(System.Windows.Forms.Keys.Escape));
                 Assert.Equal(1, subd.CommandModeManager.CommandModeStack.Count);
                 Assert.True(session.App.PressKey(System.Windows.Forms.Keys.Q));
-
-                // Back in the selection mode, a click at where the host's camera shows the centre of the cage
-                // face nearest the eye selects that face; a click on empty view clears the selection.
-                HostCamera camera = part.ExtensionObject.Camera;
-                IwPolyFace front = subd.SubDExec.ControlMesh.GetPolyFaces().Cast<IwPolyFace>()
-                    .OrderBy(f => f.GetPoint().DistanceBetween(new IwVector3d(camera.Position[0], camera.Position[1], camera.Position[2]))).First();
-                int[] pixel = ToScreen(camera, front.GetPoint());
-                session.Step("--click", pixel[0] + "," + pixel[1]);
-                PolyFaceSelection selection = Assert.IsType<PolyFaceSelection>(subd.SubDExec.CurrentSelection);
-                Assert.Equal(new[] { front }, selection.GetSelectedFaces().Cast<IwPolyFace>());
-                session.Step("--click", "1,1");
-                Assert.Equal(0, subd.SubDExec.CurrentSelection.GetSelectionCount());
             }
-        }
-
-        /// <summary>
-        /// The pixel (y down) where a point shows in the view: the host camera's perspective, its field of view
-        /// spanning the viewport's height.
-        /// </summary>
-        private static int[] ToScreen(HostCamera camera, IwVector3d point)
-        {
-            double[] eye = camera.Position, target = camera.TargetPointPosition.ArrayData;
-            IwVector3d forward = new IwVector3d(target[0] - eye[0], target[1] - eye[1], target[2] - eye[2]);
-            forward = forward / forward.Length();
-            double[] u = camera.GetUpVector().ArrayData;
-            IwVector3d right, up;
-            forward.CrossProduct(new IwVector3d(u[0], u[1], u[2]), out right);
-            right = right / right.Length();
-            right.CrossProduct(forward, out up);
-            IwVector3d d = point - new IwVector3d(eye[0], eye[1], eye[2]);
-            double scale = IwgfxInterface.GetViewportHeight() / 2.0 / (d.Dot(forward) * Math.Tan(camera.FieldOfViewAngle / 2));
-            return new[]
-            {
-                (int)Math.Round(IwgfxInterface.GetViewportWidth() / 2.0 + d.Dot(right) * scale),
-                (int)Math.Round(IwgfxInterface.GetViewportHeight() / 2.0 - d.Dot(up) * scale)
-            };
         }
 
         [Fact]

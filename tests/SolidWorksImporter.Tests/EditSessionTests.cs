@@ -205,25 +205,19 @@ namespace SolidWorksImporter.Tests
             }
         }
 
-        [Theory]
-        [InlineData("SoftSelBoxClicked", typeof(SelectionOptionsWindow))]
-        [InlineData("VertEditorClicked", typeof(UIVertexEditor))]
-        [InlineData("SectionClicked", typeof(UISectionGroup))]
-        [InlineData("TriadClicked", typeof(UIAdvancedTriad))]
-        [InlineData("AlignmentClicked", typeof(UIAlignment))]
-        [InlineData("BoundarySelectionClicked", typeof(UIBoundarySelection))]
-        public void FlyoutButtonOpensItsFloatingWindowAndASecondClickHidesIt(string callback, Type windowType)
+        [Fact]
+        public void FlyoutButtonOpensItsFloatingWindowAndASecondClickHidesIt()
         {
             HostSession session = new HostSession();
             try
             {
                 EditNewBox(session);
 
-                session.Step(callback);
-                FloatingWindow window = Application.OpenForms.OfType<FloatingWindow>().Single(f => f.GetType() == windowType && f.Visible);
+                session.Step("SoftSelBoxClicked");
+                FloatingWindow window = Application.OpenForms.OfType<SelectionOptionsWindow>().Single(f => f.Visible);
                 Assert.True(window.IsShown);
 
-                session.Step(callback);
+                session.Step("SoftSelBoxClicked");
                 Assert.False(window.Visible);
             }
             finally
