@@ -276,9 +276,7 @@ namespace SolidWorksImporter
                 }
             }
 
-            // This block sits outside the null check on subd, so it runs even when there is no
-            // edit object.
-            if (subd.ReferenceGeometry != null)
+            if (subd != null && subd.ReferenceGeometry != null)
             {
                 VPGAMeshObject gObj = subd.ReferenceGeometry as VPGAMeshObject;
                 IwMesh mesh = gObj.Mesh;
@@ -292,7 +290,10 @@ namespace SolidWorksImporter
             }
 
 
-            UpdateForm();
+            if (subd != null)
+            {
+                UpdateForm();
+            }
 
         }
 

@@ -253,8 +253,10 @@ namespace SolidWorksImporter.Tests
                 int cageFaces = box.SubDExec.ControlMesh.GetPolyFaces().Size;
 
                 // The page's OK (PMPHandler.OnClose) reaches WPF's MessageBox types, which do not load under Mono:
-                // the accept begins at the conversion its ConvertCommand runs for each edited SubD.
-                Assert.True(session.Addin.SubDEditor.ConvertSubd(box, null));
+                // the accept begins at its ConvertCommand, which converts each edited SubD; then DisableEditing builds
+                // every floating window and stops at the WPF images of the selection-set window.
+                FileNotFoundException stop = Assert.Throws<FileNotFoundException>(() => session.Addin.SubDEditor.ConvertCommand(null));
+                Assert.Contains("UISelectionSetManager.InitBitmapHandler", stop.StackTrace);
 
                 HostPartDocument part = session.Runner.Documents.Single();
                 HostBody body = part.Bodies().Single();
