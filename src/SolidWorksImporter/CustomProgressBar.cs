@@ -234,6 +234,9 @@ namespace SolidWorksImporter {
          else
          {
             this.progressBar1.Value = 0;
+            // Under Mono a closed modal window whose OnFormClosed skips the base (the loader's options
+            // window) leaves this one disabled, and a disabled window ignores Close.
+            this.Enabled = true;
             this.Close();
          }
       }
@@ -484,7 +487,7 @@ namespace SolidWorksImporter {
 
          if (this.LoadCallback != null) {
              // loadSuccess keeps its earlier value when no callback is set.
-             loadSuccess = this.LoadCallback(this.fileName, attachToCurrentSubd, setEditObject);
+             loadSuccess = (Boolean)Invoke(this.LoadCallback, this.fileName, attachToCurrentSubd, setEditObject);
          }
       }
    }

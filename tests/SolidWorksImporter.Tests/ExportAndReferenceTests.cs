@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Host;
 using TeltaZo.IwGeometry;
@@ -13,10 +14,10 @@ namespace SolidWorksImporter.Tests
 {
     /// <summary>
     /// Mesh and scene export, the scene's File>Open, and the reference meshes (jobs 8-11, 13, 14). The licence
-    /// refuses the import callbacks, and their file dialogs are WPF ones; each try begins with the loader the
-    /// callback hands the chosen file to after its check (run on this thread: a window opened from the progress
-    /// window's worker thread hangs Mono's WinForms), then the EnableEditing call that follows it, with
-    /// licenseCheck false. The export callbacks run as the host calls them; their WinForms save dialog is driven.
+    /// refuses the import callbacks, and their file dialogs are WPF ones; each try begins at ImportObjInternal with
+    /// the loader the callback hands the chosen file to after its check, then, where its own EnableEditing is refused,
+    /// that call with licenseCheck false. The export callbacks run as the host calls them; their WinForms save dialog
+    /// is driven.
     /// </summary>
     public class ExportAndReferenceTests : IDisposable
     {
@@ -109,7 +110,7 @@ namespace SolidWorksImporter.Tests
             string file = Write(name, text);
             LoadFileProgress.LoadFromFile loader = name.EndsWith(".obj") ? (LoadFileProgress.LoadFromFile)SubDObjectToSW.LoadObjIntoSWAsReference : SubDObjectToSW.LoadSTLIntoSWAsReference;
 
-            Assert.True(Load(loader, file, false, true));
+            Load(loader, file, false, true);
             m_session.Addin.SubDEditor.EnableEditing(true, null, true, false, null, false, false);
 
             Assert.Equal(2, m_session.Runner.Documents.Count);
@@ -125,11 +126,14 @@ namespace SolidWorksImporter.Tests
             VPGASubDObject subd = EditCube();
             SwAddin.ImportToCurrentDocument = true;
             string second = Write("second.obj", Cube.Replace("v 0 ", "v 3 ").Replace("v 1 ", "v 4 "));
+            // ImportSubDToCurrent and ImportRefToCurrent set this before their file dialog.
+            typeof(SwAddin).GetField("importToCurrentCommand", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(m_session.Addin, true);
 
-            Assert.True(Load(SubDObjectToSW.LoadObjIntoSW, second, true, false));
-            Assert.True(Load(SubDObjectToSW.LoadObjIntoSWAsReference, Write("scan.obj", Cube), false, false));
+            Load(SubDObjectToSW.LoadObjIntoSW, second, true, false);
+            Load(SubDObjectToSW.LoadObjIntoSWAsReference, Write("scan.obj", Cube), false, false);
             (Global.OpenContext.UserPage as EditSubdPMPage).SetRetopoGroupPanelVisibility(true);
 
+            Assert.Empty(m_session.App.Messages);
             Assert.Equal(2, m_session.Runner.Documents.Count);
             Assert.Same(subd, Global.GetEditObject());
             Assert.Equal(12, subd.SubDExec.ControlMesh.GetPolyFaces().Size);
@@ -173,26 +177,22 @@ namespace SolidWorksImporter.Tests
             return path;
         }
 
-        /// <summary>Runs a file loader as ImportObjInternal's progress window does, with OK on the import options window.</summary>
-        private bool Load(LoadFileProgress.LoadFromFile loader, string file, bool attachToCurrentSubd, bool setEditObject)
+        /// <summary>ImportObjInternal with a file loader, with OK on the import options window.</summary>
+        private void Load(LoadFileProgress.LoadFromFile loader, string file, bool attachToCurrentSubd, bool setEditObject)
         {
             HostSession.WhenShown<UIImportOptions>(w => w.Controls.Find("okButton", true).OfType<Button>().Single().PerformClick());
-            m_session.Addin.ImportingFromFile = true;
-            try
-            {
-                return loader(file, attachToCurrentSubd, setEditObject);
-            }
-            finally
-            {
-                m_session.Addin.ImportingFromFile = false;
-            }
+            m_session.ImportObjInternal(file, loader, attachToCurrentSubd, setEditObject);
         }
 
-        /// <summary>The cube opened as a SubD (ImportOBJ after its licence check) and edited: a new part, in millimetres.</summary>
+        /// <summary>
+        /// The cube opened as a SubD (ImportOBJ after its licence check) and edited: a new part, in millimetres. The
+        /// "Failed to open" of ImportObjInternal's refused EnableEditing is cleared.
+        /// </summary>
         private VPGASubDObject EditCube()
         {
             m_session.Step("--new");
-            Assert.True(Load(SubDObjectToSW.LoadObjIntoSW, Write("cube.obj", Cube), false, false));
+            Load(SubDObjectToSW.LoadObjIntoSW, Write("cube.obj", Cube), false, false);
+            m_session.App.Messages.Clear();
             m_session.Addin.SubDEditor.EnableEditing(true, null, true, false, null, false, false);
             return (VPGASubDObject)Global.GetEditObject();
         }

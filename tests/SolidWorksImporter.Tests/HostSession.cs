@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Host;
 using Xunit;
@@ -41,6 +42,16 @@ namespace SolidWorksImporter.Tests
         public void Step(string step, string argument = null)
         {
             Assert.True(Runner.RunStep(step, argument), Output.ToString());
+        }
+
+        /// <summary>
+        /// ImportObjInternal with the loader given: what the import callbacks run after their licence check (its
+        /// own EnableEditing, which checks the licence again, is refused).
+        /// </summary>
+        public void ImportObjInternal(string file, LoadFileProgress.LoadFromFile loader, bool attachToCurrentSubd = false, bool setEditObject = false)
+        {
+            typeof(SwAddin).GetMethod("ImportObjInternal", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(Addin, new object[] { file, loader, attachToCurrentSubd, setEditObject });
         }
 
         /// <summary>

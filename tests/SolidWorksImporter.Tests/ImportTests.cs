@@ -10,8 +10,8 @@ namespace SolidWorksImporter.Tests
 {
     /// <summary>
     /// File > Open of an OBJ or FBX as a SubD. The licence refuses ImportOBJ and ImportFBX; each try starts
-    /// behind the check with the loader the callback hands its progress dialog (SubDObjectToSW.LoadObjIntoSW,
-    /// LoadFbxIntoSW), run on the test thread, then what the callback does after it.
+    /// behind the check: ImportObjInternal with ImportOBJ's loader, and ImportFBX's loader (SubDObjectToSW.LoadFbxIntoSW)
+    /// run on the test thread, then what the callback does after it.
     /// </summary>
     public class ImportTests : IDisposable
     {
@@ -47,13 +47,10 @@ namespace SolidWorksImporter.Tests
                     ((Button)window.Controls.Find("okButton", true).Single()).PerformClick();
                 });
 
-                // ImportObjInternal runs the loader on its progress dialog's worker thread, where the importer
-                // options window would open; two WinForms threads hang Mono's X drawing, so the try runs the
-                // loader on this thread, then ImportObjInternal's EnableEditing without its second licence check.
-                session.Addin.ImportingFromFile = true;
-                Assert.True(SubDObjectToSW.LoadObjIntoSW(obj, false, false));
+                session.ImportObjInternal(obj, SubDObjectToSW.LoadObjIntoSW);
                 Assert.True(asked);
-                session.Addin.ImportingFromFile = false;
+                // Its EnableEditing checks the licence again; refused, it has no edit object and reports the file.
+                Assert.StartsWith("Failed to open", session.App.Messages.Single().Text);
                 session.Addin.SubDEditor.EnableEditing(true, null, true, false, null, false, false);
 
                 Assert.Equal(2, session.Runner.Documents.Count);
@@ -114,12 +111,11 @@ namespace SolidWorksImporter.Tests
             {
                 session.Step("--new");
                 watch.Start();
-                session.Addin.ImportingFromFile = true;
 
-                Assert.False(SubDObjectToSW.LoadObjIntoSW(fin, false, false));
+                session.ImportObjInternal(fin, SubDObjectToSW.LoadObjIntoSW);
                 Assert.Empty(session.App.Messages);
 
-                Assert.False(SubDObjectToSW.LoadObjIntoSW(triangles, false, false));
+                session.ImportObjInternal(triangles, SubDObjectToSW.LoadObjIntoSW);
                 Assert.Equal(TeltaZo.SubdivisionLibrary.Resources.Strings.CommandStrings.UI_Licensing_TriangleCap, session.App.Messages.Single().Text);
 
                 Assert.False(asked);
@@ -128,7 +124,6 @@ namespace SolidWorksImporter.Tests
             finally
             {
                 watch.Dispose();
-                session.Addin.ImportingFromFile = false;
                 End(session);
             }
         }
