@@ -20,8 +20,8 @@ namespace SolidWorksImporter
         private System.Runtime.InteropServices.ComTypes.IStream data;
 
         /// <summary>
-        /// The wrapper takes over the COM reference: Close releases it (a stream that is no COM
-        /// object has none to release), so the caller should not release it again.
+        /// The wrapper takes over the COM reference: Close releases it, so the caller should not
+        /// release it again.
         /// </summary>
         public ComStream(ref IStream stream)
         {

@@ -33,27 +33,5 @@ namespace SolidWorksImporter
         {
 
         }
-
-        /// <summary>
-        /// Makes this box the active one and raises ValueChanged for its current value.
-        /// </summary>
-        public void UpdateValue()
-        {
-            SetAsActive();
-            OnValueChanged(System.EventArgs.Empty);
-        }
-
-        public void SetWarning(string warning)
-        {
-        }
-
-        public void SetError(string error)
-        {
-        }
-
-        public void SetAsActive()
-        {
-            DocViewHandler.ActiveNumberBox = this;
-        }
     }
 }

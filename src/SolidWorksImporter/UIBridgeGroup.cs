@@ -113,8 +113,8 @@ namespace SolidWorksImporter
 			{
 				if (Global.CommandModeController.CurrentCommandMode is VPGACommandModeDistributor)
 				{
-					var distributor = Global.CommandModeController.CurrentCommandMode as VPGACommandModeDistributor;
-					AbstractCommandMode currentMode = distributor.CommandModeMgr.CurrentCommandMode;
+					var VPGACommandModeDistributor = Global.CommandModeController.CurrentCommandMode as VPGACommandModeDistributor;
+					AbstractCommandMode currentMode = VPGACommandModeDistributor.CommandModeMgr.CurrentCommandMode;
 					if (currentMode.GetType() == typeof(VPGABridgeCmdMode))
 					{
 						return currentMode as VPGABridgeCmdMode;
@@ -134,8 +134,8 @@ namespace SolidWorksImporter
 			{
 				if (Global.CommandModeController.CurrentCommandMode is VPGACommandModeDistributor)
 				{
-					var distributor = Global.CommandModeController.CurrentCommandMode as VPGACommandModeDistributor;
-					AbstractCommandMode currentMode = distributor.CommandModeMgr.CurrentCommandMode;
+					var VPGACommandModeDistributor = Global.CommandModeController.CurrentCommandMode as VPGACommandModeDistributor;
+					AbstractCommandMode currentMode = VPGACommandModeDistributor.CommandModeMgr.CurrentCommandMode;
 					if (currentMode.GetType() == typeof(VPGABridgeCmdMode))
 					{
                         VPGABridgeCmdMode bridgeCmdMode = currentMode as VPGABridgeCmdMode;
