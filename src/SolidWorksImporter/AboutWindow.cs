@@ -1,18 +1,17 @@
 using System;
 using System.Drawing;
-using System.Reflection;
 using System.Windows.Forms;
+using SolidWorksTools;
 
 namespace SolidWorksImporter
 {
     /// <summary>
-    /// The Help > About window: the add-in's assembly name and version and the edition the
-    /// licence check found. Shown modeless by SwAddin.About; OK closes it.
+    /// The Help > About window: the add-in's title and version as its SwAddin attribute gives them,
+    /// and the edition the licence check found. Shown modeless by SwAddin.About; OK closes it.
     /// </summary>
     public class AboutWindow : Form
     {
         private Label nameLabel;
-        private Label versionLabel;
         private Label editionLabel;
         private Button okButton;
 
@@ -25,9 +24,7 @@ namespace SolidWorksImporter
                 editionLabel.Text = "Edition: " + SubdivisionEditor.Addin.PsVersion;
             }
 
-            AssemblyName assembly = Assembly.GetExecutingAssembly().GetName();
-            nameLabel.Text = assembly.Name;
-            versionLabel.Text = "Version " + assembly.Version;
+            nameLabel.Text = ((SwAddinAttribute)Attribute.GetCustomAttribute(typeof(SwAddin), typeof(SwAddinAttribute))).Title;
         }
 
         private void okButton_Click(object sender, EventArgs e)
@@ -38,7 +35,6 @@ namespace SolidWorksImporter
         private void InitializeComponent()
         {
             this.nameLabel = new Label();
-            this.versionLabel = new Label();
             this.editionLabel = new Label();
             this.okButton = new Button();
             this.SuspendLayout();
@@ -50,16 +46,10 @@ namespace SolidWorksImporter
             this.nameLabel.Location = new Point(12, 12);
             this.nameLabel.Name = "nameLabel";
             // 
-            // versionLabel
-            // 
-            this.versionLabel.AutoSize = true;
-            this.versionLabel.Location = new Point(12, 38);
-            this.versionLabel.Name = "versionLabel";
-            // 
             // editionLabel
             // 
             this.editionLabel.AutoSize = true;
-            this.editionLabel.Location = new Point(12, 58);
+            this.editionLabel.Location = new Point(12, 38);
             this.editionLabel.Name = "editionLabel";
             // 
             // okButton
@@ -80,7 +70,6 @@ namespace SolidWorksImporter
             this.AutoScaleMode = AutoScaleMode.Font;
             this.ClientSize = new Size(264, 121);
             this.Controls.Add(this.nameLabel);
-            this.Controls.Add(this.versionLabel);
             this.Controls.Add(this.editionLabel);
             this.Controls.Add(this.okButton);
             this.FormBorderStyle = FormBorderStyle.FixedDialog;

@@ -22,6 +22,7 @@ namespace SolidWorksImporter.Tests
             try
             {
                 AboutWindow window = OpenedBy<AboutWindow>(session, "About");
+                Assert.Equal("Power Surfacing v3.01.0075", window.Controls["nameLabel"].Text);
                 Button ok = (Button)window.Controls.Find("okButton", true).Single();
                 ok.PerformClick();
 
