@@ -374,7 +374,8 @@ namespace SolidWorksImporter.Tests
 
         /// <summary>
         /// Ends the run: the floating windows are closed (the stack player's view mode blocks the view's input until
-        /// its window goes), the add-in disconnected. The edit page's close, which would end the edit, reaches WPF.
+        /// its window goes), the add-in disconnected. The edit page's close, which would end the edit, reaches WPF;
+        /// DisableEditing stops at WPF before it lifts the view block the stack player it builds has set.
         /// </summary>
         private static void End(HostSession session)
         {
@@ -387,6 +388,7 @@ namespace SolidWorksImporter.Tests
             session.Dispose();
             Global.OpenContext = null;
             SubdivisionEditor.IsInPreEditing = false;
+            DocViewHandler.BlockCommandUpdates = false;
         }
     }
 }
