@@ -265,8 +265,10 @@ namespace SolidWorksImporter.Tests
                 int cageFaces = box.SubDExec.ControlMesh.GetPolyFaces().Size;
 
                 // The page's OK (PMPHandler.OnClose) reaches WPF's MessageBox types, which do not load under Mono:
-                // the accept begins at the conversion its ConvertCommand runs for each edited SubD.
-                Assert.True(session.Addin.SubDEditor.ConvertSubd(box, null));
+                // the accept begins at its ConvertCommand, which converts each edited SubD; then DisableEditing builds
+                // every floating window and stops at the WPF images of the selection-set window.
+                FileNotFoundException stop = Assert.Throws<FileNotFoundException>(() => session.Addin.SubDEditor.ConvertCommand(null));
+                Assert.Contains("UISelectionSetManager.InitBitmapHandler", stop.StackTrace);
 
                 HostPartDocument part = session.Runner.Documents.Single();
                 HostBody body = part.Bodies().Single();
@@ -384,7 +386,8 @@ namespace SolidWorksImporter.Tests
 
         /// <summary>
         /// Ends the run: the floating windows are closed (the stack player's view mode blocks the view's input until
-        /// its window goes), the add-in disconnected. The edit page's close, which would end the edit, reaches WPF.
+        /// its window goes), the add-in disconnected. The edit page's close, which would end the edit, reaches WPF;
+        /// DisableEditing stops at WPF before it lifts the view block the stack player it builds has set.
         /// </summary>
         private static void End(HostSession session)
         {
@@ -397,6 +400,7 @@ namespace SolidWorksImporter.Tests
             session.Dispose();
             Global.OpenContext = null;
             SubdivisionEditor.IsInPreEditing = false;
+            DocViewHandler.BlockCommandUpdates = false;
         }
     }
 }
