@@ -104,9 +104,13 @@ namespace SolidWorksImporter
 
         #region Framework callbacks
 
+        /// <summary>
+        /// Redraws the view; the page follows a tool that has ended (ShowPanelOf).
+        /// </summary>
         public override void RepaintMainWindow()
         {
             m_editor.Redraw();
+            ShowPanelOf(null);
         }
 
         /// <summary>
@@ -128,15 +132,6 @@ namespace SolidWorksImporter
                 editor.DistanceAnalysisGroup.ChangeFormVisibility(distance);
             }
             ShowPanelOf(label);
-        }
-
-        /// <summary>
-        /// The running tool was left (Escape or a right click in the view, OK on the page): the
-        /// page follows.
-        /// </summary>
-        public override void CurrentModeExited()
-        {
-            ShowPanelOf(null);
         }
 
         /// <summary>

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using Host;
 using TeltaZo.IwGeometry;
 using TeltaZo.Platform;
-using TeltaZo.SubdivisionLibrary.Resources.Strings;
 using Xunit;
 
 namespace SolidWorksImporter.Tests

@@ -38,13 +38,6 @@ namespace TeltaZo.Platform
         }
 
         /// <summary>
-        /// Tells the host that the edited object's current command mode was left (the running tool ended).
-        /// </summary>
-        public virtual void CurrentModeExited()
-        {
-        }
-
-        /// <summary>
         /// Connects the duplicate UI elements (other buttons of the same command) to the command just run.
         /// </summary>
         public virtual void ConnectDuplicateUI(string label)

@@ -57,7 +57,7 @@ namespace TeltaZo.Platform
         }
 
         /// <summary>
-        /// Leaves the object's current command mode and tells the host.
+        /// Leaves the object's current command mode and redraws the main window.
         /// </summary>
         public override void ExitCurrentMode()
         {
@@ -65,7 +65,7 @@ namespace TeltaZo.Platform
             if (manager != null)
             {
                 manager.PopCommandMode();
-                GlobalFramework.UICallback.CurrentModeExited();
+                GlobalFramework.UICallback.RepaintMainWindow();
             }
         }
     }
