@@ -441,13 +441,31 @@ namespace SolidWorksImporter
 
                 if (vpgaEditObject != null)
                 {
+                    var oldParent = vpgaEditObject.Parent;
+                    var oldContainer = vpgaEditObject.Container;
+                    var oldExecContainer = vpgaEditObject.SubDExec.Container;
+                    var oldMaterials = vpgaEditObject.Materials.ToList();
+
                     vpgaEditObject.Parent = null;
                     vpgaEditObject.Container = null;
                     vpgaEditObject.SubDExec.Container = null;
 
                     vpgaEditObject.Materials.Clear();
 
-                    brfFormat.Serialize(stream, vpgaEditObject);
+                    try
+                    {
+                        brfFormat.Serialize(stream, vpgaEditObject);
+                    }
+                    finally
+                    {
+                        vpgaEditObject.Parent = oldParent;
+                        vpgaEditObject.Container = oldContainer;
+                        vpgaEditObject.SubDExec.Container = oldExecContainer;
+                        foreach (var material in oldMaterials)
+                        {
+                            vpgaEditObject.Materials.Add(material);
+                        }
+                    }
                 }
                 stream.Flush();
                 stream.Position = 0;
