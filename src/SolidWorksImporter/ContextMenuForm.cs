@@ -389,6 +389,14 @@ namespace SolidWorksImporter
                 {
                     child.Enabled = UICallback.CanExecuteUICommand(child.Name);
                 }
+                else if (child is RadioPanel)
+                {
+                    foreach (System.Windows.Forms.Control radio in child.Controls)
+                    {
+                        if (radio is System.Windows.Forms.ButtonBase)
+                            radio.Enabled = UICallback.CanExecuteUICommand(radio.Name);
+                    }
+                }
             }
         }
     }
