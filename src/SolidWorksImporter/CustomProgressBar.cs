@@ -477,9 +477,9 @@ namespace SolidWorksImporter {
          {
             if( this.usingSWLoader )
             {
-               // When the name contains " r", the last two characters are cut off. For example,
+               // When the name ends with " r", the last two characters are cut off. For example,
                // "part.pmodel r" becomes "part.pmodel".
-               if( this.fileName.Contains( " r" ) )
+               if( this.fileName.EndsWith( " r" ) )
                   this.fileName = this.fileName.Substring( 0, this.fileName.Length - 2 );
 
             }

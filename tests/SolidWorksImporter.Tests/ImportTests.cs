@@ -15,7 +15,8 @@ namespace SolidWorksImporter.Tests
     /// </summary>
     public class ImportTests : IDisposable
     {
-        private readonly string m_folder = Path.Combine(Path.GetTempPath(), "ImportTests-" + Guid.NewGuid().ToString("N"));
+        // A folder name with " r" in it: the loader keeps the whole path.
+        private readonly string m_folder = Path.Combine(Path.GetTempPath(), "ImportTests run-" + Guid.NewGuid().ToString("N"));
 
         public ImportTests()
         {
