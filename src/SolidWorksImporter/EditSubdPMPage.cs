@@ -704,8 +704,7 @@ namespace SolidWorksImporter
 
         /// <summary>
         /// Drops all references to the page and its controls after the host closes the page, so
-        /// that AddControls and Show create everything again. retopo, retopoGroup, meshSelGroup and
-        /// the tool groups are kept.
+        /// that AddControls and Show create everything again. retopo and the tool groups are kept.
         /// </summary>
         public void OnClose()
         {
@@ -728,6 +727,9 @@ namespace SolidWorksImporter
             this.viewingForm = null;
             this.viewingGroup = null;
             this.triadPlacementGroup = null;
+            this.meshSelGroup = null;
+            this.retopoGroup = null;
+            this.retopoForm = null;
 
             this.constraintSelectionGroup = null;
             this.surfaceConstraintGroup = null;
@@ -1040,28 +1042,29 @@ namespace SolidWorksImporter
         {
             if (m_lastSetPage != null)
             {
+                // Clear the deferred setter before it runs, so a nested or later Show does not
+                // replay it again.
+                LastSetPage lastSetPage = m_lastSetPage;
+                m_lastSetPage = null;
                 try
                 {
                     // The deferred SetSelection would call UpdateUI, which calls back into
                     // CreatePropertyManagerPage and Show. SuppressShow breaks that loop for the
                     // length of the replay, and the finally block clears it even if the setter
                     // throws.
-                    if (m_lastSetPage == SetSelection)
+                    if (lastSetPage == SetSelection)
                     {
                         SuppressShow = true;
                     }
-                    m_lastSetPage();
+                    lastSetPage();
                 }
                 finally
                 {
-                    if (m_lastSetPage == SetSelection)
+                    if (lastSetPage == SetSelection)
                     {
                         SuppressShow = false;
                     }
                 }
-                // Clear the deferred setter only after it has run, so a later Show does not replay
-                // it again.
-                m_lastSetPage = null;
             }
 
             SubdivisionEditor.Addin.SubDEditor.Redraw();
