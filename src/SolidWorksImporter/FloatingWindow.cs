@@ -184,7 +184,7 @@ namespace SolidWorksImporter
             Hide();
             IsShown = false;
             // Only windows already in the map are reset; others are not added.
-            if(setLocationDefault && SubdivisionEditor.Addin.SubDEditor.FloatingWindowToLocationMap.ContainsKey(this))
+            if(setLocationDefault && SubdivisionEditor.Addin.SubDEditor != null && SubdivisionEditor.Addin.SubDEditor.FloatingWindowToLocationMap.ContainsKey(this))
             {
                 SubdivisionEditor.Addin.SubDEditor.FloatingWindowToLocationMap[this] =  new System.Drawing.Point(-1, -1);
             }
