@@ -75,7 +75,7 @@ namespace SolidWorksImporter
                     // A new modeling body is forced when the stored child count no longer equals
                     // the shell count (brep count minus the master), or when any child body is
                     // missing. In both cases the body is treated as new.
-                    createModelingBody = (subD.ChildPIDs != null && subD.ChildPIDs.GetSize() > 0 && subD.ChildPIDs.GetSize() != m_convertedBreps.GetSize() - 1) || !DoChildrenShellsExist(subD);
+                    createModelingBody = (subD.ChildPIDs != null && subD.ChildPIDs.GetSize() != m_convertedBreps.GetSize() - 1) || !DoChildrenShellsExist(subD);
 
                     if (createModelingBody)
                         bodyAlreadyExists = false;
@@ -352,7 +352,8 @@ namespace SolidWorksImporter
 
             // m_convertedBreps is reset after cleanup, which has already disposed every brep, so
             // this instance cannot load twice.
-            m_convertedBreps.ReSet();
+            if (m_convertedBreps != null)
+                m_convertedBreps.ReSet();
 
             // Remove the Vertex Tag mapping data before proceeding to prevent a crash in OnTransformEditEnd
             if ((subD != null) && (subD.NewShellTagMaps != null) && (subD.NewShellTagMaps.GetSize() > 0))
@@ -1389,7 +1390,7 @@ namespace SolidWorksImporter
             }
             
             //Prevent the name from getting set twice if reprocessing a previously opened part
-            if (masterSubd.Name != null)
+            if (masterSubd != null && masterSubd.Name != null)
             {
                 if (isLastBrep)
                     displayName = masterSubd.Name;
@@ -1400,7 +1401,7 @@ namespace SolidWorksImporter
             string nextName = GetNextAvailableDisplayName(swNameType_e.swBodyName, displayName, masterSubd, potentialOldChildName);
             string oldName  = body.Name;
             body.Name       = nextName;
-            if (isLastBrep)
+            if (isLastBrep && masterSubd != null)
                 masterSubd.Name = nextName;
 
             // Getting the macro feature and renaming it to the same name as its body
@@ -1556,9 +1557,13 @@ namespace SolidWorksImporter
             SubdivisionEditor.Addin.SubDEditor.EnableGraphicsUpdate = true;
             // Every brep is disposed before the list is cleared, so the converter can no longer
             // use the breps afterward.
-            for (int i = 0; i < m_convertedBreps.Size; ++i)
-                m_convertedBreps[i].Dispose();
-            m_convertedBreps.Clear();
+            if (m_convertedBreps != null)
+            {
+                for (int i = 0; i < m_convertedBreps.Size; ++i)
+                    if (m_convertedBreps[i] != null)
+                        m_convertedBreps[i].Dispose();
+                m_convertedBreps.Clear();
+            }
             m_brepIDMap.Clear();
             progressDisplay.worker.ReportProgress(100);
         }
@@ -1616,11 +1621,10 @@ namespace SolidWorksImporter
 
             string nextName       = displayName + uniqueId.ToString();
             
-            // The loop runs only while the name is in use and a different potentialOldChildName is
-            // given. With a null potentialOldChildName the first candidate is returned even if it
-            // is already used.
+            // The loop runs while the name is in use, unless the name equals a given
+            // potentialOldChildName.
             while (activeDoc.FeatureManager.IsNameUsed((int)nameType, nextName) &&
-                   ((potentialOldChildName != null) && (!nextName.Equals(potentialOldChildName))))
+                   ((potentialOldChildName == null) || (!nextName.Equals(potentialOldChildName))))
             {
                 ++uniqueId;
                 nextName          = displayName + uniqueId.ToString();
