@@ -124,6 +124,7 @@ namespace SolidWorksImporter
                     subDButton.Checked = false;
                     surfPerPolyButton.Checked = true;
                     surfPerPolyButton.Checked = false;
+                    SwAddin.SubDToSW.ImportType = SubDObjectToSW.ImportOBJType.ScannedMesh;
                     break;
                 case SubDObjectToSW.ImportOBJType.SubD:
                     // Checking and then unchecking the planar button adds 60 to the form height
