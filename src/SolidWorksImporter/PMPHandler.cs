@@ -346,7 +346,7 @@ namespace SolidWorksImporter
             VPGAMeshObject refMesh = Global.GetEditObject() as VPGAMeshObject;
             VPGASubDObject subd = null;
 
-            foreach (VPGASubDObject obj in Global.OpenContext.GraphicObjContainer.Children)
+            foreach (VPGASubDObject obj in Global.OpenContext.GraphicObjContainer.Children.OfType<VPGASubDObject>())
             {
                 if (obj.ReferenceGeometry == refMesh)
                 {
