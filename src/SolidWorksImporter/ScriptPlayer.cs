@@ -234,6 +234,12 @@ namespace SolidWorksImporter
 
         private void LaunchWorker()
         {
+            if (m_worker != null && m_worker.IsBusy)
+            {
+                // The running worker stops at its next check; its completion starts the next run.
+                m_worker.CancelAsync();
+                return;
+            }
             if (m_isPlaying)
             {
                 m_worker = new BackgroundWorker();
@@ -246,7 +252,10 @@ namespace SolidWorksImporter
 
         private void m_worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            m_isPlaying = false;
+            if (e.Cancelled && m_isPlaying)
+                LaunchWorker();
+            else
+                m_isPlaying = false;
         }
 
         /// <summary>
@@ -260,6 +269,7 @@ namespace SolidWorksImporter
             // cached setting, even if a step throws.
             bool displayCache = GizmoCommandMode.DisplayTransformGizmos;
             bool playForward = (bool)e.Argument;
+            BackgroundWorker worker = (BackgroundWorker)sender;
             try
             {
                 // m_insideChange stays true for the whole run, so stack Undo or Redo events raised
@@ -267,7 +277,7 @@ namespace SolidWorksImporter
                 m_insideChange = true;
                 GizmoCommandMode.DisplayTransformGizmos = false;
 
-                while (m_isPlaying)
+                while (m_isPlaying && !worker.CancellationPending)
                 {
                     if (cmdList.InvokeRequired)
                         cmdList.Invoke(new Action(() => { InternalPlay(playForward); }));
@@ -285,6 +295,7 @@ namespace SolidWorksImporter
             }
             finally
             {
+                e.Cancel = worker.CancellationPending;
                 GizmoCommandMode.DisplayTransformGizmos = displayCache;
                 m_insideChange = false;
             }            
@@ -310,7 +321,16 @@ namespace SolidWorksImporter
         private void stepBackBtn_Click(object sender, EventArgs e)
         {
             // Just rolling back the last command
-            fastStpBackBtn_Click(null, null);
+            int stepCount = m_fastStepCount;
+            try
+            {
+                m_fastStepCount = 1;
+                fastStpBackBtn_Click(null, null);
+            }
+            finally
+            {
+                m_fastStepCount = stepCount;
+            }
         }
 
         private void fastStpBackBtn_Click(object sender, EventArgs e)
@@ -357,7 +377,16 @@ namespace SolidWorksImporter
         private void stepForwardBtn_Click(object sender, EventArgs e)
         {
             // Just beginning playback of the next command
-            fastStpForwardBtn_Click(null, null);
+            int stepCount = m_fastStepCount;
+            try
+            {
+                m_fastStepCount = 1;
+                fastStpForwardBtn_Click(null, null);
+            }
+            finally
+            {
+                m_fastStepCount = stepCount;
+            }
         }
 
         private void fastStpForwardBtn_Click(object sender, EventArgs e)
@@ -417,10 +446,10 @@ namespace SolidWorksImporter
                 CommandStack.ListChanged -= new Action<CommandStack.StackChangeType>(CommandStack_ListChanged); // Block duplicate handling
                 CommandStack.ListChanged += new Action<CommandStack.StackChangeType>(CommandStack_ListChanged);
                 SubdivisionEditor.Addin.SubDEditor.SetCurrentSubD(subdObj);
+                PopulateCommandStackDisplay();
+                SubD.Invalidate(ValidationTypes.MeshUpdate);
+                SubD.UpdateMeshes();
             }
-            PopulateCommandStackDisplay();
-            SubD.Invalidate(ValidationTypes.MeshUpdate);
-            SubD.UpdateMeshes();
             GlobalFramework.UICallback.RepaintMainWindow();
         }
 
