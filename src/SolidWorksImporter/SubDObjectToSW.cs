@@ -438,15 +438,30 @@ namespace SolidWorksImporter
 		{
             //Check the beginning of the file to see if it is ascii or binary
             IwFileType fileType = IwFileType.ioSTL_BINARY;
-            // A first line that starts with "solid" selects ASCII parsing; any other first line
-            // selects binary.
+            // A first line that starts with "solid" selects ASCII parsing unless the file size
+            // matches the binary layout; any other first line selects binary.
             using (StreamReader sr = new StreamReader(File.OpenRead(fileName)))
             {
                 String line = sr.ReadLine();
                 if (line.StartsWith("solid"))
                     fileType = IwFileType.ioSTL_ASCII;
             }
+            if (fileType == IwFileType.ioSTL_ASCII && HasBinaryStlSize(fileName))
+                fileType = IwFileType.ioSTL_BINARY;
 			return fileType;
+		}
+
+		// True if the file length equals an 84 byte header plus 50 bytes per declared triangle
+		private static bool HasBinaryStlSize(string fileName)
+		{
+			using (BinaryReader br = new BinaryReader(File.OpenRead(fileName)))
+			{
+				if (br.BaseStream.Length < 84)
+					return false;
+				br.BaseStream.Seek(80, SeekOrigin.Begin);
+				long triCount = br.ReadUInt32();
+				return br.BaseStream.Length == 84 + triCount * 50;
+			}
 		}
 
 		public static bool LoadSelectedBodyTessellationIntoSW(string fileName, bool attachToCurrentDocument = false, bool setEditObject = true)
@@ -572,6 +587,8 @@ namespace SolidWorksImporter
 					GraphicObject child = Global.OpenContext.GraphicObjContainer.Children[0] as GraphicObject;
 					// If that child is not a VPGASubDObject, childSubD is null.
 					VPGASubDObject childSubD = child as VPGASubDObject;
+					if(childSubD == null)
+						return true;
 					int ret = childSubD.SubDExec.ControlMesh.ValidateSubDCage();
 					if(ret != 0)
 						return false;
@@ -741,7 +758,8 @@ namespace SolidWorksImporter
 											IwSubDConversionInterface.PlanarConversion(shellPolyBrep, progress, out newBrep, out brepTags);
 											break;
 										case ImportOBJType.SubD:
-											progressDisplay.UpdateProgressText(TeltaZo.SubdivisionLibrary.Resources.Strings.CommandStrings.SubDNurbs_Prog_PrepareSubD);
+											if (progressDisplay != null)
+												progressDisplay.UpdateProgressText(TeltaZo.SubdivisionLibrary.Resources.Strings.CommandStrings.SubDNurbs_Prog_PrepareSubD);
 											IwAxis2Placement symPlane = subD.SymmetryPlane;
 											if (progressDisplay != null)
 												progressDisplay.UpdateProgressText(TeltaZo.SubdivisionLibrary.Resources.Strings.CommandStrings.SubDNurbs_Prog_SubD, ++progCount, shellPolyBreps.Size);

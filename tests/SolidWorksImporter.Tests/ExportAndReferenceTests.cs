@@ -124,6 +124,33 @@ namespace SolidWorksImporter.Tests
         }
 
         [Fact]
+        public void ABinaryStlWhoseHeaderBeginsWithSolidIsReadAsBinary()
+        {
+            m_session.Step("--new");
+            string file = Path.Combine(m_dir, "binary.stl");
+            float[] corners = Tetrahedron.Split('\n').Where(l => l.StartsWith("vertex ")).SelectMany(l => l.Split(' ').Skip(1))
+                .Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+            using (BinaryWriter writer = new BinaryWriter(File.Create(file)))
+            {
+                writer.Write("solid written by another program".PadRight(80).ToCharArray());
+                writer.Write((uint)(corners.Length / 9));
+                for (int i = 0; i < corners.Length; i += 9)
+                {
+                    writer.Write(new byte[12]);
+                    for (int k = 0; k < 9; k++)
+                        writer.Write(corners[i + k]);
+                    writer.Write((ushort)0);
+                }
+            }
+
+            Load(SubDObjectToSW.LoadSTLIntoSWAsReference, file, false, true);
+            m_session.Addin.SubDEditor.EnableEditing(true, null, true, false, null, false, false);
+
+            VPGASubDObject subd = (VPGASubDObject)Global.GetEditObject();
+            Assert.Equal(4, ((VPGAMeshObject)subd.ReferenceGeometry).Mesh.FaceCount);
+        }
+
+        [Fact]
         public void ImportToCurrentAddsTheCageAndTheReferenceToTheEditedSubD()
         {
             VPGASubDObject subd = EditCube();

@@ -44,16 +44,12 @@ namespace TeltaZo.IwGeometry
         }
 
         /// <summary>
-        /// Reads an STL file (ASCII or binary, as given; an "ASCII" file without vertex lines is read as
-        /// binary) into a new mesh: one triangle face per facet; facets share the vertices that have
-        /// the same coordinates.
+        /// Reads an STL file (ASCII or binary, as given) into a new mesh: one triangle face per facet; facets
+        /// share the vertices that have the same coordinates.
         /// </summary>
         public static void ReadFromSTLFile(string fileName, out IwPolyBrep polyBrep, IwFileType fileType)
         {
             List<IwVector3d> corners = fileType == IwFileType.ioSTL_ASCII ? ReadAsciiStl(fileName) : ReadBinaryStl(fileName);
-            // A binary file whose header starts with "solid" looks like ASCII; it has no vertex lines.
-            if (corners.Count == 0 && fileType == IwFileType.ioSTL_ASCII)
-                corners = ReadBinaryStl(fileName);
             polyBrep = new IwPolyBrep(IwMath.EffectiveZero);
             Dictionary<IwVector3d, IwPolyVertex> vertices = new Dictionary<IwVector3d, IwPolyVertex>();
             for (int i = 0; i + 2 < corners.Count; i += 3)
