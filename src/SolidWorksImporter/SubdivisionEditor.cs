@@ -559,7 +559,7 @@ namespace SolidWorksImporter
                     if (DrawEverySubD)
                     {
                         subD = SceneChildren[i] as VPGASubDObject;
-                        if (subD != m_currentSubD)
+                        if (subD != null && subD != m_currentSubD)
                         {
                             subD.SetTransparency(0.4);
                             renderedSubD = RenderSubD(subD) || renderedSubD;
@@ -599,6 +599,7 @@ namespace SolidWorksImporter
                     {
                         //Take care of an empty drawing
                         IwExtent3d concreteEx = new IwExtent3d(true);
+                        subD = m_currentSubD;
 
                         if ((subD).ReferenceGeometry != null)
                         {
