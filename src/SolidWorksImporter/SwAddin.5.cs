@@ -597,6 +597,7 @@ namespace SolidWorksImporter
                     if (TeltaZo.Platform.Global.OpenContext.IsEditingMode && ImportToCurrentDocument && importToCurrentCommand == false)
                     {
                         SubdivisionEditor.Addin.iSwApp.SendMsgToUser2("Cannot import while editing a subdivision mesh. Please convert the current mesh to CAD before importing.", (int)swMessageBoxIcon_e.swMbWarning, (int)swMessageBoxBtn_e.swMbOk);
+                        return;
                     }
                     else if ((!importToCurrentCommand && !TeltaZo.Platform.Global.OpenContext.IsPaused) && ImportToCurrentDocument)
                     {
