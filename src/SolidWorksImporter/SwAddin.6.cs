@@ -360,7 +360,7 @@ namespace SolidWorksImporter
 
             if (meshObj != null)
             {
-                meshObj.PIDs = new IwTArray<byte[]>();
+                meshObj.ReferenceGeometry = refGeom;
                 meshObj.DisplayMode = DisplayMode.Coarse;
             }
 
