@@ -343,7 +343,7 @@ namespace SolidWorksImporter {
                     }
                     ptList.Add(StartPt);
                     for (int k = 1; k < numSegs; k += 1) {
-                      double Param = k / (double)numSegs * range;
+                      double Param = MinimumParam + k / (double)numSegs * range;
                       object xyz = myCurve.Evaluate2(Param, 0);
                       var thePoint = xyz as double[];
                       IwVector3d thisPt = new IwVector3d(thePoint[0], thePoint[1], thePoint[2]);
@@ -354,17 +354,19 @@ namespace SolidWorksImporter {
                   } else {
                     // A full circle has no vertices. It is sampled from parameter 0, points are
                     // duplicated after the first so they form pairs, and the pair is closed back
-                    // to ptList[0].
+                    // to the curve's first point.
+                    numSegs = tempSegCount;
+                    int curveStart = ptList.GetSize();
                     for (int k = 0; k < numSegs; k += 1) {
                       double Param = k / (double)numSegs * range;
                       object xyz = myCurve.Evaluate2(Param, 0);
                       var thePoint = xyz as double[];
                       IwVector3d thisPt = new IwVector3d(thePoint[0], thePoint[1], thePoint[2]);
-                      if (ptList.GetSize() > 0)
+                      if (ptList.GetSize() > curveStart)
                         ptList.Add(thisPt);
                       ptList.Add(thisPt);
                       if (k == numSegs - 1)
-                        ptList.Add(ptList[0]);
+                        ptList.Add(ptList[curveStart]);
                     }
                   }
                   break;
@@ -377,7 +379,7 @@ namespace SolidWorksImporter {
                     }
                     ptList.Add(StartPt);
                     for (int k = 1; k < numSegs; k += 1) {
-                      double Param = k / (double)numSegs * range;
+                      double Param = MinimumParam + k / (double)numSegs * range;
                       object xyz = myCurve.Evaluate2(Param, 0);
                       var thePoint = xyz as double[];
                       IwVector3d thisPt = new IwVector3d(thePoint[0], thePoint[1], thePoint[2]);
@@ -386,16 +388,18 @@ namespace SolidWorksImporter {
                     }
                     ptList.Add(EndPt);
                   } else {
+                    numSegs = tempSegCount;
+                    int curveStart = ptList.GetSize();
                     for (int k = 0; k < numSegs; k += 1) {
                       double Param = k / (double)numSegs * range;
                       object xyz = myCurve.Evaluate2(Param, 0);
                       var thePoint = xyz as double[];
                       IwVector3d thisPt = new IwVector3d(thePoint[0], thePoint[1], thePoint[2]);
-                      if (ptList.GetSize() > 0)
+                      if (ptList.GetSize() > curveStart)
                         ptList.Add(thisPt);
                       ptList.Add(thisPt);
                       if (k == numSegs - 1)
-                        ptList.Add(ptList[0]);
+                        ptList.Add(ptList[curveStart]);
                     }
                   }
                   break;
