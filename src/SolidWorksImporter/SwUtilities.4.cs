@@ -472,7 +472,7 @@ namespace SolidWorksImporter
             IwExtent3d bigBox = new IwExtent3d();
             bigBox.Init();
 
-            if (imodel != null)
+            if (imodel != null && editObject != null)
             {
                 // find the string in the solidworks Plane stored in the database as constraint
                 byte[] objArray = null;
