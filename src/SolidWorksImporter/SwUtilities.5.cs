@@ -48,7 +48,7 @@ namespace SolidWorksImporter
             for (int i = 0; i < faceNumFacets; ++i)
             {
                 SolidWorks.Interop.sldworks.Face2 swFaceToDraw = (SolidWorks.Interop.sldworks.Face2)tess.IGetFacetFace2(i);
-                for (int j = 0; j < faceNumFacets; ++j)
+                int j = i;
                 {
                     IwTArray<IwPolyVertex> pfv = new IwTArray<IwPolyVertex>();
 
@@ -370,6 +370,8 @@ namespace SolidWorksImporter
                                         case swCurveTypes_e.BCURVE_TYPE:
                                             if (pStartVertex == null)
                                             {
+                                                numSegments = NUM_SEGMENTS;
+                                                int curveStart = pPointArray.GetSize();
                                                 for (int k = 0; k < numSegments; ++k)
                                                 {
                                                     double pointValue = ((double)k / (double)numSegments) * range;
@@ -380,19 +382,19 @@ namespace SolidWorksImporter
 
                                                     // pPointArray holds segments as consecutive
                                                     // start/end pairs. Every sampled point except the
-                                                    // very first in the array is added twice, so it ends
+                                                    // very first of this curve is added twice, so it ends
                                                     // one segment and begins the next.
-                                                    if (pPointArray.GetSize() > 0)
+                                                    if (pPointArray.GetSize() > curveStart)
                                                         pPointArray.Add(p1);
 
                                                     pPointArray.Add(p1);
 
-                                                    // After the last sample, the array's first point is
+                                                    // After the last sample, this curve's first point is
                                                     // appended to finish the closing pair, so a full
                                                     // circle or closed spline is returned as a closed
                                                     // polyline.
                                                     if (k == numSegments - 1)
-                                                        pPointArray.Add(pPointArray[0]);
+                                                        pPointArray.Add(pPointArray[curveStart]);
                                                 }
                                             }
                                             else
@@ -425,7 +427,7 @@ namespace SolidWorksImporter
                                                     // closes the final pair, so the arc meets its
                                                     // neighbours at their shared vertices and not at an
                                                     // evaluated point.
-                                                    double pointValue = ((double)k / (double)numSegments) * range;
+                                                    double pointValue = uMin + ((double)k / (double)numSegments) * range;
                                                     object pEvalPoint = pCurve.Evaluate2(pointValue, 0);
                                                     double[] pEval = (double[])pEvalPoint;
                                                     IwVector3d p1 = new IwVector3d(pEval[0], pEval[1], pEval[2]);
@@ -445,6 +447,8 @@ namespace SolidWorksImporter
                                         case swCurveTypes_e.ELLIPSE_TYPE:
                                             if (pStartVertex == null)
                                             {
+                                                numSegments = NUM_SEGMENTS;
+                                                int curveStart = pPointArray.GetSize();
                                                 for (int k = 0; k < numSegments; ++k)
                                                 {
                                                     double pointValue = ((double)k / (double)numSegments) * range;
@@ -453,13 +457,13 @@ namespace SolidWorksImporter
 
                                                     IwVector3d p1 = new IwVector3d(pEval[0], pEval[1], pEval[2]);
 
-                                                    if (pPointArray.GetSize() > 0)
+                                                    if (pPointArray.GetSize() > curveStart)
                                                         pPointArray.Add(p1);
 
                                                     pPointArray.Add(p1);
 
                                                     if (k == numSegments - 1)
-                                                        pPointArray.Add(pPointArray[0]);
+                                                        pPointArray.Add(pPointArray[curveStart]);
                                                 }
                                             }
                                             else
@@ -476,7 +480,7 @@ namespace SolidWorksImporter
                                                 // then sample all but the end vertex which we do as well
                                                 for (int k = 1; k < numSegments; ++k)
                                                 {
-                                                    double pointValue = ((double)k / (double)numSegments) * range;
+                                                    double pointValue = uMin + ((double)k / (double)numSegments) * range;
                                                     object pEvalPoint = pCurve.Evaluate2(pointValue, 0);
                                                     double[] pEval = (double[])pEvalPoint;
                                                     IwVector3d p1 = new IwVector3d(pEval[0], pEval[1], pEval[2]);
