@@ -61,6 +61,10 @@ namespace SolidWorksImporter
                                 if (!resultSurfaceData.ContainsKey(fId))
                                 {
                                     data = GetSurfaceDataFromFace(face, fId);
+                                    if (data == null)
+                                    {
+                                        continue;
+                                    }
                                     // When the data was matched to an existing constraint, it
                                     // carries no surface, so building and trimming it is skipped.
                                     if (!data.m_bAlreadyProcessed)
@@ -215,10 +219,17 @@ namespace SolidWorksImporter
                 if (iter > 2)
                 {
                     IwAssert.Fails("Testing: Import Surface Failure.");
+                    if (bSurfParamData == null)
+                    {
+                        return null;
+                    }
+                    tempCPCnt = bSurfParamData.ControlPointColumnCount;
+                    tempUKCnt = bSurfParamData.ControlPointRowCount;
+                    break;
                 }
                 // A null result relaxes the tolerance ten times. A net that is too dense relaxes
                 // it three times. The assert fires once more than three passes have been tried,
-                // but the loop still keeps going.
+                // and the loop then stops with the data it has.
                 if (bSurfParamData == null)
                 {
                     iter++;
@@ -228,6 +239,7 @@ namespace SolidWorksImporter
                 {
                     tempCPCnt = bSurfParamData.ControlPointColumnCount;
                     tempUKCnt = bSurfParamData.ControlPointRowCount;
+                    iter++;
                     length *= 3.0;
                 }
             }
@@ -500,12 +512,13 @@ namespace SolidWorksImporter
                                 }
                             }
 
-                            while (loopIsOuter[firstOuter])
+                            while (!loopIsOuter[0] && loopIsOuter[firstOuter])
                             {
                                 curveLoops.RotateArray(curveLoops.Size - 1);
                                 curves3D.RotateArray(curves3D.Size - curveLoops[0]);
                                 curveOrientations.RotateArray(curveOrientations.Size - curveLoops[0]);
-                                loopIsOuter.RotateArray(firstOuter);
+                                loopIsOuter.RotateArray(loopIsOuter.Size - 1);
+                                firstOuter = (firstOuter + 1) % loopIsOuter.Size;
                             }
                         }
                     }

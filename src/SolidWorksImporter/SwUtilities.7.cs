@@ -457,6 +457,8 @@ namespace SolidWorksImporter
                                 int faceId = face.GetFaceId();
 
                                 SurfaceData surfaceData = GetSurfaceDataFromFace(face, faceId, false);
+                                if (surfaceData == null)
+                                    continue;
 
                                 // Face data can be cached by face id. An entry already processed
                                 // keeps its surface and trim, so it is not rebuilt or trimmed a
@@ -557,6 +559,8 @@ namespace SolidWorksImporter
                         if (sldFace != null)
                         {
                             SurfaceData surfaceData = GetSurfaceDataFromFace(sldFace, sldFace.GetFaceId(),true);
+                            if (surfaceData == null)
+                                continue;
                             surfaceData.CreateSurfaceFromData();
                             TrimSurfaceDataUsingFace(sldFace, surfaceData);
 
