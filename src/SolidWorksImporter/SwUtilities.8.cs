@@ -41,7 +41,7 @@ namespace SolidWorksImporter
                     return IwUnits.twelve_inches;
 
                 case swLengthUnit_e.swINCHES:
-                    return IwUnits.twelve_inches;
+                    return IwUnits.inches;
 
                 case swLengthUnit_e.swMETER:
                     return IwUnits.meter;
