@@ -59,7 +59,7 @@ namespace SolidWorksImporter
           result = Math.Round(value * 39370.07874015748, sigFigs);
           break;
         case swLengthUnit_e.swUIN:
-          result = Math.Round(value, sigFigs);
+          result = Math.Round(value * 39370.07874015748 * 1000.0, sigFigs);
           break;
         // An unknown unit gives 0, not the input value.
         default:
@@ -115,7 +115,7 @@ namespace SolidWorksImporter
           result = Math.Round(value / 39370.07874015748, sigFigs);
           break;
         case swLengthUnit_e.swUIN:
-          result = Math.Round(value, sigFigs);
+          result = Math.Round(value / (39370.07874015748 * 1000.0), sigFigs);
           break;
         // An unknown unit gives 0, not the input value.
         default:
