@@ -246,6 +246,7 @@ namespace SolidWorksImporter
                     // The leftover new edge takes the old edge's ID. If several old edges pick the
                     // same new edge, the last one in dictionary order overwrites the earlier ones.
                     pair.Value.Tag.swID = pair.Key.swID;
+                    otherBodyIwEdgeToCenter[pair.Value.Tag.Center] = pair.Value.Tag.swID;
                 }
 
                 // The old edge's centre is added to the lookup even when no candidate was chosen.
@@ -361,6 +362,7 @@ namespace SolidWorksImporter
 
                     brepTags.Edges.Add(edge);
                     brepTags.BackEdgeTags.Add(newEdgeToAssociate);
+                    index = brepTags.BackEdgeTags.Size - 1;
 
                 }
                 brepTags.BackEdgeTags[index].ControlIDs.UnionWith(tag.ControlIDs);
