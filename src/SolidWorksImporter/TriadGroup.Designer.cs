@@ -39,6 +39,7 @@ namespace SolidWorksImporter
             this.staticRadio = new System.Windows.Forms.RadioButton();
             this.label1 = new System.Windows.Forms.Label();
             this.label2 = new System.Windows.Forms.Label();
+            this.orientationPanel = new System.Windows.Forms.Panel();
             this.SuspendLayout();
             // 
             // worldRadio
@@ -167,10 +168,14 @@ namespace SolidWorksImporter
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.Controls.Add(this.worldRadio);
-            this.Controls.Add(this.label2);
-            this.Controls.Add(this.screenRadio);
-            this.Controls.Add(this.geomRadio);
+            this.orientationPanel.Controls.Add(this.worldRadio);
+            this.orientationPanel.Controls.Add(this.label2);
+            this.orientationPanel.Controls.Add(this.screenRadio);
+            this.orientationPanel.Controls.Add(this.geomRadio);
+            this.orientationPanel.Location = new System.Drawing.Point(0, 0);
+            this.orientationPanel.Name = "orientationPanel";
+            this.orientationPanel.Size = new System.Drawing.Size(170, 34);
+            this.Controls.Add(this.orientationPanel);
             this.Controls.Add(this.label1);
             this.Controls.Add(this.updateButton);
             this.Controls.Add(this.tempRadio);
@@ -198,5 +203,6 @@ namespace SolidWorksImporter
         private System.Windows.Forms.RadioButton staticRadio;
         private System.Windows.Forms.Label label1;
         private System.Windows.Forms.Label label2;
+        private System.Windows.Forms.Panel orientationPanel;
     }
 }
