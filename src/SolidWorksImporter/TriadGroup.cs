@@ -46,9 +46,8 @@ namespace SolidWorksImporter
             if (SelectionMode != null)
             {
                 rotationSnapCombo.SelectedItem = vals[(int)SelectionMode.RotationLock];
-                // tempRadio is seeded from UnlockGizmo, not from LockToggle like the other two
-                // lock radios.
-                tempRadio.Checked = SelectionMode.UnlockGizmo;
+                // tempRadio is seeded from LockToggle, like the other two lock radios.
+                tempRadio.Checked = SelectionMode.LockToggle == GizmoLockToggle.LOCKED_UNLOCKED;
                 geomRadio.Checked = SelectionMode.Orientation == GizmoOrientation.GIZMO_GEOMETRY;
                 screenRadio.Checked = SelectionMode.Orientation == GizmoOrientation.GIZMO_SCREEN;
                 worldRadio.Checked = SelectionMode.Orientation == GizmoOrientation.GIZMO_WORLD;
@@ -83,9 +82,9 @@ namespace SolidWorksImporter
         private void geomRadio_CheckedChanged(object sender, EventArgs e)
         {
             RadioButton reset = sender as RadioButton;
-            // Unlike the lock radios, this does not check reset.Checked, so the mode is written
-            // both when the button is checked and when it is unchecked.
-            if (reset != null)
+            // Like the lock radios, this checks reset.Checked, so the mode is written only when
+            // the button is checked.
+            if (reset != null && reset.Checked)
             {
                 SelectionMode.Orientation = GizmoOrientation.GIZMO_GEOMETRY;
                 TeltaZo.SubdivisionLibrary.GlobalFramework.UICallback.RepaintMainWindow();
@@ -96,7 +95,7 @@ namespace SolidWorksImporter
         private void screenRadio_CheckedChanged(object sender, EventArgs e)
         {
             RadioButton reset = sender as RadioButton;
-            if (reset != null)
+            if (reset != null && reset.Checked)
             {
                 SelectionMode.Orientation = GizmoOrientation.GIZMO_SCREEN;
                 TeltaZo.SubdivisionLibrary.GlobalFramework.UICallback.RepaintMainWindow();
@@ -108,7 +107,7 @@ namespace SolidWorksImporter
         private void worldRadio_CheckedChanged(object sender, EventArgs e)
         {
             RadioButton reset = sender as RadioButton;
-            if (reset != null)
+            if (reset != null && reset.Checked)
             {
                 SelectionMode.Orientation = GizmoOrientation.GIZMO_WORLD;
                 TeltaZo.SubdivisionLibrary.GlobalFramework.UICallback.RepaintMainWindow();
