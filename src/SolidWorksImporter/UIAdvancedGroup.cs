@@ -45,6 +45,8 @@ namespace SolidWorksImporter
 
         private System.ComponentModel.IContainer components;
 
+        private IwToolTip m_tips;
+
         private ParsedNumberBox creaseBox;
         private CheckBox softSelCheck;
         private ParsedNumberBox softSelBox;
@@ -244,6 +246,8 @@ namespace SolidWorksImporter
             this.creaseBox.Increment = 1;
             this.creaseBox.Enabled = false;
             this.creaseBox.ForceUpdateOnLostFocus = false;
+
+            this.ResumeLayout(true);
         }
         #endregion
 
@@ -304,9 +308,11 @@ namespace SolidWorksImporter
             this.constrainedCheck.Text = CommandStrings.UIAdvGrp_ConstrMove;
             this.selectConnectedCheck.Text = CommandStrings.UIAdvGrp_Lbl_SelectConnected;
 
-            // A new IwToolTip is created on every call, and SetStrings runs every time
-            // InitControls does.
-            IwToolTip tips = new IwToolTip();
+            // One IwToolTip is created on the first call and reused, since SetStrings runs every
+            // time InitControls does.
+            if (m_tips == null)
+                m_tips = new IwToolTip();
+            IwToolTip tips = m_tips;
 
             // soft selection check
             tips.SetToolTip(this.softSelCheck, CommandStrings.UIAdvGrp_SoftSelCheck);
@@ -796,6 +802,9 @@ namespace SolidWorksImporter
             {
                 if (components != null)
                     components.Dispose();
+                if (m_tips != null)
+                    m_tips.Dispose();
+                m_tips = null;
             }
             base.Dispose(disposing);
         }
