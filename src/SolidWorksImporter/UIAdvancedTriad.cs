@@ -743,7 +743,8 @@ namespace SolidWorksImporter
             bool newCall = true;
             try
             {
-                if (this.TransGizmo != null)
+                if (!m_insideValChanged &&
+                    this.TransGizmo != null)
                 {
                     m_insideValChanged = true;
                     double lastRot;
@@ -1173,8 +1174,17 @@ namespace SolidWorksImporter
                 yTrans.Value = 0;
                 zTrans.Value = 0;
             }
-            scale.Value = 1;
-            rotation.Value = 0;
+            bool prevInside = m_insideValChanged;
+            try
+            {
+                m_insideValChanged = true;
+                scale.Value = 1;
+                rotation.Value = 0;
+            }
+            finally
+            {
+                m_insideValChanged = prevInside;
+            }
             m_lastScale = new IwVector3d(1, 1, 1);
             m_origRot = 0;
             TransformGizmo gizmo = this.TransGizmo;
@@ -1198,7 +1208,7 @@ namespace SolidWorksImporter
         {
             if (SelectionMode != null)
             {
-                tempRadio.Checked = SelectionMode.UnlockGizmo;
+                tempRadio.Checked = (SelectionMode.LockToggle == GizmoLockToggle.TemporaryGizmo);
                 dynamicRadio.Checked = (SelectionMode.LockToggle == GizmoLockToggle.DynamicGizmo);
                 staticRadio.Checked = (SelectionMode.LockToggle == GizmoLockToggle.StaticGizmo);
             }
