@@ -76,12 +76,13 @@ namespace SolidWorksImporter
 
             if (cmd != null)
             {
+                int numberSections = cmd.NumberSections;
                 this.sectionsNumberBox.Increment = new decimal(1.0);
                 this.sectionsNumberBox.Minimum = new decimal(1.0);
                 this.sectionsNumberBox.Maximum = new decimal(1000.0);
                 // Setting Value can raise sectionsNumberBox_ValueChanged, which writes the value
                 // back to the command and repaints.
-                this.sectionsNumberBox.Value = new decimal(cmd.NumberSections);
+                this.sectionsNumberBox.Value = new decimal(numberSections);
 
                 this.angleNumberBox.DecimalPlaces = 2;
                 this.angleNumberBox.Increment = new decimal(1.0);
