@@ -469,7 +469,7 @@ namespace SolidWorksImporter
         /// <summary>
         /// Writes a count such as "1 Vertex", "3 Vertices", "1 Face" or "2 Faces" to the status
         /// bar. In ALL mode the type is taken from the current selection. A null selection counts
-        /// as faces, but GetSelectedIds is still called on it below.
+        /// as faces and gives a count of zero.
         /// </summary>
         private void SetSelectionCount()
         {
@@ -482,8 +482,11 @@ namespace SolidWorksImporter
                 else if (MeshObj.AbsExecutive.CurrentSelection is MeshVertexSelection)
                     selType = SubObjectType.VERTEX;
             }
-            IwTArray<int> selCollection = MeshObj.AbsExecutive.CurrentSelection.GetSelectedIds();
-            count = selCollection.Size;
+            if (MeshObj.AbsExecutive.CurrentSelection != null)
+            {
+                IwTArray<int> selCollection = MeshObj.AbsExecutive.CurrentSelection.GetSelectedIds();
+                count = selCollection.Size;
+            }
             // Edge selections return two ids per edge, so 6 ids give "3". Any type other than face
             // or vertex is labelled " All".
             if (selType == SubObjectType.EDGE)
