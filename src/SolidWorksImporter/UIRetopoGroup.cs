@@ -91,14 +91,14 @@ namespace SolidWorksImporter
 
         /// <summary>
         /// A radio button also raises CheckedChanged when it is cleared; the sender check alone
-        /// does not tell the two apart, so this assigns the snap type and then runs the matching
-        /// snap command.
+        /// does not tell the two apart, so Checked is also tested before the snap type is assigned
+        /// and the matching snap command is run.
         /// </summary>
         private void normalSnapRadio_CheckedChanged_1(object sender, EventArgs e)
         {
             if (!m_InInit)
             {
-                if (sender as RadioButton == normalSnapRadio)
+                if (sender as RadioButton == normalSnapRadio && normalSnapRadio.Checked)
                 {
                     Subd.SubDExec.ReferenceGeometrySnapType = SnappingTypes.Normal;
                     SubdivisionEditor.Addin.ExecuteCommand(TeltaZo.Power.Platform.Resources.Strings.CommandLabels.NormalSnap);
@@ -111,7 +111,7 @@ namespace SolidWorksImporter
         {
             if (!m_InInit)
             {
-                if (sender as RadioButton == closestSnapRadio)
+                if (sender as RadioButton == closestSnapRadio && closestSnapRadio.Checked)
                 {
                     Subd.SubDExec.ReferenceGeometrySnapType = SnappingTypes.Closest;
                     SubdivisionEditor.Addin.ExecuteCommand(TeltaZo.Power.Platform.Resources.Strings.CommandLabels.ClosestSnap);
