@@ -44,6 +44,7 @@ namespace SolidWorksImporter {
         #region Private Members
         private bool m_suppressCommand;
         private int minSize;
+        private IwToolTip m_toolTips;
         #endregion
 
         #region Constructor
@@ -126,6 +127,8 @@ namespace SolidWorksImporter {
             this.creaseBox.Increment = 1M;
             this.creaseBox.Enabled = true;
             this.creaseBox.ForceUpdateOnLostFocus = false;
+            this.ResumeLayout(false);
+            this.PerformLayout();
         }
         #region Public Members
         /// <summary>
@@ -151,7 +154,10 @@ namespace SolidWorksImporter {
 
             UpdateUI();
 
-            IwToolTip toolTips = new IwToolTip();
+            if (m_toolTips == null) {
+                m_toolTips = new IwToolTip();
+            }
+            IwToolTip toolTips = m_toolTips;
 
             label1.Text = CommandStrings.UISelectGrp_SelectionFilters;
             label2.Text = CommandStrings.UISelectGrp_SelectionTools;
@@ -524,8 +530,10 @@ namespace SolidWorksImporter {
                 }
             }
 
-            IwTArray<int> selectedItems = ((AbstractTopologySelection)Subd.SubDExec.CurrentSelection).GetSelectedIds();
-            selectionCount = selectedItems.Size;
+            if (Subd.SubDExec.CurrentSelection != null) {
+                IwTArray<int> selectedItems = ((AbstractTopologySelection)Subd.SubDExec.CurrentSelection).GetSelectedIds();
+                selectionCount = selectedItems.Size;
+            }
             // Don't forget that edge selection stores twice(src node and dest node)
             if (subObjectType == SubObjectType.kEdge) {
                 selectionCount /= 2;
