@@ -176,7 +176,7 @@ namespace SolidWorksImporter
         {
             // New sets are always added to the object being edited, whichever tab is showing.
             AbstractGeomObject editObj = Global.GetEditObject();
-            AbstractTopologySelection currentSet = editObj.AbsExecutive.CurrentSelection;
+            AbstractTopologySelection currentSet = editObj != null ? editObj.AbsExecutive.CurrentSelection : null;
             // An empty or missing current selection creates no set.
             if (currentSet != null && currentSet.GetSelectedObjects().GetSize() > 0)
             {
@@ -753,10 +753,11 @@ namespace SolidWorksImporter
                 meshObj = editObj as VPGAMeshObject;
 
                 // Looks for the subdivision object whose reference geometry is the mesh being
-                // edited. The foreach casts every child to VPGASubDObject.
-                foreach (VPGASubDObject child in Global.OpenContext.GraphicObjContainer.Children)
+                // edited. Children that are not VPGASubDObject are skipped.
+                foreach (object item in Global.OpenContext.GraphicObjContainer.Children)
                 {
-                    if (child.ReferenceGeometry == meshObj)
+                    VPGASubDObject child = item as VPGASubDObject;
+                    if (child != null && child.ReferenceGeometry == meshObj)
                     {
                         subdObj = child;
                         break;
