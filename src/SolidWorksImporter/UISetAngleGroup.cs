@@ -28,7 +28,8 @@ namespace SolidWorksImporter {
 			InitControls();
 			BackColor = SubdivisionEditor.Addin.backColor;
 
-			SetAngleMode.PropertyChanged += new PropertyChangedEventHandler(SetAngleMode_PropertyChanged);
+			if (SetAngleMode != null)
+				SetAngleMode.PropertyChanged += new PropertyChangedEventHandler(SetAngleMode_PropertyChanged);
 		}
 
 		/// <summary>
