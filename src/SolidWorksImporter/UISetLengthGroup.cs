@@ -46,7 +46,8 @@ namespace SolidWorksImporter
 
             // Keeps the box in step when the desired length is changed elsewhere, not only from
             // this control.
-            SetLengthMode.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(SetLengthMode_PropertyChanged);
+            if (SetLengthMode != null)
+                SetLengthMode.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(SetLengthMode_PropertyChanged);
         }
 
         #endregion
@@ -108,13 +109,13 @@ namespace SolidWorksImporter
                 // The box shows 2 decimals whatever precision the document uses.
                 this.desiredLengthNumBox.DecimalPlaces = 2;
                 this.desiredLengthNumBox.Increment = (decimal)1.0;
-                this.desiredLengthNumBox.Value = (decimal)convertedLength;
 
                 
                 // Negative lengths are refused; the upper bound only keeps the decimal conversion
                 // in range.
                 this.desiredLengthNumBox.Minimum = (decimal)0.0;
                 this.desiredLengthNumBox.Maximum = (decimal)1000000000000.0;
+                this.desiredLengthNumBox.Value = (decimal)convertedLength;
             }
         }
 
