@@ -265,16 +265,17 @@ namespace SolidWorksImporter
             double standardDistanceBetweenPoints = 0.0;
             double thickness = 0.0;
             IwTArray<IwVector3d> points = OrderPoints(m_SketchData.m_SamplePoints, out wasItClosed);
+            ClosedLoopSetting conversionType = m_conversionType;
             if (!wasItClosed)
             {
-                // This overwrites the user's conversion choice in the field, so later updates also
-                // take the solid path.
+                // This forces the solid path for this build only; the user's conversion choice in
+                // the field is kept for later updates.
                 m_SketchData.m_isSketchFourSidedBox = false; //no wraparound so can't be box.
-                m_conversionType = ClosedLoopSetting.CappedSolid;
+                conversionType = ClosedLoopSetting.CappedSolid;
             }
             double tolerance = myBrep.GetTolerance();
             IwTArray<IwPolyVertex> vertexStore;
-            if (m_conversionType != ClosedLoopSetting.Base)
+            if (conversionType != ClosedLoopSetting.Base)
             {                               
                 // Points are reversed for the solid path, presumably so the n-gon faces the way
                 // the extrusion expects.
@@ -386,7 +387,7 @@ namespace SolidWorksImporter
                 myBrep.CreateNGonFromVertices(nGonTarget, vertexStore, out polyEdgeStore);
                 myBrep.Sew(tolerance, true, false, false, out numOriginallySewn, out numAfterSewing);
 
-                if (m_conversionType != ClosedLoopSetting.Base)
+                if (conversionType != ClosedLoopSetting.Base)
                 {
                     myBrep.CreateLoggers(); // Freshtruded Size
                     IwTArray<IwPolyFace> tempFaceStore = new IwTArray<IwPolyFace>();
@@ -450,15 +451,16 @@ namespace SolidWorksImporter
                         IwVector3d polyOrientation = baseFace.GetNormal();
 
                         // When the offset points mostly along z, it is flipped before the test.
-                        // This changes the stored SketchData vector, so repeated rebuilds toggle
-                        // it.
+                        // The flip is applied to a local copy, so the stored SketchData vector
+                        // stays the same across rebuilds.
+                        IwVector3d offsetVector = m_SketchData.m_OffsetVector;
                         if (Math.Abs(m_SketchData.m_OffsetVector.z) > Math.Abs(m_SketchData.m_OffsetVector.x) && Math.Abs(m_SketchData.m_OffsetVector.z) > Math.Abs(m_SketchData.m_OffsetVector.y))
                         {
-                            m_SketchData.m_OffsetVector = -m_SketchData.m_OffsetVector;
+                            offsetVector = -m_SketchData.m_OffsetVector;
                         }
                        
                         // The base face is turned to point against the offset vector.
-                        if (polyOrientation.Dot(m_SketchData.m_OffsetVector) > 0)
+                        if (polyOrientation.Dot(offsetVector) > 0)
                         {
                             baseFace.ReverseOrientation();
                         }
