@@ -176,8 +176,11 @@ namespace SolidWorksImporter
             TeltaZo.Platform.VPGASubDObject vpgaObj = TeltaZo.Platform.Global.GetEditObject() as TeltaZo.Platform.VPGASubDObject;
 
             IwBrep editBrep = vpgaObj.SubDExec.ConstraintBrep;
-            // ConstraintBrep is dereferenced here, before the null checks below.
-            editBrep.m_bEditingEnabled = true;
+            // Editing is enabled on ConstraintBrep here when it exists.
+            if (editBrep != null)
+            {
+                editBrep.m_bEditingEnabled = true;
+            }
 
             IwTArray<TeltaZo.SubdivisionLibrary.BrepConstraintAttribute> toKeep = new IwTArray<TeltaZo.SubdivisionLibrary.BrepConstraintAttribute>();
             bool dirty = false;
