@@ -274,8 +274,10 @@ namespace SolidWorksImporter
 
         // The value is clamped to the box minimum of 4, because setting a NumericUpDown below its
         // Minimum throws.
+        m_blockUpdate = true;
         cpUNumberBox.Value = Math.Max(UCount, cpUNumberBox.Minimum);
         cpVNumberBox.Value = Math.Max(VCount, cpVNumberBox.Minimum);
+        m_blockUpdate = false;
 
         m_hasInitCounts = true;
       }
