@@ -592,7 +592,7 @@ namespace SolidWorksImporter
 			bool updateRotOrigin = true;
 			try
 			{
-				if (TransGizmo != null)
+				if (!m_insideValChanged && (gizmo != null))
 				{
 					m_insideValChanged = true;
 					double d;
@@ -1124,8 +1124,17 @@ namespace SolidWorksImporter
 				zTrans.Value        = 0;
 			}
 
-			scale.Value         = 1;
-			rotation.Value      = 0;
+			bool prevInsideValChanged = m_insideValChanged;
+			try
+			{
+				m_insideValChanged  = true;
+				scale.Value         = 1;
+				rotation.Value      = 0;
+			}
+			finally
+			{
+				m_insideValChanged  = prevInsideValChanged;
+			}
 
 			m_lastScale         = new IwVector3d(1,1,1);
 			m_origRot           = 0;
