@@ -242,9 +242,8 @@ namespace SolidWorksImporter
             {
                 subdRadio.Checked = true;
             }
-            else if (commandName == "TopoVisibility")
+            else if (commandName == "TopoVisibility" && Subd != null)
             {
-                // Subd is read without a null check on this path.
                 facesCheck.Checked = !Subd.HideFaces;
                 edgesCheck.Checked = !Subd.HideEdges;
                 vertsCheck.Checked = !Subd.HideVertices;
@@ -257,7 +256,7 @@ namespace SolidWorksImporter
         {
             // If the control mesh is showing when it is disabled, the view switches to the smooth
             // surface first, so the mode is never left on a disabled option.
-            if (Subd.DisplayMode == DisplayMode.Control)
+            if (Subd != null && Subd.DisplayMode == DisplayMode.Control)
             {
                 SubdivisionEditor.Addin.ExecuteCommand(TeltaZo.Power.Platform.Resources.Strings.CommandLabels.DisplaySubDMesh);
             }
