@@ -35,12 +35,12 @@ namespace WinHooks
   {
     public POINT pnt;
     /// <summary>
-    /// Held as int, so a handle is taken as 32 bits wide.
+    /// Held as a pointer-sized value, so a handle keeps its full width.
     /// </summary>
-    public int hwnd;
+    public System.IntPtr hwnd;
 
     public int wHitTestCode;
 
-    public int dwExtraInfo;
+    public System.IntPtr dwExtraInfo;
   }
 }
