@@ -239,6 +239,8 @@ namespace SolidWorksImporter
             this.paintSelBox.DecimalPlaces = 1;
             this.paintSelBox.Enabled = false;
             this.paintSelBox.TypeOfUnits = UnitsTextBox.UnitType.Unitless;
+            this.ResumeLayout(false);
+            this.PerformLayout();
         }
 
         void InitControls()

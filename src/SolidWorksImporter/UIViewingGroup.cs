@@ -134,6 +134,8 @@ namespace SolidWorksImporter
             // Starts collapsed because the checkbox is unchecked at this point; UpdateUI expands
             // it if the object already has transparency.
             SwUICallback.ExpandOrCollapseNumberBox(this.transCheck, this.transVal, false);
+            this.ResumeLayout(false);
+            this.PerformLayout();
         }
 
         private void InitControls()
