@@ -266,7 +266,7 @@ namespace SolidWorksImporter
                     subDObject.inRefMeshMode = false;//exit ref meshmode
 
                     bool keepReference = true;
-                    foreach (VPGASubDObject child in Global.OpenContext.GraphicObjContainer.Children)
+                    foreach (VPGASubDObject child in Global.OpenContext.GraphicObjContainer.Children.OfType<VPGASubDObject>())
                     {
                         if (child.ReferenceGeometry != null)
                         {

@@ -138,9 +138,7 @@ namespace SolidWorksImporter
                 VPGAMeshObject meshSave = obj as VPGAMeshObject;
                 VPGAMeshObject currentMeshObj = MeshObj;
                 VPGASubDObject parentSubd = null;
-                // Every child of the container is cast to VPGASubDObject, so a child of any other
-                // type throws here.
-                foreach (VPGASubDObject subd in Global.OpenContext.GraphicObjContainer.Children)
+                foreach (VPGASubDObject subd in Global.OpenContext.GraphicObjContainer.Children.OfType<VPGASubDObject>())
                 {
                     if (subd.ReferenceGeometry == currentMeshObj)
                     {
@@ -702,7 +700,7 @@ namespace SolidWorksImporter
         {
             VPGASubDObject parentSubd = null;
             VPGAMeshObject currentMeshObj = MeshObj;
-            foreach (VPGASubDObject subd in Global.OpenContext.GraphicObjContainer.Children)
+            foreach (VPGASubDObject subd in Global.OpenContext.GraphicObjContainer.Children.OfType<VPGASubDObject>())
             {
                 if (subd.ReferenceGeometry == currentMeshObj)
                 {
