@@ -100,6 +100,10 @@ namespace SolidWorksImporter
                 {
                     m_savedStream = new System.IO.MemoryStream();
                     BinaryFormatter formatter = new BinaryFormatter();
+                    var oldParent = vpgaMeshObject.Parent;
+                    var oldContainer = vpgaMeshObject.Container;
+                    var oldExecContainer = vpgaMeshObject.meshExecutive.Container;
+                    var oldMaterials = vpgaMeshObject.Materials.ToList();
                     //defang the args to serialize
                     vpgaMeshObject.Parent = null;
                     vpgaMeshObject.Container = null;
@@ -107,7 +111,17 @@ namespace SolidWorksImporter
 
                     // Clear materials so graph contains only geometry variables
                     vpgaMeshObject.Materials.Clear(); 
-                    formatter.Serialize(m_savedStream, vpgaMeshObject);
+                    try
+                    {
+                        formatter.Serialize(m_savedStream, vpgaMeshObject);
+                    }
+                    finally
+                    {
+                        vpgaMeshObject.Parent = oldParent;
+                        vpgaMeshObject.Container = oldContainer;
+                        vpgaMeshObject.meshExecutive.Container = oldExecContainer;
+                        vpgaMeshObject.Materials.AddRange(oldMaterials);
+                    }
                     m_savedStream.Flush();
                     // Deserialize reads from the current position, so the stream must be rewound
                     // here.
