@@ -12,7 +12,7 @@ using Xunit;
 namespace SolidWorksImporter.Tests
 {
     /// <summary>
-    /// Mesh and scene export, the scene's File>Open, and the reference meshes (jobs 8-11, 13, 14). The licence
+    /// Mesh and scene export, the scene's File>Open, and the reference meshes. The licence
     /// refuses the import callbacks, and their file dialogs are WPF ones; each try begins at ImportObjInternal with
     /// the loader the callback hands the chosen file to after its check, then, where its own EnableEditing is refused,
     /// that call with licenseCheck false. The export callbacks run as the host calls them; their WinForms save dialog
