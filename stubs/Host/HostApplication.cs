@@ -66,7 +66,7 @@ namespace Host
     public class HostApplication : SldWorks
     {
         /// <summary>
-        /// The string preference the add-in reads for the default part template (SwUtilities.2.cs
+        /// The string preference the add-in reads for the default part template (SwUtilities.Display.cs
         /// SwDefaultPartTemplatePreference).
         /// </summary>
         public const int DefaultPartTemplatePreference = 8;

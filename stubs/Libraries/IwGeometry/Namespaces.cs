@@ -14,7 +14,7 @@ namespace TeltaZo.Utility
 namespace TeltaZo.Validation
 {
     /// <summary>
-    /// Imported by SwAddin.4.cs; no type of it is used.
+    /// Imported by SwAddin.ToolMenus.cs; no type of it is used.
     /// </summary>
     internal static class NamespaceDoc
     {
@@ -24,7 +24,7 @@ namespace TeltaZo.Validation
 namespace TeltaZo.Polynurbs
 {
     /// <summary>
-    /// Imported by SwUtilities.5.cs; no type of it is used.
+    /// Imported by SwUtilities.TessellationAndSketch.cs; no type of it is used.
     /// </summary>
     internal static class NamespaceDoc
     {

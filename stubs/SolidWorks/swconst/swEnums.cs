@@ -37,7 +37,7 @@ namespace SolidWorks.Interop.swconst
 
     /// <summary>
     /// The button the user pressed in a message to the user (the host answers with all three). SwUtilities.cs
-    /// compares the Yes/No answer with DialogResult.Yes, so Yes is 6; SwAddin.7.cs stops on 3 from a Yes/No
+    /// compares the Yes/No answer with DialogResult.Yes, so Yes is 6; SwAddin.EnableAndEvents.cs stops on 3 from a Yes/No
     /// message, so No is 3.
     /// </summary>
     public enum swMessageBoxResult_e
@@ -48,7 +48,7 @@ namespace SolidWorks.Interop.swconst
     }
 
     /// <summary>
-    /// Kinds of documents. SwAddIn.2.cs builds its command tabs for the document types 1, 2 and 3 and
+    /// Kinds of documents. SwAddin.Menus.cs builds its command tabs for the document types 1, 2 and 3 and
     /// names them "1 part, 2 assembly, 3 drawing", so part is 1 and assembly 2.
     /// </summary>
     public enum swDocumentTypes_e
@@ -143,7 +143,7 @@ namespace SolidWorks.Interop.swconst
     }
 
     /// <summary>
-    /// Flyout style of a command tab button. SwAddIn.2.cs ORs it with a swCommandTabButtonTextDisplay_e value
+    /// Flyout style of a command tab button. SwAddin.Menus.cs ORs it with a swCommandTabButtonTextDisplay_e value
     /// (1, 2 or 4) "into one options value", so it is a flag of its own: the next bit, 8.
     /// </summary>
     public enum swCommandTabButtonFlyoutStyle_e
@@ -203,7 +203,7 @@ namespace SolidWorks.Interop.swconst
     }
 
     /// <summary>
-    /// Which sketch lines a count includes. SwUtilities.5.cs passes 1 where SwSketchToIw.cs passes
+    /// Which sketch lines a count includes. SwUtilities.TessellationAndSketch.cs passes 1 where SwSketchToIw.cs passes
     /// swSketchLineFilterData for the same count, so swSketchLineFilterData is 1.
     /// </summary>
     public enum swSketchLineFilter_e

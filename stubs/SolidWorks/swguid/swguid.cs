@@ -2,7 +2,7 @@
 namespace SolidWorks.Interop.swguid
 {
     /// <summary>
-    /// Empty holder: a namespace exists in a compiled assembly only through a type, and SwUtilities.8.cs
+    /// Empty holder: a namespace exists in a compiled assembly only through a type, and SwUtilities.UnitsAndBitmaps.cs
     /// imports this one.
     /// </summary>
     public static class swGuidNamespace

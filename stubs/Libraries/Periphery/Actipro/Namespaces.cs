@@ -3,7 +3,7 @@
 namespace ActiproSoftware.Text
 {
     /// <summary>
-    /// Imported by SwAddin.4.cs; no type of it is used.
+    /// Imported by SwAddin.ToolMenus.cs; no type of it is used.
     /// </summary>
     internal static class NamespaceDoc
     {
@@ -13,7 +13,7 @@ namespace ActiproSoftware.Text
 namespace ActiproSoftware.Windows.Shapes
 {
     /// <summary>
-    /// Imported by SwAddin.4.cs; no type of it is used.
+    /// Imported by SwAddin.ToolMenus.cs; no type of it is used.
     /// </summary>
     internal static class NamespaceDoc
     {

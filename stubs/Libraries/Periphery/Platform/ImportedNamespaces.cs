@@ -55,7 +55,7 @@ namespace teltazo.subdivisioninterfaces.ui
 namespace GeometricApplications.Geometry
 {
     /// <summary>
-    /// Imported by SwUtilities.2.cs; no type of it is used.
+    /// Imported by SwUtilities.Display.cs; no type of it is used.
     /// </summary>
     internal static class NamespaceDoc
     {
@@ -115,7 +115,7 @@ namespace TeltaZo.SubdivisionLibrary.Editor
 namespace TeltaZo.SubdivisionLibrary.MenuE
 {
     /// <summary>
-    /// Imported by SwAddin.7.cs; no type of it is used.
+    /// Imported by SwAddin.EnableAndEvents.cs; no type of it is used.
     /// </summary>
     internal static class NamespaceDoc
     {

@@ -4,7 +4,7 @@
 namespace comtypes
 {
     /// <summary>
-    /// Imported by SwAddin.4.cs; no type of it is used.
+    /// Imported by SwAddin.ToolMenus.cs; no type of it is used.
     /// </summary>
     internal static class NamespaceDoc
     {
@@ -14,7 +14,7 @@ namespace comtypes
 namespace TeltaZo.SubdivisionLibrary.API
 {
     /// <summary>
-    /// Imported by SwAddin.4.cs; no type of it is used.
+    /// Imported by SwAddin.ToolMenus.cs; no type of it is used.
     /// </summary>
     internal static class NamespaceDoc
     {
@@ -24,7 +24,7 @@ namespace TeltaZo.SubdivisionLibrary.API
 namespace TeltaZo.SubdivisionLibrary.Composite
 {
     /// <summary>
-    /// Imported by SwAddin.4.cs; no type of it is used.
+    /// Imported by SwAddin.ToolMenus.cs; no type of it is used.
     /// </summary>
     internal static class NamespaceDoc
     {
@@ -34,7 +34,7 @@ namespace TeltaZo.SubdivisionLibrary.Composite
 namespace TeltaZo.SubdivisionLibrary.Commands.Generic
 {
     /// <summary>
-    /// Imported by SwAddin.4.cs; no type of it is used.
+    /// Imported by SwAddin.ToolMenus.cs; no type of it is used.
     /// </summary>
     internal static class NamespaceDoc
     {
@@ -44,7 +44,7 @@ namespace TeltaZo.SubdivisionLibrary.Commands.Generic
 namespace TeltaZo.Power.Errors
 {
     /// <summary>
-    /// Imported by SwAddin.7.cs; no type of it is used.
+    /// Imported by SwAddin.EnableAndEvents.cs; no type of it is used.
     /// </summary>
     internal static class NamespaceDoc
     {
