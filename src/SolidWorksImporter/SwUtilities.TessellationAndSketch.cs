@@ -48,37 +48,34 @@ namespace SolidWorksImporter
             for (int i = 0; i < faceNumFacets; ++i)
             {
                 SolidWorks.Interop.sldworks.Face2 swFaceToDraw = (SolidWorks.Interop.sldworks.Face2)tess.IGetFacetFace2(i);
-                int j = i;
+                IwTArray<IwPolyVertex> pfv = new IwTArray<IwPolyVertex>();
+
+                int[] vertFins = (int[])tess.GetFacetFins(swFacets[i]);
+
+                double[] normal = (double[])swFaceToDraw.Normal;
+
+                // Each facet is a triangle with three fins. Each fin gives two vertex points.
+                // AddUnique drops the repeats, so pfv ends with the triangle's distinct
+                // corners.
+                for (int jj = 0; jj < 3; ++jj)
                 {
-                    IwTArray<IwPolyVertex> pfv = new IwTArray<IwPolyVertex>();
+                    int[] finvertices = (int[])tess.GetFinVertices(vertFins[jj]);
+                    double[] vert1 = (double[])tess.GetVertexPoint(finvertices[0]);
+                    double[] vert2 = (double[])tess.GetVertexPoint(finvertices[1]);
 
-                    int[] vertFins = (int[])tess.GetFacetFins(swFacets[j]);
+                    IwPolyVertex pVertex1 = null;
+                    pBrep.MakeStandalonePolyVertex(new IwVector3d(vert1[0], vert1[1], vert1[2]), IwMath.EffectiveZero, out pVertex1);
 
-                    double[] normal = (double[])swFaceToDraw.Normal;
+                    pfv.AddUnique(pVertex1);
 
-                    // Each facet is a triangle with three fins. Each fin gives two vertex points.
-                    // AddUnique drops the repeats, so pfv ends with the triangle's distinct
-                    // corners.
-                    for (int jj = 0; jj < 3; ++jj)
-                    {
-                        int[] finvertices = (int[])tess.GetFinVertices(vertFins[jj]);
-                        double[] vert1 = (double[])tess.GetVertexPoint(finvertices[0]);
-                        double[] vert2 = (double[])tess.GetVertexPoint(finvertices[1]);
+                    IwPolyVertex pVertex2 = null;
+                    pBrep.MakeStandalonePolyVertex(new IwVector3d(vert2[0], vert2[1], vert2[2]), IwMath.EffectiveZero, out pVertex2);
 
-                        IwPolyVertex pVertex1 = null;
-                        pBrep.MakeStandalonePolyVertex(new IwVector3d(vert1[0], vert1[1], vert1[2]), IwMath.EffectiveZero, out pVertex1);
-
-                        pfv.AddUnique(pVertex1);
-
-                        IwPolyVertex pVertex2 = null;
-                        pBrep.MakeStandalonePolyVertex(new IwVector3d(vert2[0], vert2[1], vert2[2]), IwMath.EffectiveZero, out pVertex2);
-
-                        pfv.AddUnique(pVertex2);
-                    }
-
-                    IwPolyFace pNgonFace = null;
-                    pBrep.CreateNGonFromVertices(pStartShell, pfv, out pNgonFace);
+                    pfv.AddUnique(pVertex2);
                 }
+
+                IwPolyFace pNgonFace = null;
+                pBrep.CreateNGonFromVertices(pStartShell, pfv, out pNgonFace);
             }
 
             return pBrep;
