@@ -356,15 +356,15 @@ namespace SolidWorksImporter
             SubdivisionEditor.Addin.ContextDocMgr.ActivePartContext.BindContextToModelDoc();//hack for view not redrawing after import
             VPGAMeshObject refGeom = Global.OpenContext.AddMeshObject(refMesh);
 
-            VPGASubDObject meshObj = Global.GetEditObject() as VPGASubDObject;
+            VPGASubDObject editSubD = Global.GetEditObject() as VPGASubDObject;
 
-            if (meshObj != null)
+            if (editSubD != null)
             {
-                meshObj.ReferenceGeometry = refGeom;
-                meshObj.DisplayMode = DisplayMode.Coarse;
+                editSubD.ReferenceGeometry = refGeom;
+                editSubD.DisplayMode = DisplayMode.Coarse;
             }
 
-            var editing_graphicobj = meshObj;
+            var editing_graphicobj = editSubD;
             if (editing_graphicobj == null)
             {
                 var p = new IwPolyBrep(IwMath.EffectiveZeroSquareRoot);
