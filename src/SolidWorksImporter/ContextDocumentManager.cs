@@ -461,10 +461,7 @@ namespace SolidWorksImporter
                         vpgaEditObject.Parent = oldParent;
                         vpgaEditObject.Container = oldContainer;
                         vpgaEditObject.SubDExec.Container = oldExecContainer;
-                        foreach (var material in oldMaterials)
-                        {
-                            vpgaEditObject.Materials.Add(material);
-                        }
+                        vpgaEditObject.Materials.AddRange(oldMaterials);
                     }
                 }
                 stream.Flush();
