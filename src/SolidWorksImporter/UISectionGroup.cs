@@ -81,8 +81,11 @@ namespace SolidWorksImporter
             {
                 // Setting Checked or Value fires the matching handler whenever the value differs,
                 // which writes the same value back to SelectionMode and repaints. Setting
-                // sectionNumberBox also invalidates the edit object's meshes.
+                // sectionNumberBox also invalidates the edit object's meshes. The show box's
+                // handler is held off, so its SetUI does not run before the axes are loaded.
+                m_inEnable = true;
                 showSectionsCheck.Checked = SelectionMode.ShowSections;
+                m_inEnable = false;
                 showXrayCheck.Checked = SelectionMode.XRaySections;
                 cutAwayCheck.Checked = SelectionMode.ShowSectionCutaway;
                 editSectionGizmoCheck.Checked = SelectionMode.EditSectionGizmo;
@@ -161,7 +164,7 @@ namespace SolidWorksImporter
         /// <param name="e">Event Arguments</param>
         private void showSectionsCheck_CheckedChanged(object sender, EventArgs e)
         {
-            // Skipped while EnableControls or SetUI is changing boxes, so only user toggles update
+            // Skipped while EnableControls, SetUI or InitControls is changing boxes, so only user toggles update
             // ShowSections.
             if (m_inEnable)
                 return;

@@ -219,6 +219,17 @@ namespace SolidWorksImporter.Tests
 
                 session.Step("SoftSelBoxClicked");
                 Assert.False(window.Visible);
+
+                // The section window opens on the sections the mode holds: only the X axis stays on.
+                VPGASubObjectSelectionCmdMode mode = Global.GetSelectionCmdMode();
+                mode.ShowSections = true;
+                mode.SectionXAxis = true;
+                mode.SectionZAxis = false;
+                session.Step("SectionClicked");
+                UISectionGroup sections = Application.OpenForms.OfType<UISectionGroup>().Single(f => f.Visible);
+                Assert.True(((CheckBox)sections.Controls.Find("xCheck", true).Single()).Checked);
+                Assert.False(((CheckBox)sections.Controls.Find("zCheck", true).Single()).Checked);
+                Assert.False(mode.SectionZAxis);
             }
             finally
             {
