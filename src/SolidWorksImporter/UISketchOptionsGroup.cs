@@ -580,7 +580,7 @@ namespace SolidWorksImporter
                 myExt.AddPoint3d(tempPoints[i]);
             }
             double diag = myExt.Min.DistanceBetween(myExt.Max);
-            if (tempPoints[0].DistanceBetween(tempPoints[tempPoints.GetSize() - 1]) < IwMath.EffectiveZeroSquared * diag)
+            if (tempPoints[0].DistanceBetween(tempPoints[tempPoints.GetSize() - 1]) < IwMath.EffectiveZeroSquareRoot * diag)
             {
                 return true;
             }
