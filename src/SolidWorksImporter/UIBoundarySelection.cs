@@ -172,11 +172,21 @@ namespace SolidWorksImporter
             for (int i = 0; i < faces.GetSize(); i++)
             {
                 IwPolyFace face = faces[i];
-                // Only positive UserLong1 values count as live groups here, so group 0 is dropped
-                // from the map unless some other source adds it back.
-                if (face.UserLong1 > 0)
+                // As in AddBoundaryUpdate, group 0 counts as a live group too.
+                if (face.UserLong1 >= 0)
                 {
                     list.AddUnique(face.UserLong1);  
+                }
+            }
+
+            // Material IDs of the reference mesh also count as live groups, as in AddBoundaryUpdate.
+            if (this.Subd != null && this.Subd.ReferenceGeometry != null)
+            {
+                VPGAMeshObject gObj = Subd.ReferenceGeometry as VPGAMeshObject;
+                IwMesh mesh = gObj.Mesh;
+                for (int i = 0; i < mesh.FaceMaterialIDs.GetSize(); i++)
+                {
+                    list.AddUnique(mesh.FaceMaterialIDs[i]);
                 }
             }
 
@@ -206,8 +216,7 @@ namespace SolidWorksImporter
             for (int i = 0; i < faces.GetSize(); i++)
             {
                 IwPolyFace face = faces[i];
-                // Unlike DeleteBoundaryUpdate, the test here is >= 0, so group 0 is kept and added
-                // to the map.
+                // The test is >= 0, so group 0 is kept and added to the map.
                 if (face.UserLong1 >= 0)
                 {
                     list.AddUnique(face.UserLong1);
