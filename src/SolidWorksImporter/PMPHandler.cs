@@ -297,7 +297,7 @@ namespace SolidWorksImporter
             VPGACommandModeDistributor distMode = mode as VPGACommandModeDistributor;
             if (distMode != null)
             {
-                VPGASubDObject subD = distMode.GeomObject as VPGASubDObject;
+                AbstractExecutive executive = distMode.GeomObject.AbsExecutive;
 
                 // A level-of-detail mode on top is popped first; it is removed only when its type
                 // matches exactly.
@@ -320,8 +320,8 @@ namespace SolidWorksImporter
                     {
                         for (int i = 0; i < commandExecuteCt; i++)
                         {
-                            subD.Undo();
-                            subD.AbsExecutive.CommandStack.RemoveAllRedoCommands();
+                            executive.CommandStack.Undo();
+                            executive.CommandStack.RemoveAllRedoCommands();
                         }
                     }                    
 

@@ -176,6 +176,13 @@ namespace SolidWorksImporter.Tests
                 Assert.NotNull(Global.GetSelectionCmdMode());
                 Assert.Equal("Edit Reference Mesh", session.App.OpenPage.Title);
                 Assert.NotNull(((EditSubdPMPage)Global.OpenContext.UserPage).refMeshSelGroup);
+
+                // A tool run on the mesh is taken back by the page's cancel (PMPHandler.OnClose stops at WPF, so
+                // from the CancelCommand it calls), which keeps the page open.
+                session.Step("ExecuteCommand(Bevel)");
+                Assert.True(mesh.AbsExecutive.CommandStack.CanUndo);
+                Assert.True((bool)typeof(PMPHandler).GetMethod("CancelCommand", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(UserPMPage.handler, null));
+                Assert.False(mesh.AbsExecutive.CommandStack.CanUndo);
             }
             finally
             {
