@@ -316,7 +316,7 @@ namespace SolidWorksImporter
         /// <param name="stream">The object stream to deserialize</param>
         public void LoadContextFromExternalStream(Stream stream)
         {
-            BinaryFormatter brfFormat = new BinaryFormatter();
+            BinaryFormatter brfFormat = new BinaryFormatter { Binder = new ContextSerializationBinder() };
 
             PlatformContext newContext = brfFormat.Deserialize(stream) as PlatformContext;
 
@@ -357,7 +357,7 @@ namespace SolidWorksImporter
 
         public void LoadNewContextFromExternalStream(Stream stream)
         {
-            BinaryFormatter brfFormat = new BinaryFormatter();
+            BinaryFormatter brfFormat = new BinaryFormatter { Binder = new ContextSerializationBinder() };
 
             if (m_context != null)
             {

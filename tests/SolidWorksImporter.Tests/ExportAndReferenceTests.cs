@@ -102,6 +102,14 @@ namespace SolidWorksImporter.Tests
             Assert.Equal(6, loaded.SubDExec.ControlMesh.GetPolyFaces().Size);
             Assert.Equal(0.001, MaxCoordinate(loaded.SubDExec.ControlMesh), 9);
             Assert.True(Global.OpenContext.IsTempContext);
+
+            // A file that holds anything but a context is refused before what it names is made.
+            string other = Path.Combine(m_dir, "other.pmodel");
+            using (FileStream stream = File.Create(other))
+            {
+                new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(stream, new System.Text.StringBuilder("text"));
+            }
+            Assert.Throws<System.Runtime.Serialization.SerializationException>(() => SubDObjectToSW.LoadPModelIntoSW(other, false, false));
         }
 
         [Theory]
