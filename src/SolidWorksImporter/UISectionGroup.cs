@@ -164,8 +164,8 @@ namespace SolidWorksImporter
         /// <param name="e">Event Arguments</param>
         private void showSectionsCheck_CheckedChanged(object sender, EventArgs e)
         {
-            // Skipped while EnableControls, SetUI or InitControls is changing boxes, so only user toggles update
-            // ShowSections.
+            // Skipped while EnableControls, SetUI or InitControls is changing boxes, so only user
+            // toggles update ShowSections.
             if (m_inEnable)
                 return;
 
